@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ScreenTutorials
+{
+	const string m_TutorialPreference = "Tutorial_";
+
+	public static bool HasSeenScreenTutorial(EScreen screenTut)
+	{
+		string preference = m_TutorialPreference + ScreenFlowManager.Instance.GetTutorialString(screenTut);
+		if(preference == string.Empty)
+		{
+			return true;
+		}
+
+		return PlayerData.HasSeenScreenTutorial(preference.GetHashCode());
+	}
+
+	public static void SaveTutorialViewed(EScreen screenTut)
+	{
+		if(!HasSeenScreenTutorial(screenTut))
+		{
+			string preference = m_TutorialPreference + ScreenFlowManager.Instance.GetTutorialString(screenTut);
+			if(preference == string.Empty)
+			{
+				return;
+			}
+
+			PlayerData.SaveScreenTutorialViewed(preference.GetHashCode());
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using AUP;
+
+public class TakeAndShareScreenShotsiOS : TakeAndShareScreenShotsBase
+{
+
+}
