@@ -141,7 +141,7 @@ public class FailedDrugTestScreen : ScreenBaseComponent
             }
 
             m_FighterInfo.DrugBanTimeRemaining = randBanTime;
-            ETweetId tweetToUse = ETweetId.TweetsDilemmas_FailedDrugTest_Misc;
+            int tweetToUse = ETweetId.TweetsDilemmas_FailedDrugTest_Misc;
 
             if (!m_IsPlayerFighter)
             {

@@ -401,6 +401,6 @@ public class FemaleLines : MonoBehaviour
 	};
 	public static bool HasFemaleVersion(ref string key)
 	{
-		return m_KeysWithFemaleVersions.Contains(key.GetHashCode());
+		return m_KeysWithFemaleVersions.Contains(NamedStrings.GetHashCode(key));
 	}
 }

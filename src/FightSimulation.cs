@@ -117,7 +117,7 @@ public class FightSimulation
         for (int index = 0; index < m_NumberOfRounds; index++)
             m_Points[index] = 0;
 
-        m_IsTutorialFight = TutorialManager.Stage < ETutorialStages.KneeStrike;
+        m_IsTutorialFight = TutorialManager.Stage < TutorialStage.HireCoach_Main;
 
         m_IsFemaleFight = fighter1.IsFemaleFighter();
 

@@ -122,7 +122,7 @@ public class FighterArchetype : CSVDataBase
         }
     }
 
-    public void GenerateStats(out FighterStats stats, int tier, int stat_random_seed, bool is_prospect)
+    public void GenerateStats(out FighterStats stats, int tier, int stat_random_seed, bool is_prospect = false)
     {
         stats = new FighterStats(true);
 

@@ -137,7 +137,7 @@ public class FighterGeneration
 
     private static void GenerateCommonFighterData(ref Fighter fighter, int for_tier)
     {
-        fighter.ForenameIndex = (fighter.Gender == ECoachGender.MALE) ? NameData.GetRandomForenameIndex() : 
+        fighter.ForenameIndex = (fighter.Gender == EGender.Male) ? NameData.GetRandomForenameIndex() : 
             NameData.GetRandomFemaleForenameIndex();
 
         fighter.SurnameIndex = NameData.GetRandomSurnameIndex();

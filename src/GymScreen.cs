@@ -190,7 +190,7 @@ public class GymScreen : ScreenBaseComponent
     }
     public void ShowEquipment()
     {
-        ScreenFlowManager.Instance.ShowScreen(EScreen.GYM_EQUIPMENT_UPGRADE);
+        SelectEquipmentSlot(0);
     }
     public void ShowSponsorOptions()
     {

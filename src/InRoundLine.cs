@@ -9,7 +9,7 @@ public class InRoundLine : MonoBehaviour
 	public string SetData(RoundScreen.ECommentator commentator, string line)
 	{
 		string text = string.Empty;
-		I2.Loc.LocUtils.SetTranslatedStringOnUI(m_Speaker, commentator == RoundScreen.ECommentator.Commentator_1 ? "CommentatorName_1" : "CommentatorName_2");
+		I2.Loc.LocUtils.SetTranslatedStringOnUI(m_Speaker, commentator == RoundScreen.ECommentator.Commentator1 ? "CommentatorName_1" : "CommentatorName_2");
 		I2.Loc.LocUtils.SetTranslatedStringOnUI(m_Text, line, true,false);
 
 		if (m_Text != null)

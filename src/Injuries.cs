@@ -10,10 +10,10 @@ public class Injuries
     {
         m_EnumLookup = new Dictionary<EInjuryBand, int>()
         {
-            { EInjuryBand.Minimum, "INJ_MIN".GetHashCode() }, 
-            { EInjuryBand.Short, "INJ_SHORT".GetHashCode() }, 
-            { EInjuryBand.Medium, "INJ_MEDIUM".GetHashCode() }, 
-            { EInjuryBand.Long, "INJ_LONG".GetHashCode() }, 
+            { EInjuryBand.Minimum, NamedStrings.GetHashCode("INJ_MIN") }, 
+            { EInjuryBand.Short, NamedStrings.GetHashCode("INJ_SHORT") }, 
+            { EInjuryBand.Medium, NamedStrings.GetHashCode("INJ_MEDIUM") }, 
+            { EInjuryBand.Long, NamedStrings.GetHashCode("INJ_LONG") }, 
         };
     }
 

@@ -28,3 +28,90 @@ public class SocialButton
         LocUtils.SetTranslatedStringOnUI(m_Amount, enabled ? ("+" + LocUtils.GetCostString(cashAmount)) : m_AlreadyDone, true, false);
     }
 }
+
+public class InvestmentScreen : ScreenBaseComponent
+{
+	public IAPButton[] m_IAPButtons = new IAPButton[]
+	{
+		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment1 },
+		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment2 },
+		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment3 },
+		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment4 },
+	};
+
+	private EScreen m_ScreenReplaced = EScreen.MAIN;
+	private bool m_GameOverVersion;
+
+	public override bool SubMenu
+	{
+		get { return true; }
+	}
+
+	public override void Show(EScreen screenReplacing)
+	{
+		base.Show(screenReplacing);
+
+		// Coming back from the loan screen keeps where we came from
+		if (screenReplacing != EScreen.LOAN)
+		{
+			m_ScreenReplaced = screenReplacing;
+			m_GameOverVersion = (screenReplacing == EScreen.GAME_OVER);
+		}
+
+		SoomlaStartup.OnRefreshIAPs += RefreshPacks;
+		RefreshPacks();
+	}
+
+	public override void Hide(EScreen screenReplacingThis)
+	{
+		base.Hide(screenReplacingThis);
+		SoomlaStartup.OnRefreshIAPs -= RefreshPacks;
+	}
+
+	public override void SetupFooterButtons()
+	{
+		FooterButtonsControl.SetLHSButtonFull("Back", Exit, ColourPaletteType.NEGATIVE_BUTTON);
+	}
+
+	void RefreshPacks()
+	{
+		for (int i = 0; i < m_IAPButtons.Length; ++i)
+		{
+			IAPButton pack = m_IAPButtons[i];
+			if (pack != null)
+			{
+				Constants.EIAP iap = (Constants.EIAP)pack.m_PackIndex;
+				LocUtils.SetTranslatedStringOnUI(pack.m_Amount, LocUtils.GetCostString(AssetsIAP.GetPackAmount(iap)), true, false);
+				LocUtils.SetTranslatedStringOnUI(pack.m_Price, AssetsIAP.GetPackPrice(iap), true, false);
+
+				if (pack.m_Button != null)
+				{
+					int packIndex = pack.m_PackIndex;
+					pack.m_Button.interactable = SoomlaStartup.BillingSupported;
+					pack.m_Button.onClick.RemoveAllListeners();
+					pack.m_Button.onClick.AddListener(delegate { BuyPack(packIndex); });
+				}
+			}
+		}
+	}
+
+	public void BuyPack(int packIndex)
+	{
+		AssetsIAP.BuyPack((Constants.EIAP)packIndex);
+	}
+
+	public void ShowLoanScreen()
+	{
+		LoanScreen loan = Singleton<ScreenFlowManager>.Instance.FindScreenBaseForScreen(EScreen.LOAN) as LoanScreen;
+		if (loan != null)
+		{
+			loan.SetGameOverVersion(m_GameOverVersion);
+		}
+		Singleton<ScreenFlowManager>.Instance.ShowScreen(EScreen.LOAN);
+	}
+
+	void Exit()
+	{
+		Singleton<ScreenFlowManager>.Instance.ShowScreen(m_ScreenReplaced);
+	}
+}

@@ -9,6 +9,21 @@ public class MiscBalance
     private Dictionary<int, float> m_MiscBalanceFloat = new Dictionary<int, float>();
     private Dictionary<int, int> m_MiscBalanceInt = new Dictionary<int, int>();
 
+    // Keys (hash of the name) read by PlayerGymSettings
+    public const int ProspectScoutedInfluencedMatchupPercent = 867942629;
+    public const int ProspectScoutedAccurateMatchupPercent = 349704010;
+    public const int FighterMinCareerLength = -106665703;
+    public const int CoachHireChangeOnBestStat = -160483371;
+    public const int CoachReleaseChangeOnBestStat = -1480782476;
+    public const int FightersInInjuryReturnTrainingEffectiveness = -878467966;
+    public const int FighterMinTrainingEffectivenessAtLowHappiness = -1918456267;
+    public const int FighterMaxTrainingEffectivenessAtHighHappiness = -1364961803;
+    public const int GoodStudentCrossTrainingBonus = -1314811325;
+    public const int FighterUntrainedStatDecayPercent = -1672366704;
+    public const int FighterInjuredStatDecayPercent = 2046554563;
+    public const int GymRepFromPops_Min = -1892805471;
+    public const int GymRepFromPops_Max = -1892805709;
+
 	public MiscBalance()
     {
 	}

@@ -57,6 +57,7 @@ public class MonthlyFinance : ScreenBaseComponent
 	
 	private void Exit()
 	{
+		if (!m_FromMonthEndMenu && MainScreen.ShowGameOverOrWarning()) return;
 		Singleton<ScreenFlowManager>.Instance.ShowScreen(EScreen.MONTH_END_MAIN_SCREEN);
 	}
 }

@@ -339,14 +339,14 @@ public class PostFightFeedbackScreen : ScreenBaseComponent {
                             }
                             else
                             {
-                                if (m_Agreement.TravelOption == EAgreementTravelOption.GymPaysAll && m_Agreement.AccomodationOption == EAgreementAccomodationOption.GymPaysAll)
+                                if (m_Agreement.TravelOption == ETravelCost.Cheap && m_Agreement.AccomodationOption == ETravelCost.Cheap)
                                 {
                                     if (Random.value < 0.5f)
                                         fightTypeModID = (isLocal) ? -357296441 : 71926971;
                                     else
                                         fightTypeModID = (isLocal) ? 249988877 : 437199233;
                                 }
-                                else if (m_Agreement.TravelOption == EAgreementTravelOption.GymPaysAll)
+                                else if (m_Agreement.TravelOption == ETravelCost.Cheap)
                                 {
                                     fightTypeModID = (isLocal) ? -357296441 : 71926971;
                                 }

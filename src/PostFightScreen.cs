@@ -348,7 +348,7 @@ public class PostFightScreen : ScreenBaseComponent
 
                     if (m_AgreementData.WasTitleDefence && m_WonFight == false)
                     {
-                        m_FighterInfo.Fighter.AddBadge(EX_CHAMP_BADGE.GetHashCode());
+                        m_FighterInfo.Fighter.AddBadge(NamedStrings.GetHashCode(EX_CHAMP_BADGE));
                         PlayerData.TeamRecordLostBelt(m_FighterInfo);
                     }
 

@@ -12,7 +12,7 @@ public class ScreenTutorials
 			return true;
 		}
 
-		return PlayerData.HasSeenScreenTutorial(preference.GetHashCode());
+		return PlayerData.HasSeenScreenTutorial(NamedStrings.GetHashCode(preference));
 	}
 
 	public static void SaveTutorialViewed(EScreen screenTut)
@@ -25,7 +25,7 @@ public class ScreenTutorials
 				return;
 			}
 
-			PlayerData.SaveScreenTutorialViewed(preference.GetHashCode());
+			PlayerData.SaveScreenTutorialViewed(NamedStrings.GetHashCode(preference));
 		}
 	}
 }

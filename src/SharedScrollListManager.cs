@@ -144,7 +144,7 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager>
         }
     }
 
-    public static void Hide(bool clearList)
+    public static void Hide(bool clearList = true)
     {
         SharedScrollListManager manager = Singleton<SharedScrollListManager>.Instance;
 

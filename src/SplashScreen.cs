@@ -1,4 +1,5 @@
 using UnityEngine;
+using AUP;
 
 public class SplashScreen : MonoBehaviour
 {

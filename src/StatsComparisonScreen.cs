@@ -17,6 +17,7 @@ public class SingleStatsHolder
 	public StatComparisonSlider m_Bar;
 }
 
+#if OTHER_VERSION_3D_FBX // the screen is from the 3D/FBX version of the game and stays out of the build (README); the holders above are used by TaleOfTheTapeScreen
 /// <summary>
 /// A screen that compares two fighters based on their stats, they are main stats not overall
 /// </summary>
@@ -312,3 +313,4 @@ public class StatsComparisonScreen : ScreenBaseComponent
 	#endregion
 	
 }
+#endif

@@ -32,7 +32,7 @@ public class Technique : CSVDataBase
 		{ 
 			if (m_ID == 0)
 			{
-				m_ID = m_Name.GetHashCode();
+				m_ID = NamedStrings.GetHashCode(m_Name);
 			}
 			
 			return m_ID; 

@@ -363,7 +363,7 @@ public class TutorialManager : Singleton<TutorialManager>
 	    if(text ==  string.Empty) 
 		    return true;
     
-        return Singleton<TutorialManager>.Instance.m_ViewedTutorials.Contains(text.GetHashCode());
+        return Singleton<TutorialManager>.Instance.m_ViewedTutorials.Contains(NamedStrings.GetHashCode(text));
     }
 
     public static bool HasSeenScreenTutorial(TutorialStage stage)
@@ -394,7 +394,7 @@ public class TutorialManager : Singleton<TutorialManager>
 	        if(text ==  string.Empty) 
 		        return;
 
-			Singleton<TutorialManager>.Instance.m_ViewedTutorials.Add(text.GetHashCode());
+			Singleton<TutorialManager>.Instance.m_ViewedTutorials.Add(NamedStrings.GetHashCode(text));
 		}
 	}
 

@@ -17,6 +17,8 @@ public class TweetHelpers
 		
 		TweetEffectLeagueRep,
 		TweetEffectGymRep,
+		TweetEffectLeagueRepGym,
+		TweetEffectTriggeredGym,
 		
 		TweetEffectFighterStatBoost,
 		TweetEffectFighterPopularityBoost,
@@ -105,7 +107,7 @@ public class TweetHelpers
     #endregion
 
     #region COACH TWEETS
-    public static void CoachTweet(int tweet_category, Coach coach, string effectText, bool positiveEffect, bool check_for_female_version = false)
+    public static void CoachTweet(int tweet_category, Coach coach, string effectText, bool positiveEffect = false, bool check_for_female_version = false)
     {
         if (coach != null)
         {
@@ -151,7 +153,7 @@ public class TweetHelpers
 		}
 	}
 
-    public static void FighterTweet(int tweet_category, PlayerFighterInfo fighter, string effectText, bool positiveEffect, Fighter opponent, BoutAgreement agreement)
+    public static void FighterTweet(int tweet_category, PlayerFighterInfo fighter, string effectText = "", bool positiveEffect = false, Fighter opponent = null, BoutAgreement agreement = null)
     {
         if (fighter != null)
         {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using I2.Loc;
 
 public class UpcomingEventsScreen : ScreenBaseComponent
 {

@@ -1,0 +1,737 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    // The engine's part of a Unity scene: builds the splash scene and the "MainScreen" scene the game's code expects,
+    // with every serialized reference filled as a saved scene holds it, and runs frames at a fixed step.
+    public static class SceneBuilder
+    {
+        public const float FrameStep = 1f / 30f;
+        public const string MainSceneName = "MainScreen";
+
+        const int MaxFillDepth = 3;
+        const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static readonly Assembly g_Game = typeof(PlayerStartScreen).Assembly;
+
+        // EScreen -> the screen class that the scene holds for it.
+        static readonly Dictionary<EScreen, string> g_Screens = new Dictionary<EScreen, string>
+        {
+            { EScreen.MAIN, "MainScreen" },
+            { EScreen.OPTIONS_SCREEN, "OptionsScreen" },
+            { EScreen.INVESTMENT_SCREEN, "InvestmentScreen" },
+            { EScreen.FIGHTER_DETAILS, "FighterDetailsScreen" },
+            { EScreen.FIGHTER_CONTRACTS, "FighterSalaryNegotiationScreen" },
+            { EScreen.SKILLS_LIST, "SkillsListScreen" },
+            { EScreen.SPONSORS, "SponsorsListScreen" },
+            { EScreen.CHANGE_NICKNAME, "ChangeFighterNicknameScreen" },
+            { EScreen.FIGHTER_HISTORY, "FighterHistoryScreen" },
+            { EScreen.PROSPECT_LIST, "ProspectsScreen" },
+            { EScreen.SCOUTING_SPEND_SCREEN, "ScoutingSpendScreen" },
+            { EScreen.GYM_DORMS_UPGRADE, "GymDormsScreen" },
+            { EScreen.CHANGE_WEIGHTCLASSES, "ChangeWeightClassesScreen" },
+            { EScreen.GYM, "GymScreen" },
+            { EScreen.GYM_UPGRADE, "GymUpgradeScreen" },
+            { EScreen.TEAM_HISTORY, "TeamHistoryScreen" },
+            { EScreen.COACH_DETAILS, "CoachDetailsScreen" },
+            { EScreen.AVAILABLE_COACHES_LIST, "HireCoachesScreen" },
+            { EScreen.CROSS_TRAINING_SLOTS, "CrossTrainingScreen" },
+            { EScreen.CROSS_TRAINING_SELECTION, "CrossTrainingChoiceScreen" },
+            { EScreen.FIGHT_GAME_PLAN, "GamePlanScreen" },
+            { EScreen.FIGHT_IN_ROUND, "RoundScreen" },
+            { EScreen.FIGHT_POST_FIGHT, "PostFightScreen" },
+            { EScreen.LEAGUE_CONTRACT, "LeagueContractOffersScreen" },
+            { EScreen.MONTH_END_MAIN_SCREEN, "MonthEndMainScreen" },
+            { EScreen.END_OF_MONTH, "MonthlyFinance" },
+            { EScreen.MONTH_END_BULLET_POINTS, "MonthEndFighterSummary" },
+            { EScreen.TEAM_COMMUNICATIONS, "TeamCommunicationScreen" },
+            { EScreen.OBJECTIVES, "ObjectivesScreen" },
+            { EScreen.SIMULATED_FIGHTS, "SimulatedFightsScreen" },
+            { EScreen.FIGHTERS_LIST, "FightersScreen" },
+            { EScreen.COACHES_LIST, "CoachesScreen" },
+            { EScreen.LEAGUE_RANKINGS, "LeagueRankings" },
+            { EScreen.REPUTATION, "ReputationScreen" },
+            { EScreen.UPCOMING_EVENTS, "UpcomingEventsScreen" },
+            { EScreen.MONTHLY_COSTS, "MonthlyCostsScreen" },
+            { EScreen.CREDITS, "CreditsScreen" },
+            { EScreen.LOAN, "LoanScreen" },
+            { EScreen.GAME_OVER, "GameOverScreen" },
+            { EScreen.END_GAME_WARNING, "EndGameWarningScreen" },
+            { EScreen.DILEMMA, "DilemmaScreen" },
+            { EScreen.EVENT_POSTER, "EventPosterScreen" },
+            { EScreen.FIGHT_MISSED_WEIGHT, "MissedWeightScreen" },
+            { EScreen.FIGHT_TALE_OF_THE_TAPE, "TaleOfTheTapeScreen" },
+            { EScreen.FIGHT_POST_FIGHT_FEEDBACK, "PostFightFeedbackScreen" },
+            { EScreen.FIGHT_INJURY, "InjuryScreen" },
+            { EScreen.FAILED_DRUG_TEST, "FailedDrugTestScreen" },
+            { EScreen.FIGHT_TRAVEL, "TravelScreen" },
+            { EScreen.LEAGUE_CONTRACT_NEGOTIATION, "LeagueContractOfferScreen" },
+            { EScreen.COACH_CONTRACTS, "CoachSalaryNegotiationScreen" },
+            { EScreen.SCOUTING_RESULTS, "ScoutingResultsScreen" },
+            { EScreen.CROSS_TRAINING_OPTIONS, "CrossTrainingOptionsScreen" },
+            { EScreen.FIGHT_OFFERS, "FightOffersScreen" },
+        };
+
+        // Scene singletons without a canvas of their own.
+        static readonly string[] g_Managers =
+        {
+            "ScreenFlowManager", "PlayerData", "BalanceDatabase", "TutorialManager", "SoomlaStartup", "PortraitGeneration",
+            "NameData", "LogosManager", "MusicManager", "SFXManager", "FemaleLines", "SaveProblemMessageModal",
+        };
+
+        // Overlays and modal windows: each on its own canvas. The modals start hidden, as the saved scene holds them.
+        static readonly string[] g_Overlays =
+        {
+            "FooterButtonsControl", "ScreenHeaderControl", "SharedScrollListManager", "HelpButtonControl", "ScreenshotButtonVisibility",
+            "TakeAndShareScreenShotsAndroid", "TutorialHeader", "TutorialPointerControl",
+        };
+
+        static readonly string[] g_Modals =
+        {
+            "ModalWindow", "TweetWindow", "RatingModal", "UpdateNotesModal", "ObjectiveCompleteModal", "ShortLivedBacking",
+        };
+
+        // The round screen's modals are its children and show by activating themselves.
+        static readonly string[] g_RoundModals =
+        {
+            "FightResultModal", "RoundEventModal", "RoundFeedbackModal", "RoundRecapModal",
+        };
+
+        // What the player shows as a pop-up when it is visible.
+        public static readonly string[] Modals =
+        {
+            "ModalWindow", "TweetWindow", "RatingModal", "UpdateNotesModal", "ObjectiveCompleteModal",
+            "FightResultModal", "RoundEventModal", "RoundFeedbackModal", "RoundRecapModal",
+        };
+
+        // Prefab field (owner class.field) -> the list-entry component its prefab carries.
+        static readonly Dictionary<string, string> g_PrefabEntries = new Dictionary<string, string>
+        {
+            { "ChangeWeightClassesScreen.m_PrefabForFightersLosing", "FighterLosingEntry" },
+            { "ChangeWeightClassesScreen.m_WeightClassPrefab", "WeightClassSetDescriptor" },
+            { "PlayerStartScreen.m_WeightClassPrefab", "WeightClassSetDescriptor" },
+            { "CoachesScreen.m_CoachPrefab", "CoachInfoListEntry" },
+            { "CrossTrainingChoiceScreen.m_CrossTrainingPrefab", "CrossTrainingInfoListEntry" },
+            { "CrossTrainingScreen.m_CrossTrainingPrefab", "CrossTrainingInfoListEntry" },
+            { "FightOffersScreen.m_OfferPrefab", "FightOfferEntry" },
+            { "FighterHistoryScreen.m_FightPrefab", "FighterHistoricalFight" },
+            { "FighterReportsScreen.m_FighterReportsPrefab", "FighterReportEntry" },
+            { "FightersHorizontalList.m_FighterPrefab", "SmallFighterListEntry" },
+            { "FightersScreen.m_FighterPrefab", "FighterInfoListEntry" },
+            { "GamePlanScreen.m_TechniquePrefab", "GamePlanListEntry" },
+            { "GymScreen.m_EquipmentOptionPrefab", "EquipmentListEntry" },
+            { "HireCoachesScreen.m_CoachPrefab", "CoachInfoHiringListEntry" },
+            { "LeagueContractOfferScreen.m_PerkListEntryPrefab", "PerkDescriptionEntry" },
+            { "LeagueContractOffersScreen.m_OfferPrefab", "LeagueContractOfferEntry" },
+            { "LeagueRankings.m_RankingPrefab", "RankingEntry" },
+            { "MonthEndFighterSummary.m_LinePrefab", "FighterSummaryBulletPointEntry" },
+            { "ObjectivesScreen.m_ObjectivePrefab", "ObjectiveListEntry" },
+            { "ProspectsScreen.m_FighterPrefab", "ProspectInfoListEntry" },
+            { "ProspectsScreen.m_ReturneePrefab", "ProspectInfoListEntry" },
+            { "ReputationScreen.m_ReputationSliderPrefab", "ReputationSlider" },
+            { "ReputationScreen.m_LineOfTextPrefab", "LineOfTextEntry" },
+            { "ScoutingResultsScreen.m_FighterPrefab", "ProspectInfoListEntry" },
+            { "SharedScrollListManager.m_LineOfTextPrefab", "LineOfTextEntry" },
+            { "SimulatedFightsScreen.m_FightPrefab", "SimulatedFightEntry" },
+            { "SkillsListScreen.m_EntryPrefab", "BadgeInfoListEntry" },
+            { "SkillsListScreen.m_LineOfTextPrefab", "LineOfTextEntry" },
+            { "SkillsListScreen.m_InProgressPrefab", "InProgressBadgeEntry" },
+            { "SkillsListScreen.m_CoachSkillFightersCanLearnPrefab", "BadgeInfoListEntry" },
+            { "SponsorsListScreen.m_EntryPrefab", "SponsorListEntry" },
+            { "SponsorsListScreen.m_CorporateEntryPrefab", "CorporateSponsorListEntry" },
+            { "TeamCommunicationScreen.m_CommunicationPrefab", "TeamCommunicationEntry" },
+            { "TeamHistoryScreen.m_TitleWonPrefab", "TitleWinEntry" },
+            { "TweetWindow.m_TweetPrefab", "TweetInfo" },
+            { "TweetWindow.m_EmailPrefab", "TweetInfo" },
+            { "UpcomingEventsScreen.m_EventPrefab", "UpcomingEventEntry" },
+            { "UpcomingEventsScreen.m_NoEventsPrefab", "LineOfTextEntry" },
+            { "*.m_PaddingPrefab", "ListEntryPaddingAnim" },
+        };
+
+        // Arrays the code indexes by position: the length the scene gives them (other empty arrays stay empty, as Unity loads them).
+        static readonly Dictionary<string, int> g_ArrayLengths = new Dictionary<string, int>
+        {
+            { "PlayerStartScreen.m_CountriesLists", 8 },
+            { "TripleButtonOptionsContainer.m_ButtonText", 3 },
+            { "TripleButtonOptionsContainer.m_ButtonColourComponents", 3 },
+            { "TripleButtonOptionsContainer.m_ButtonImageComponents", 3 },
+            { "TravelScreen.m_Options", 3 },
+            { "DilemmaScreen.m_Buttons", 3 },
+        };
+
+        // Roots whose content sits under one object that the code shows and hides.
+        static readonly Dictionary<string, string> g_ContentHolders = new Dictionary<string, string>
+        {
+            { "ScreenHeaderControl", "m_HeaderGameObject" },
+            { "TutorialHeader", "m_Holder" },
+            { "ObjectiveCompleteModal", "m_ModalObject" },
+        };
+
+        static GameObject g_PrefabHolder;
+        static readonly HashSet<Button> g_ClaimedButtons = new HashSet<Button>();
+        static readonly Dictionary<Type, Component> g_SceneObjects = new Dictionary<Type, Component>();
+        static readonly Dictionary<Type, Object> g_Assets = new Dictionary<Type, Object>();
+
+        public static Type GameType(string name)
+        {
+            return g_Game.GetType(name);
+        }
+
+        // The game's start: the splash scene, which asks for "MainScreen" through Application.LoadLevelAdditiveAsync.
+        public static void StartGame()
+        {
+            Application.RegisterSceneLoader(MainSceneName, BuildMainScene);
+            EngineLoop.BeginScene();
+            GameObject splash = new GameObject("Splash");
+            splash.AddComponent<SplashScreen>();
+            EngineLoop.EndScene();
+        }
+
+        public static void RunFrames(int count)
+        {
+            for (int i = 0; i < count; ++i)
+            {
+                EngineLoop.Step(FrameStep);
+            }
+        }
+
+        public static void RunFor(float seconds)
+        {
+            RunFrames(Mathf.Max(1, Mathf.CeilToInt(seconds / FrameStep)));
+        }
+
+        public static void BuildMainScene()
+        {
+            g_SceneObjects.Clear();
+            g_Assets.Clear();
+            g_ClaimedButtons.Clear();
+            EngineLoop.BeginScene();
+
+            g_PrefabHolder = new GameObject("Prefabs");
+            g_PrefabHolder.SetActive(false);
+
+            List<Component> roots = new List<Component>();
+            foreach (string name in g_Managers)
+            {
+                AddRoot(roots, name, false);
+            }
+            foreach (string name in g_Overlays)
+            {
+                AddRoot(roots, name, true);
+            }
+            foreach (string name in g_Modals)
+            {
+                AddRoot(roots, name, true);
+            }
+            foreach (KeyValuePair<EScreen, string> screen in g_Screens)
+            {
+                ScreenBaseComponent s = AddRoot(roots, screen.Value, true) as ScreenBaseComponent;
+                if (s != null)
+                {
+                    s.m_ScreenType = screen.Key;
+                }
+            }
+            PlayerStartScreen start = (PlayerStartScreen)AddRoot(roots, "PlayerStartScreen", true);
+
+            foreach (Component root in roots)
+            {
+                Fill(root, root.transform.GetChild(0).gameObject, 0);
+                GatherContent(root);
+            }
+
+            LayOutPlayerStartScreen(start);
+            WireFooter(SceneObject<FooterButtonsControl>());
+            foreach (Component root in roots)
+            {
+                WireScene(root.gameObject);
+            }
+            HideModals();
+
+            EngineLoop.EndScene();
+        }
+
+        static void GatherContent(Component root)
+        {
+            string fieldName;
+            if (!g_ContentHolders.TryGetValue(root.GetType().Name, out fieldName))
+            {
+                return;
+            }
+            GameObject holder = (GameObject)root.GetType().GetField(fieldName).GetValue(root);
+            Transform panel = root.transform.GetChild(0);
+            for (int i = panel.childCount - 1; i >= 0; --i)
+            {
+                Transform child = panel.GetChild(i);
+                if (child != holder.transform)
+                {
+                    child.SetParent(holder.transform, false);
+                }
+            }
+        }
+
+        static Component AddRoot(List<Component> roots, string typeName, bool onCanvas)
+        {
+            Type type = GameType(typeName);
+            if (type == null)
+            {
+                Console.Error.WriteLine("scene: no class " + typeName + " in the game");
+                return null;
+            }
+            GameObject go = new GameObject(typeName);
+            if (onCanvas)
+            {
+                go.AddComponent<Canvas>();
+            }
+            new GameObject("Panel").transform.SetParent(go.transform, false);
+            Component c = go.AddComponent(type);
+            g_SceneObjects[type] = c;
+            roots.Add(c);
+            return c;
+        }
+
+        // Fills the null serialized references of a game component; new children go under 'holder'.
+        static void Fill(Component owner, GameObject holder, int depth)
+        {
+            FillFields(owner, owner.GetType(), owner, holder, depth);
+        }
+
+        static void FillFields(object target, Type type, Component owner, GameObject holder, int depth)
+        {
+            for (Type t = type; t != null && t.Assembly == g_Game; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(FieldFlags))
+                {
+                    if (IsSerialized(f))
+                    {
+                        FillField(target, f, owner, holder, depth);
+                    }
+                }
+            }
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
+            {
+                return false;
+            }
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        static void FillField(object target, FieldInfo f, Component owner, GameObject holder, int depth)
+        {
+            Type ft = f.FieldType;
+            object value = f.GetValue(target);
+            string key = owner.GetType().Name + "." + f.Name;
+
+            if (typeof(Object).IsAssignableFrom(ft))
+            {
+                if ((Object)value == null)
+                {
+                    f.SetValue(target, MakeBlank(ft, owner, holder, f.Name, depth));
+                }
+            }
+            else if (ft.IsArray)
+            {
+                Type et = ft.GetElementType();
+                Array array = (Array)value;
+                if (array == null || (array.Length == 0 && g_ArrayLengths.ContainsKey(key)))
+                {
+                    int length;
+                    g_ArrayLengths.TryGetValue(key, out length);
+                    array = Array.CreateInstance(et, length);
+                    f.SetValue(target, array);
+                }
+                for (int i = 0; i < array.Length; ++i)
+                {
+                    object element = array.GetValue(i);
+                    if (typeof(Object).IsAssignableFrom(et))
+                    {
+                        if ((Object)element == null)
+                        {
+                            array.SetValue(MakeBlank(et, owner, holder, f.Name + i, depth), i);
+                        }
+                    }
+                    else if (IsPlainSerializable(et))
+                    {
+                        if (element == null)
+                        {
+                            element = Activator.CreateInstance(et, true);
+                            array.SetValue(element, i);
+                        }
+                        if (depth < MaxFillDepth)
+                        {
+                            FillFields(element, et, owner, holder, depth + 1);
+                        }
+                    }
+                }
+            }
+            else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                if (value == null)
+                {
+                    f.SetValue(target, Activator.CreateInstance(ft));
+                }
+            }
+            else if (ft == typeof(string))
+            {
+                // Unity loads a serialized string as "" when the scene has none.
+                if (value == null)
+                {
+                    f.SetValue(target, string.Empty);
+                }
+            }
+            else if (ft == typeof(AnimationCurve))
+            {
+                // A curve the scene would have drawn: the plainest working one is linear 0 -> 1.
+                AnimationCurve curve = (AnimationCurve)value;
+                if (curve == null || curve.length == 0)
+                {
+                    f.SetValue(target, AnimationCurve.Linear(0f, 0f, 1f, 1f));
+                }
+            }
+            else if (IsPlainSerializable(ft))
+            {
+                if (value == null)
+                {
+                    value = Activator.CreateInstance(ft, true);
+                    f.SetValue(target, value);
+                }
+                if (depth < MaxFillDepth && ft.Assembly == g_Game)
+                {
+                    FillFields(value, ft, owner, holder, depth + 1);
+                }
+            }
+        }
+
+        static bool IsPlainSerializable(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t != typeof(string)
+                && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+                && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        }
+
+        static Object MakeBlank(Type type, Component owner, GameObject holder, string fieldName, int depth)
+        {
+            string childName = fieldName.StartsWith("m_") ? fieldName.Substring(2) : fieldName;
+
+            if (type == typeof(GameObject))
+            {
+                if (fieldName.Contains("Prefab"))
+                {
+                    return MakePrefab(owner.GetType().Name, fieldName);
+                }
+                return NewChild(holder, childName);
+            }
+
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                foreach (KeyValuePair<Type, Component> pair in g_SceneObjects)
+                {
+                    if (type.IsAssignableFrom(pair.Key))
+                    {
+                        return pair.Value;
+                    }
+                }
+                if (type == typeof(Button))
+                {
+                    Button own = owner.GetComponent<Button>();
+                    if (own != null && g_ClaimedButtons.Add(own))
+                    {
+                        return own;
+                    }
+                }
+                if (type == typeof(Canvas))
+                {
+                    Canvas own = owner.GetComponent<Canvas>();
+                    if (own != null)
+                    {
+                        return own;
+                    }
+                }
+                if (type.Assembly == g_Game)
+                {
+                    for (Transform t = owner.transform; t != null; t = t.parent)
+                    {
+                        Component ancestor = t.gameObject.GetComponent(type);
+                        if (ancestor != null)
+                        {
+                            return ancestor;
+                        }
+                    }
+                }
+                Type concrete = ConcreteComponent(type);
+                if (concrete == null)
+                {
+                    return null;
+                }
+                GameObject child = NewChild(holder, childName);
+                if (typeof(Transform).IsAssignableFrom(concrete))
+                {
+                    return child.transform;
+                }
+                Component c = child.AddComponent(concrete);
+                if (concrete.Assembly == g_Game && depth < MaxFillDepth)
+                {
+                    Fill(c, child, depth + 1);
+                }
+                return c;
+            }
+
+            Object asset;
+            if (!g_Assets.TryGetValue(type, out asset))
+            {
+                if (typeof(ScriptableObject).IsAssignableFrom(type))
+                {
+                    asset = ScriptableObject.CreateInstance(type);
+                    if (type.Assembly == g_Game)
+                    {
+                        FillFields(asset, type, owner, holder, MaxFillDepth);
+                    }
+                }
+                else if (!type.IsAbstract)
+                {
+                    try
+                    {
+                        asset = (Object)Activator.CreateInstance(type, true);
+                    }
+                    catch (MissingMethodException)
+                    {
+                        asset = null;
+                    }
+                }
+                if (asset != null)
+                {
+                    asset.name = type.Name;
+                }
+                g_Assets[type] = asset;
+            }
+            return asset;
+        }
+
+        static Type ConcreteComponent(Type type)
+        {
+            if (type == typeof(TMP_Text))
+            {
+                return typeof(TextMeshProUGUI);
+            }
+            if (type == typeof(Graphic) || type == typeof(MaskableGraphic))
+            {
+                return typeof(Image);
+            }
+            if (type == typeof(Selectable))
+            {
+                return typeof(Button);
+            }
+            if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+            {
+                return null;
+            }
+            return type;
+        }
+
+        static GameObject NewChild(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        // A prefab asset: kept under an inactive holder, out of the live scene, with a Button and a label as list entries have.
+        static GameObject MakePrefab(string ownerType, string fieldName)
+        {
+            string entryName;
+            if (!g_PrefabEntries.TryGetValue(ownerType + "." + fieldName, out entryName))
+            {
+                g_PrefabEntries.TryGetValue("*." + fieldName, out entryName);
+            }
+            GameObject prefab = new GameObject(entryName ?? fieldName.Substring(2).Replace("Prefab", ""));
+            prefab.transform.SetParent(g_PrefabHolder.transform, false);
+            NewChild(prefab, "Label").AddComponent<TextMeshProUGUI>();
+            prefab.AddComponent<Button>();
+            Type entryType = entryName != null ? GameType(entryName) : null;
+            if (entryType != null)
+            {
+                Fill(prefab.AddComponent(entryType), prefab, 1);
+            }
+            return prefab;
+        }
+
+        // Scene wiring that the saved scene holds: button labels under their buttons, option buttons calling their container.
+        static void WireScene(GameObject root)
+        {
+            foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                if (mb.GetType().Assembly != g_Game)
+                {
+                    continue;
+                }
+                foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (f.FieldType != typeof(Button))
+                    {
+                        continue;
+                    }
+                    Button button = (Button)f.GetValue(mb);
+                    foreach (string suffix in new[] { "Text", "Label" })
+                    {
+                        FieldInfo label = mb.GetType().GetField(f.Name + suffix, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        if (button != null && label != null && typeof(Component).IsAssignableFrom(label.FieldType))
+                        {
+                            Component text = (Component)label.GetValue(mb);
+                            if (text != null && text.transform.parent != button.transform)
+                            {
+                                text.transform.SetParent(button.transform, false);
+                            }
+                        }
+                    }
+                }
+                TripleButtonOptionsContainer options = mb as TripleButtonOptionsContainer;
+                if (options != null)
+                {
+                    WireOptions(options);
+                }
+            }
+        }
+
+        static void WireOptions(TripleButtonOptionsContainer options)
+        {
+            for (int i = 0; i < options.m_ButtonColourComponents.Length; ++i)
+            {
+                GameObject go = options.m_ButtonColourComponents[i].gameObject;
+                Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+                int index = i;
+                button.onClick.AddListener(() => options.SelectButton(index));
+                if (i < options.m_ButtonText.Length && options.m_ButtonText[i] != null)
+                {
+                    options.m_ButtonText[i].transform.SetParent(go.transform, false);
+                }
+            }
+        }
+
+        // The footer's labels sit on its buttons.
+        static void WireFooter(FooterButtonsControl footer)
+        {
+            if (footer == null)
+            {
+                return;
+            }
+            Button[] buttons = { footer.m_LHSButton, footer.m_LHSButtonFull, footer.m_RHSButton, footer.m_RHSButtonFull };
+            List<FooterButtonsControl.ButtonToText> labels = new List<FooterButtonsControl.ButtonToText>();
+            foreach (Button b in buttons)
+            {
+                if (b != null)
+                {
+                    FooterButtonsControl.ButtonToText item = new FooterButtonsControl.ButtonToText();
+                    item.m_Button = b;
+                    item.m_TextItem = NewChild(b.gameObject, "Label").AddComponent<TextMeshProUGUI>();
+                    labels.Add(item);
+                }
+            }
+            footer.m_ButtonToText = labels.ToArray();
+        }
+
+        // The new-gym screen's views, one per stage, as the scene lays them out.
+        static void LayOutPlayerStartScreen(PlayerStartScreen start)
+        {
+            if (start == null)
+            {
+                return;
+            }
+            GameObject regionsView = NewChild(start.transform.GetChild(0).gameObject, "RegionsView");
+            Parent(start.m_RegionsScrollListContentHolder, regionsView);
+            Parent(start.m_ScrollListContentHolder, start.m_WeightClassView);
+            Parent(start.m_CountriesScrollListContentHolder, start.m_CountriesView);
+            for (int i = 0; i < start.m_CountriesLists.Length; ++i)
+            {
+                GameObject scrollRect = NewChild(start.m_CountriesView, "CountriesScroll" + i);
+                Parent(start.m_CountriesLists[i], scrollRect);
+            }
+            Parent(start.m_StatesScrollListContentHolder, start.m_StatesView);
+            Parent(start.m_StatesButtonHolder, start.m_MainView);
+            Parent(start.m_GymNameField != null ? start.m_GymNameField.gameObject : null, start.m_MainView);
+            Parent(start.m_SelectedCountryName != null ? start.m_SelectedCountryName.gameObject : null, start.m_MainView);
+            Parent(start.m_SelectedStateName != null ? start.m_SelectedStateName.gameObject : null, start.m_StatesButtonHolder);
+            foreach (TextMeshProUGUI text in start.m_SelectedWeightClassName)
+            {
+                Parent(text.gameObject, start.m_MainView);
+            }
+            foreach (TextMeshProUGUI text in start.m_SelectedWeightClassDescription)
+            {
+                Parent(text.gameObject, start.m_MainView);
+            }
+
+            GameObject[] views = { start.m_MainView, start.m_WeightClassView, start.m_CountriesView, start.m_StatesView, regionsView };
+            PlayerStartScreen.EScreenStage[] stages =
+            {
+                PlayerStartScreen.EScreenStage.GYM_NAME, PlayerStartScreen.EScreenStage.WEIGHT_CLASS_SELECTION,
+                PlayerStartScreen.EScreenStage.COUNTRY_SELECTION, PlayerStartScreen.EScreenStage.STATE_SELECTION,
+                PlayerStartScreen.EScreenStage.REGION_SELECTION,
+            };
+            start.m_StageVisibility = new PlayerStartScreen.VisibleForStage[views.Length];
+            for (int i = 0; i < views.Length; ++i)
+            {
+                PlayerStartScreen.VisibleForStage vis = new PlayerStartScreen.VisibleForStage();
+                vis.m_Stage = stages[i];
+                vis.m_Visible = new[] { views[i] };
+                List<GameObject> hidden = new List<GameObject>(views);
+                hidden.RemoveAt(i);
+                vis.m_Hidden = hidden.ToArray();
+                start.m_StageVisibility[i] = vis;
+            }
+        }
+
+        static void Parent(GameObject child, GameObject parent)
+        {
+            if (child != null && parent != null)
+            {
+                child.transform.SetParent(parent.transform, false);
+            }
+        }
+
+        // Modal windows are saved hidden: their canvas off, or their object inactive when they show by activating it.
+        static void HideModals()
+        {
+            List<string> hidden = new List<string>(g_Modals);
+            hidden.Add("SharedScrollListManager");
+            foreach (string name in hidden)
+            {
+                Type type = GameType(name);
+                Component modal;
+                if (type != null && g_SceneObjects.TryGetValue(type, out modal))
+                {
+                    modal.GetComponent<Canvas>().enabled = false;
+                }
+            }
+            ObjectiveCompleteModal objective = SceneObject<ObjectiveCompleteModal>();
+            if (objective != null && objective.m_ModalObject != null)
+            {
+                objective.m_ModalObject.SetActive(false);
+            }
+            foreach (string name in g_RoundModals)
+            {
+                Type type = GameType(name);
+                if (type != null)
+                {
+                    foreach (Object modal in Object.FindObjectsOfType(type))
+                    {
+                        ((Component)modal).gameObject.SetActive(false);
+                    }
+                }
+            }
+        }
+
+        static T SceneObject<T>() where T : Component
+        {
+            Component c;
+            return g_SceneObjects.TryGetValue(typeof(T), out c) ? (T)c : null;
+        }
+    }
+}

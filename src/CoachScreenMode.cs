@@ -1,0 +1,6 @@
+public enum CoachScreenMode
+{
+	Main,
+	Skills,
+	ChangingBackToMain,
+}

@@ -1,0 +1,11 @@
+public enum EBadgeEffect
+{
+	ExChampion,
+	FanFavourite,
+	GoodStudent,
+	JudgesPet,
+	MovesTheNeedle,
+	SecondPlaceSonnen,
+	TrashTalker,
+	YouTubeSensation,
+}

@@ -1,0 +1,6 @@
+public enum ECardPlacement
+{
+	UnderCard,
+	MainCard,
+	MainEvent,
+}

@@ -1,0 +1,11 @@
+public enum ECareerGoals
+{
+	WinStreak,
+	NumWins,
+	Knockouts,
+	Submissions,
+	Popularity,
+	RetireWithNumLosses,
+	WinBeltInLeague,
+	Max,
+}

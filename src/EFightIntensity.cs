@@ -1,0 +1,6 @@
+public enum EFightIntensity
+{
+	Low,
+	Normal,
+	High,
+}

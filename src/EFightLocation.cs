@@ -1,0 +1,8 @@
+public enum EFightLocation
+{
+	Standing,
+	Ground_Submission,
+	Ground_Striking,
+	Ground,
+	Max,
+}

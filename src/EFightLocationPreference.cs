@@ -1,0 +1,6 @@
+public enum EFightLocationPreference
+{
+	Standing,
+	GoWithFlow,
+	Ground,
+}

@@ -1,0 +1,6 @@
+public enum EFightNameFormat
+{
+	Random,
+	Last,
+	Nickname,
+}

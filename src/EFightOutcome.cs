@@ -1,0 +1,6 @@
+public enum EFightOutcome
+{
+	Win,
+	Lose,
+	NoContest,
+}

@@ -1,0 +1,9 @@
+public enum EFightResult
+{
+	Knockout,
+	Stoppage,
+	Unknown,
+	UnanimousDecision,
+	SplitDecision,
+	Max,
+}

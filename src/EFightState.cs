@@ -1,0 +1,6 @@
+public enum EFightState
+{
+	NONE,
+	END_ROUND,
+	END_FIGHT,
+}

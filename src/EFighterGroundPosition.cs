@@ -1,0 +1,6 @@
+public enum EFighterGroundPosition
+{
+	Top,
+	Bottom,
+	Max,
+}

@@ -1,0 +1,5 @@
+public enum EGender
+{
+	Male,
+	Female,
+}

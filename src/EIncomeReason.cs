@@ -1,0 +1,7 @@
+public enum EIncomeReason
+{
+	None,
+	FighterPurseIncome,
+	Objective,
+	IAP_Purchase,
+}

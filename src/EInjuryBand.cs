@@ -1,0 +1,7 @@
+public enum EInjuryBand
+{
+	Minimum,
+	Short,
+	Medium,
+	Long,
+}

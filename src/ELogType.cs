@@ -1,0 +1,4 @@
+public enum ELogType
+{
+	ELT_STANDARD,
+}

@@ -1,0 +1,6 @@
+public enum ENegotiationOptions
+{
+	Option1,
+	Option2,
+	Option3,
+}

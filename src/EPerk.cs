@@ -1,0 +1,9 @@
+public enum EPerk
+{
+	TitleShot,
+	MainCard,
+	PR,
+	Medical,
+	Nutritionist,
+	Travel,
+}

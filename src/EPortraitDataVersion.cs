@@ -1,0 +1,6 @@
+public enum EPortraitDataVersion
+{
+	Pre_Sha_Version,
+	VERSION_0,
+	VERSION_1,
+}

@@ -1,0 +1,7 @@
+public enum ERoundResult
+{
+	PlayerFighterWon,
+	OpponentWon,
+	Draw,
+	PlayerHasWon = PlayerFighterWon,
+}

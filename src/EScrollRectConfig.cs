@@ -1,0 +1,21 @@
+public enum EScrollRectConfig
+{
+	WithStandardHeader,
+	WithPersonHeader,
+	WithNoHeader,
+	BadgeListEnd,
+	CoachSkillsList,
+	CorporateSponsorsListScreen,
+	FighterSkillsList,
+	LeagueContractOffers,
+	LeagueRankings,
+	MonthEndFinance,
+	Objectives,
+	Recruitment,
+	ReputationScreen,
+	SimulatedFights,
+	SponsorsListScreen,
+	TeamCommunication,
+	TeamHistoryList,
+	TechniquesList,
+}

@@ -1,0 +1,5 @@
+public enum EShrinkType
+{
+	Horizontal,
+	Vertical,
+}

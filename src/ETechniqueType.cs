@@ -1,0 +1,6 @@
+public enum ETechniqueType
+{
+	Striking,
+	StrikingGround,
+	Submission,
+}

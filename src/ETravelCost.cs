@@ -1,0 +1,6 @@
+public enum ETravelCost
+{
+	Cheap,
+	Standard,
+	Expensive,
+}

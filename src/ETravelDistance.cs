@@ -1,0 +1,8 @@
+public enum ETravelDistance
+{
+	Local,
+	In_Region,
+	Short,
+	Medium,
+	Long,
+}

@@ -1,0 +1,7 @@
+public enum FighterScreenMode
+{
+	Main,
+	Skills,
+	Sponsors,
+	ChangeNickname,
+}

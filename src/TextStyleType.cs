@@ -1,0 +1,4 @@
+public enum TextStyleType
+{
+	EVENT_TITLE,
+}

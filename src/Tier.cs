@@ -1,0 +1,4 @@
+public static class Tier
+{
+	public const int TIER1 = 1;
+}

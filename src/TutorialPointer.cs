@@ -1,0 +1,8 @@
+public enum TutorialPointer
+{
+	Up,
+	Down,
+	Left,
+	Right,
+	LHS_BUTTON1,
+}

@@ -1,0 +1,7 @@
+// Stands in for the ArabicSupport namespace (src only has the using).
+namespace ArabicSupport
+{
+    internal static class ArabicSupportNamespace
+    {
+    }
+}

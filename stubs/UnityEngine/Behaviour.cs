@@ -1,0 +1,27 @@
+// Stands in for UnityEngine.Behaviour: a component that can be enabled and disabled (OnEnable/OnDisable).
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                {
+                    return;
+                }
+                m_Enabled = value;
+                EngineLoop.OnEnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+    }
+}

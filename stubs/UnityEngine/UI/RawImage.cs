@@ -1,0 +1,14 @@
+// Stands in for UnityEngine.UI.RawImage: holds its texture (nothing is drawn).
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] Texture m_Texture;
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+    }
+}

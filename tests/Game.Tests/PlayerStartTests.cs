@@ -1,0 +1,101 @@
+using System.IO;
+using Host;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Starts the game as the player does (splash scene, then the "MainScreen" scene the host builds) and makes a new gym.
+public class PlayerStartTests
+{
+	public PlayerStartTests()
+	{
+		EngineLoop.Reset();
+		string dir = Path.Combine(Path.GetTempPath(), "PlayerStartTests");
+		if (Directory.Exists(dir))
+		{
+			Directory.Delete(dir, true);
+		}
+		Application.persistentDataPath = dir;
+	}
+
+	static PlayerStartScreen BootToNewGymScreen()
+	{
+		SceneBuilder.StartGame();
+		SceneBuilder.RunFor(2f);
+		PlayerStartScreen start = Object.FindObjectOfType<PlayerStartScreen>();
+		Assert.NotNull(start);
+		Assert.True(SceneView.IsVisible(start.gameObject));
+		return start;
+	}
+
+	static void PressFooterNext()
+	{
+		Button next = SceneView.Capture().FindButton("Next");
+		Assert.NotNull(next);
+		next.Press();
+		SceneBuilder.RunFor(0.5f);
+	}
+
+	[Fact]
+	public void NewGymStartsTheGameOnTheHub()
+	{
+		PlayerStartScreen start = BootToNewGymScreen();
+
+		start.m_GymNameField.Type("Iron Gym");
+
+		// three weight classes, each picked from the selector's list
+		WeightClassEnums[] picked = new WeightClassEnums[3];
+		for (int slot = 0; slot < 3; ++slot)
+		{
+			start.ShowWeightClassSelector(slot);
+			WeightClassSetDescriptor[] choices = start.m_ScrollListContentHolder.GetComponentsInChildren<WeightClassSetDescriptor>();
+			Assert.NotEmpty(choices);
+			WeightClassSetDescriptor choice = choices[choices.Length - 1 - slot];
+			choice.m_Button.Press();
+			SceneBuilder.RunFrames(2);
+		}
+
+		// a location: Europe, then its first country
+		start.ShowRegionSelector();
+		start.SelectRegion(1);
+		Button country = start.m_CountriesLists[1].GetComponentInChildren<Button>();
+		string location = country.name.Replace("loc_", "");
+		country.Press();
+
+		PressFooterNext();
+		Assert.True(ModalWindow.Showing);
+		Assert.Equal("PlayerStartConfirmationMessage".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
+		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
+		SceneBuilder.RunFor(1f);
+
+		Assert.Empty(EngineLoop.LoggedExceptions);
+		Assert.False(start.gameObject.activeSelf);
+		Assert.Equal(EScreen.MAIN, Singleton<ScreenFlowManager>.Instance.m_CurrentScreen);
+		Assert.True(SceneView.IsVisible(Singleton<ScreenFlowManager>.Instance.FindScreenBaseForScreen(EScreen.MAIN).gameObject));
+		Assert.Equal("Iron Gym", PlayerData.GymName);
+		Assert.Equal(location, PlayerData.GymLocation);
+		// the tutorial has started, and its first stages do not save yet
+		Assert.False(TutorialManager.IsIgnoringTutorial);
+		Assert.False(TutorialManager.CanSave());
+		Assert.False(PlayerData.HasExistingGame());
+	}
+
+	[Fact]
+	public void BlankGymNameShowsTheBlankNameMessage()
+	{
+		PlayerStartScreen start = BootToNewGymScreen();
+
+		start.m_GymNameField.Type("");
+		PressFooterNext();
+
+		Assert.True(ModalWindow.Showing);
+		Assert.Equal("BlankGymNameMsg".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
+		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
+		SceneBuilder.RunFrames(2);
+
+		Assert.False(ModalWindow.Showing);
+		Assert.True(SceneView.IsVisible(start.gameObject));
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+}
