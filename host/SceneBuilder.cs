@@ -495,6 +495,10 @@ namespace Host
                     {
                         FillFields(asset, type, owner, holder, MaxFillDepth);
                     }
+                    if (asset is PortraitDataScriptableObject)
+                    {
+                        FillPortraitParts((PortraitDataScriptableObject)asset, owner, holder);
+                    }
                 }
                 else if (!type.IsAbstract)
                 {
@@ -514,6 +518,28 @@ namespace Host
                 g_Assets[type] = asset;
             }
             return asset;
+        }
+
+        // Portraits index their part lists: the plainest working set is one blank sprite and one colour per part, and the
+        // 16 skin tones that old saves' portraits may use.
+        static void FillPortraitParts(PortraitDataScriptableObject data, Component owner, GameObject holder)
+        {
+            Sprite blank = (Sprite)MakeBlank(typeof(Sprite), owner, holder, "m_Sprite", 0);
+            foreach (FieldInfo f in typeof(PortraitDataScriptableObject).GetFields())
+            {
+                if (f.FieldType == typeof(List<Sprite>) && ((List<Sprite>)f.GetValue(data)).Count == 0)
+                {
+                    ((List<Sprite>)f.GetValue(data)).Add(blank);
+                }
+                else if (f.FieldType == typeof(List<Color>) && ((List<Color>)f.GetValue(data)).Count == 0)
+                {
+                    ((List<Color>)f.GetValue(data)).Add(Color.white);
+                }
+            }
+            while (data.m_SkinTones.Count < 16)
+            {
+                data.m_SkinTones.Add(Color.white);
+            }
         }
 
         static Type ConcreteComponent(Type type)

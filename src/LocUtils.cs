@@ -186,6 +186,10 @@ namespace I2.Loc
 
         public static string GetFighterRecord(this Fighter fighter)
         {
+            if (fighter == null)
+            {
+                return string.Empty;	// an unknown (local league) opponent
+            }
             FightRecord record = fighter.Record;
             return GetTermTranslationWithUntranslatedParameters("FighterRecordFormat",
                 new List<string> { record.Wins.ToString(), record.Losses.ToString(), record.Draws.ToString() });
