@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host
 {
@@ -31,20 +30,15 @@ namespace Host
                 SceneView view = SceneView.Capture();
                 Console.Write(view.ToString());
                 Console.Write("> ");
-                string line = Console.ReadLine();
+                string line = ReadCommand();
                 if (line == null)
                 {
                     Console.WriteLine();
                     break;
                 }
-                line = line.Trim();
                 if (Console.IsInputRedirected)
                 {
                     Console.WriteLine(line);
-                }
-                if (line.Length == 0 || line.StartsWith("#"))
-                {
-                    continue;
                 }
                 if (line == "quit" || line == "exit")
                 {
@@ -77,6 +71,18 @@ namespace Host
             }
             PlayerPrefs.Save();
             return 0;
+        }
+
+        // The next command; blank lines and # comments (in a scenario file) are skipped.
+        static string ReadCommand()
+        {
+            string line;
+            do
+            {
+                line = Console.ReadLine();
+            }
+            while (line != null && (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")));
+            return line == null ? null : line.Trim();
         }
 
         static bool Run(SceneView view, string line, ref float seconds)

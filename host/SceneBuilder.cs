@@ -435,7 +435,7 @@ namespace Host
             {
                 foreach (KeyValuePair<Type, Component> pair in g_SceneObjects)
                 {
-                    if (type.IsAssignableFrom(pair.Key))
+                    if (type.Assembly == g_Game && type.IsAssignableFrom(pair.Key))
                     {
                         return pair.Value;
                     }
@@ -632,6 +632,7 @@ namespace Host
             for (int i = 0; i < options.m_ButtonColourComponents.Length; ++i)
             {
                 GameObject go = options.m_ButtonColourComponents[i].gameObject;
+                go.name = options.name + " option " + (i + 1);
                 Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
                 int index = i;
                 button.onClick.AddListener(() => options.SelectButton(index));

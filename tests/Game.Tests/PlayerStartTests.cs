@@ -82,6 +82,39 @@ public class PlayerStartTests
 	}
 
 	[Fact]
+	public void RestartContinuesTheSavedGame()
+	{
+		PlayerStartScreen start = BootToNewGymScreen();
+		start.m_GymNameField.Type("Second Gym");
+		PressFooterNext();
+		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
+		SceneBuilder.RunFor(1f);
+		Assert.False(PlayerData.HasExistingGame());
+
+		// the tutorial reaches its first stage that saves
+		while (!TutorialManager.CanSave())
+		{
+			TutorialManager.Advance();
+		}
+		TutorialStage saved = TutorialManager.Stage;
+		Assert.True(PlayerData.HasExistingGame());
+		Assert.Empty(EngineLoop.LoggedExceptions);
+
+		// quit and start the player again on the same data folder
+		string dir = Application.persistentDataPath;
+		EngineLoop.Reset();
+		Application.persistentDataPath = dir;
+		SceneBuilder.StartGame();
+		SceneBuilder.RunFor(2f);
+
+		Assert.Empty(EngineLoop.LoggedExceptions);
+		Assert.False(Object.FindObjectOfType<PlayerStartScreen>() != null);
+		Assert.Equal(EScreen.MAIN, Singleton<ScreenFlowManager>.Instance.m_CurrentScreen);
+		Assert.Equal("Second Gym", PlayerData.GymName);
+		Assert.Equal(saved, TutorialManager.Stage);
+	}
+
+	[Fact]
 	public void BlankGymNameShowsTheBlankNameMessage()
 	{
 		PlayerStartScreen start = BootToNewGymScreen();
