@@ -124,6 +124,7 @@ namespace Host
             { "FighterHistoryScreen.m_FightPrefab", "FighterHistoricalFight" },
             { "FighterReportsScreen.m_FighterReportsPrefab", "FighterReportEntry" },
             { "FightersHorizontalList.m_FighterPrefab", "SmallFighterListEntry" },
+            { "CoachesHorizontalList.m_FighterPrefab", "SmallCoachListEntry" },
             { "FightersScreen.m_FighterPrefab", "FighterInfoListEntry" },
             { "GamePlanScreen.m_TechniquePrefab", "GamePlanListEntry" },
             { "GymScreen.m_EquipmentOptionPrefab", "EquipmentListEntry" },
@@ -153,6 +154,25 @@ namespace Host
             { "UpcomingEventsScreen.m_EventPrefab", "UpcomingEventEntry" },
             { "UpcomingEventsScreen.m_NoEventsPrefab", "LineOfTextEntry" },
             { "*.m_PaddingPrefab", "ListEntryPaddingAnim" },
+            { "EventPosterScreen.m_Posters", "EventPosterLayout" },
+            { "MonthlyFinance.m_LayoutObject", "FinanceLayoutDisplay" },
+        };
+
+        // Option buttons whose m_CallBack the scene wires to a handler of the screen holding them (owner class.field -> handler).
+        static readonly Dictionary<string, string> g_OptionCallbacks = new Dictionary<string, string>
+        {
+            { "LoanScreen.m_LoanAmountButtons", "RefreshCurrentTotalsAndEndPoint" },
+            { "LoanScreen.m_PaymentPeriodButtons", "RefreshCurrentTotalsAndEndPoint" },
+            { "FighterDetailsScreen.m_Tabs", "TabClicked" },
+            { "CrossTrainingOptionsScreen.m_TripleOptionsContainer", "RefreshCostOption" },
+            { "LeagueRankings.m_WeightClassOptions", "SelectWeightClass" },
+            { "GamePlanScreen.m_Tabs", "RefreshTabSelection" },
+            { "GamePlanScreen.m_Buttons", "RefreshSelectedButtons" },
+            { "GamePlanScreen.m_FightLocationButtons", "RefreshFightLocationDescription" },
+            { "GamePlanScreen.m_PreferredTechniqueButtons", "ShowTechniquesList" },
+            { "GamePlanScreen.m_TechniqueTypesControl", "RefreshActiveTechniques" },
+            { "RoundScreen.m_IntensityOptions", "ChangeIntensity" },
+            { "RoundScreen.m_PlaySpeedTabs", "UpdatePlaySpeed" },
         };
 
         // Arrays the code indexes by position: the length the scene gives them (other empty arrays stay empty, as Unity loads them).
@@ -252,6 +272,11 @@ namespace Host
             {
                 WireScene(root.gameObject);
             }
+            SetTutorialData();
+            WireOverlayButtons();
+            WireEventButtons();
+            LayOutFightScreens();
+            SetFemalePortraitData();
             HideModals();
 
             EngineLoop.EndScene();
@@ -377,7 +402,12 @@ namespace Host
             {
                 if (value == null)
                 {
-                    f.SetValue(target, Activator.CreateInstance(ft));
+                    value = Activator.CreateInstance(ft);
+                    f.SetValue(target, value);
+                }
+                if (target is FinanceLayoutDisplay && ((IList)value).Count == 0)
+                {
+                    AddFinanceRows((IList)value, ft.GetGenericArguments()[0], holder);
                 }
             }
             else if (ft == typeof(string))
@@ -411,6 +441,25 @@ namespace Host
             }
         }
 
+        // The finance sheet's optional outgoings and income sources: one row (an object with its cost text) per reason.
+        static void AddFinanceRows(IList rows, Type rowType, GameObject holder)
+        {
+            FieldInfo reason = Array.Find(rowType.GetFields(), f => f.FieldType.IsEnum);
+            foreach (object value in Enum.GetValues(reason.FieldType))
+            {
+                if ((int)value == 0)
+                {
+                    continue;
+                }
+                object row = Activator.CreateInstance(rowType);
+                GameObject line = NewChild(holder, value.ToString());
+                reason.SetValue(row, value);
+                rowType.GetField("m_Object").SetValue(row, line);
+                rowType.GetField("m_CostText").SetValue(row, NewChild(line, "Cost").AddComponent<TextMeshProUGUI>());
+                rows.Add(row);
+            }
+        }
+
         static bool IsPlainSerializable(Type t)
         {
             return t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t != typeof(string)
@@ -424,7 +473,7 @@ namespace Host
 
             if (type == typeof(GameObject))
             {
-                if (fieldName.Contains("Prefab"))
+                if (fieldName.Contains("Prefab") || g_PrefabEntries.ContainsKey(owner.GetType().Name + "." + fieldName))
                 {
                     return MakePrefab(owner.GetType().Name, fieldName);
                 }
@@ -585,7 +634,14 @@ namespace Host
             Type entryType = entryName != null ? GameType(entryName) : null;
             if (entryType != null)
             {
-                Fill(prefab.AddComponent(entryType), prefab, 1);
+                Component entry = prefab.AddComponent(entryType);
+                Fill(entry, prefab, 1);
+                // A reputation slider's bar spans the values it is given (0 .. m_MaxValue), as the prefab's slider is set up
+                ReputationSlider reputation = entry as ReputationSlider;
+                if (reputation != null)
+                {
+                    reputation.MaxValue = reputation.m_MaxValue;
+                }
             }
             return prefab;
         }
@@ -619,6 +675,18 @@ namespace Host
                         }
                     }
                 }
+                foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    string handler;
+                    TripleButtonOptionsContainer container = f.GetValue(mb) as TripleButtonOptionsContainer;
+                    if (container != null && g_OptionCallbacks.TryGetValue(mb.GetType().Name + "." + f.Name, out handler))
+                    {
+                        // A handler taking an int is given the option picked (GamePlanScreen.ShowTechniquesList)
+                        MethodInfo method = mb.GetType().GetMethod(handler, Type.EmptyTypes) ?? mb.GetType().GetMethod(handler, new[] { typeof(int) });
+                        MonoBehaviour screen = mb;
+                        container.m_CallBack.AddListener(() => method.Invoke(screen, method.GetParameters().Length == 0 ? null : new object[] { container.m_CurrentSelected }));
+                    }
+                }
                 TripleButtonOptionsContainer options = mb as TripleButtonOptionsContainer;
                 if (options != null)
                 {
@@ -641,6 +709,179 @@ namespace Host
                     options.m_ButtonText[i].transform.SetParent(go.transform, false);
                 }
             }
+        }
+
+        // The tutorial's scene data: a pop-up (term Tutorial/<Stage>) and a header (Tutorial/Header_<Stage>) for every stage,
+        // the pointer where the code sets its target, and the help text tag of each screen (ScreenHelp/<ScreenClass>).
+        static readonly KeyValuePair<TutorialStage, EScreen>[] g_StagePointers =
+        {
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.Start, EScreen.MAIN),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.Recruit_Screen, EScreen.PROSPECT_LIST),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.Travel, EScreen.FIGHT_OFFERS),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.HireCoach_Main, EScreen.MAIN),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.CoachList, EScreen.AVAILABLE_COACHES_LIST),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.RecruitSecondFighter_Main, EScreen.MAIN),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.RecruitSecondFighter_LeagueOffersScreen, EScreen.LEAGUE_CONTRACT),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.RecruitSecondFighter_Travel, EScreen.FIGHT_OFFERS),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.SponsorFighter_Main, EScreen.MAIN),
+            new KeyValuePair<TutorialStage, EScreen>(TutorialStage.SponsorFighter_Sponsors, EScreen.SPONSORS),
+        };
+
+        static void SetTutorialData()
+        {
+            TutorialManager tutorial = SceneObject<TutorialManager>();
+            List<TutorialManager.StageTextTags> modals = new List<TutorialManager.StageTextTags>();
+            List<TutorialManager.StageHeaderTag> headers = new List<TutorialManager.StageHeaderTag>();
+            for (TutorialStage stage = TutorialStage.Intro; stage < TutorialStage.FINISHED; ++stage)
+            {
+                modals.Add(new TutorialManager.StageTextTags { m_MinStage = stage, m_ModalTag = stage.ToString() });
+                headers.Add(new TutorialManager.StageHeaderTag { m_Stage = stage, m_TitleTag = "HeaderTitle", m_Tag = "Header_" + stage });
+            }
+            tutorial.m_StageModalInfo = modals.ToArray();
+            tutorial.m_StageHeaders = headers.ToArray();
+
+            List<TutorialManager.StagePointer> pointers = new List<TutorialManager.StagePointer>();
+            foreach (KeyValuePair<TutorialStage, EScreen> pair in g_StagePointers)
+            {
+                pointers.Add(new TutorialManager.StagePointer { m_Pointer = TutorialPointer.Down, m_Stage = pair.Key, m_ScreenValidOn = pair.Value });
+            }
+            tutorial.m_StagePointers = pointers.ToArray();
+
+            // One arrow per TutorialPointer direction, hidden until the tutorial points with it
+            TutorialPointerControl pointerControl = SceneObject<TutorialPointerControl>();
+            pointerControl.m_Pointers = new TutorialPointerControl.PointerInfo[Enum.GetValues(typeof(TutorialPointer)).Length];
+            for (int i = 0; i < pointerControl.m_Pointers.Length; ++i)
+            {
+                GameObject arrow = NewChild(pointerControl.transform.GetChild(0).gameObject, "Pointer" + (TutorialPointer)i);
+                arrow.SetActive(false);
+                pointerControl.m_Pointers[i] = new TutorialPointerControl.PointerInfo { m_Object = arrow, m_Transform = (RectTransform)arrow.transform };
+            }
+
+            foreach (KeyValuePair<Type, Component> pair in g_SceneObjects)
+            {
+                ScreenBaseComponent screen = pair.Value as ScreenBaseComponent;
+                if (screen != null)
+                {
+                    screen.m_HelpTextTag = pair.Key.Name;
+                }
+            }
+            // The credits' two entries (terms Credits/Name<N>, Credits/Twitter<N>)
+            CreditsScreen credits = SceneObject<CreditsScreen>();
+            for (int i = 0; i < credits.m_Credits.Length; ++i)
+            {
+                credits.m_Credits[i].m_Name = "Credits/Name" + (i + 1);
+                credits.m_Credits[i].m_Twitter = "Credits/Twitter" + (i + 1);
+            }
+            GamePlanScreen gamePlan = SceneObject<GamePlanScreen>();
+            gamePlan.m_HelpText = new[] { "GamePlanScreen_Intensity", "GamePlanScreen_Style", "GamePlanScreen_Techniques" };
+        }
+
+        // The buttons over every screen: help ("i"), share, and the tutorial header's "+" that shows the stage's message again.
+        static void WireOverlayButtons()
+        {
+            HelpButtonControl help = SceneObject<HelpButtonControl>();
+            help.m_Button.name = "HelpButton";
+            help.m_Button.AddComponent<Button>().onClick.AddListener(() => Singleton<ScreenFlowManager>.Instance.ShowHelp());
+
+            ScreenshotButtonVisibility share = SceneObject<ScreenshotButtonVisibility>();
+            TakeAndShareScreenShotsBase shots = SceneObject<TakeAndShareScreenShotsAndroid>();
+            NewChild(share.transform.GetChild(0).gameObject, "ShareButton").AddComponent<Button>().onClick.AddListener(shots.RequestScreenShot);
+
+            // The rating window: its store address, message and three answers
+            RatingModal rating = SceneObject<RatingModal>();
+            rating.m_GoogleAppAddress = "https://play.google.com/store/apps/details?id=com.quarerex.mmamanager";
+            GameObject ratingPanel = rating.transform.GetChild(0).gameObject;
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(ratingPanel, "Message").AddComponent<TextMeshProUGUI>(), "RatingModalMessage");
+            LabelledButton(ratingPanel, "RatingModalRateNow", rating.RateNow);
+            LabelledButton(ratingPanel, "RatingModalLater", rating.RateLater);
+            LabelledButton(ratingPanel, "RatingModalNever", rating.RateNever);
+
+            // The update notes: their text, page buttons and close
+            UpdateNotesModal notes = SceneObject<UpdateNotesModal>();
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(notes.m_UpdateText, "UpdateNotesText");
+            notes.m_PreviousPageButton.AddComponent<Button>().onClick.AddListener(notes.PrevPage);
+            notes.m_NextPageButton.AddComponent<Button>().onClick.AddListener(notes.NextPage);
+            LabelledButton(notes.transform.GetChild(0).gameObject, "Confirm", notes.Hide);
+
+            // The header is saved hidden; TutorialHeader.Show activates it
+            TutorialHeader header = SceneObject<TutorialHeader>();
+            header.m_Holder.SetActive(false);
+            Button plus = header.m_PlusButton.GetComponent<Button>() ?? header.m_PlusButton.AddComponent<Button>();
+            plus.onClick.AddListener(header.ShowInfoModal);
+        }
+
+        // The feed's one button, labelled by m_ButtonText ("Next" / "Confirm"), closes it; each dilemma option button picks its option.
+        static void WireEventButtons()
+        {
+            TweetWindow tweets = SceneObject<TweetWindow>();
+            GameObject button = NewChild(tweets.m_ButtonText.transform.parent.gameObject, "FeedButton");
+            tweets.m_ButtonText.transform.SetParent(button.transform, false);
+            button.AddComponent<Button>().onClick.AddListener(tweets.HideModal);
+
+            DilemmaScreen dilemma = SceneObject<DilemmaScreen>();
+            for (int i = 0; i < dilemma.m_Buttons.Length; ++i)
+            {
+                DilemmaScreen.ButtonData option = dilemma.m_Buttons[i];
+                option.m_Label.transform.SetParent(option.m_Button.transform, false);
+                int index = i;
+                option.m_Button.AddComponent<Button>().onClick.AddListener(() => dilemma.SelectOption(index));
+            }
+        }
+
+        // The fight night screens as the scene holds them: one poster, the tale of the tape's stat bars (the three
+        // offence/defence pairs and fitness), the round screen's commentary lines and its 0..1 health and cardio bars,
+        // and the round event options' labels on their buttons.
+        static void LayOutFightScreens()
+        {
+            SceneObject<EventPosterScreen>().m_Posters.Add(MakePrefab("EventPosterScreen", "m_Posters"));
+
+            TaleOfTheTapeScreen tape = SceneObject<TaleOfTheTapeScreen>();
+            GameObject panel = tape.transform.GetChild(0).gameObject;
+            EFighterStats[] offence = { EFighterStats.StrikingOffensive, EFighterStats.WrestlingOffensive, EFighterStats.GrapplingOffensive };
+            EFighterStats[] defence = { EFighterStats.StrikingDefensive, EFighterStats.WrestlingDefensive, EFighterStats.GrapplingDefensive };
+            for (int i = 0; i < offence.Length; ++i)
+            {
+                tape.m_DoubleStatBars.Add(new DoubleStatsHolder { m_OffStat = offence[i], m_DefStat = defence[i], m_Bar = StatBar(panel, offence[i].ToString()) });
+            }
+            tape.m_SingleStatBars.Add(new SingleStatsHolder { m_Stat = EFighterStats.Fitness, m_Bar = StatBar(panel, "Fitness") });
+
+            RoundScreen round = SceneObject<RoundScreen>();
+            foreach (GameObject line in round.m_CommentatorObjects)
+            {
+                Fill(line.AddComponent<InRoundLine>(), line, 1);
+            }
+            foreach (RoundScreen.FighterSetup fighter in round.m_FighterSetup)
+            {
+                fighter.m_Health.m_UseZeroToHundred = false;
+                fighter.m_Cardio.m_UseZeroToHundred = false;
+            }
+            foreach (RoundEventModal.ButtonData option in round.m_EventModal.m_Buttons)
+            {
+                option.m_Label.transform.SetParent(option.m_Button.transform, false);
+            }
+        }
+
+        static StatComparisonSlider StatBar(GameObject parent, string name)
+        {
+            StatComparisonSlider bar = NewChild(parent, name).AddComponent<StatComparisonSlider>();
+            Fill(bar, bar.gameObject, 1);
+            return bar;
+        }
+
+        // The scene's own asset for female portraits, which always have hair (Portrait draws a female's hair unconditionally).
+        static void SetFemalePortraitData()
+        {
+            PortraitGeneration portraits = SceneObject<PortraitGeneration>();
+            PortraitDataScriptableObject female = Object.Instantiate(portraits.m_FemalePortraitData);
+            female.m_ChanceOfHair = 1f;
+            portraits.m_FemalePortraitData = female;
+        }
+
+        static void LabelledButton(GameObject parent, string term, UnityEngine.Events.UnityAction action)
+        {
+            GameObject go = NewChild(parent, term);
+            go.AddComponent<Button>().onClick.AddListener(action);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(go, "Label").AddComponent<TextMeshProUGUI>(), term);
         }
 
         // The footer's labels sit on its buttons.
@@ -728,6 +969,7 @@ namespace Host
         {
             List<string> hidden = new List<string>(g_Modals);
             hidden.Add("SharedScrollListManager");
+            hidden.Remove("ObjectiveCompleteModal");
             foreach (string name in hidden)
             {
                 Type type = GameType(name);

@@ -130,6 +130,16 @@ namespace Host
                 Section("header", header.gameObject);
             }
 
+            // The buttons over every screen (help, share) and the tutorial's pointer
+            foreach (MonoBehaviour overlay in new MonoBehaviour[] { Object.FindObjectOfType<HelpButtonControl>(), Object.FindObjectOfType<ScreenshotButtonVisibility>() })
+            {
+                if (overlay != null && IsVisible(overlay.gameObject) && HasContent(overlay.gameObject))
+                {
+                    Section("overlay " + overlay.GetType().Name, overlay.gameObject);
+                }
+            }
+            AddPointers(Object.FindObjectOfType<TutorialPointerControl>());
+
             FooterButtonsControl footer = Object.FindObjectOfType<FooterButtonsControl>();
             if (footer != null && IsVisible(footer.gameObject) && HasContent(footer.gameObject))
             {
@@ -140,6 +150,25 @@ namespace Host
             {
                 List<string> names = m_Handlers.ConvertAll(h => h.Signature);
                 m_Text.AppendLine("handlers (call NAME [ARG]): " + string.Join(", ", names));
+            }
+        }
+
+        // Each arrow the tutorial shows, with what it points at.
+        void AddPointers(TutorialPointerControl control)
+        {
+            if (control == null)
+            {
+                return;
+            }
+            FieldInfo current = typeof(TutorialPointerControl).GetField("m_CurPointers", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (TutorialPointerControl.ActivePointer pointer in (List<TutorialPointerControl.ActivePointer>)current.GetValue(control))
+            {
+                if (pointer.m_Pointer != null && pointer.m_Pointer.enabled && pointer.m_RectTarget != null)
+                {
+                    Button button = pointer.m_RectTarget.GetComponent<Button>();
+                    string target = button != null ? Label(button) : pointer.m_RectTarget.name;
+                    m_Text.AppendLine("== tutorial pointer " + pointer.m_Dir + " at " + target);
+                }
             }
         }
 
@@ -198,6 +227,11 @@ namespace Host
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
             {
                 texts.Add(Flat(text.text));
+            }
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null)
+            {
+                texts.Add("[" + slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + " of " + slider.maxValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]");
             }
             for (int i = 0; i < go.transform.childCount; ++i)
             {

@@ -39,7 +39,9 @@ namespace I2.Loc
         {
             if (ui != null)
             {
-                ui.text = alreadyTranslated ? (termOrText ?? string.Empty) : GetTranslationWithDefault(termOrText, gender);
+                // Callers pass term keys as well as finished text with alreadyTranslated set, so a known term is
+                // always translated and any other text shows as it is
+                ui.text = GetTranslationWithDefault(termOrText, gender);
             }
         }
 
@@ -168,9 +170,8 @@ namespace I2.Loc
             return GetTranslationWithDefault((shortForm ? "MonthsShort/" : "Months/") + month);
         }
 
-        public static string GetHeightInFeetAndInches(int heightCm)
+        public static string GetHeightInFeetAndInches(int totalInches)
         {
-            int totalInches = Mathf.RoundToInt(heightCm / 2.54f);
             return GetTermTranslationWithUntranslatedParameters("FeetAndInchesFormat", new List<string> { (totalInches / 12).ToString(), (totalInches % 12).ToString() });
         }
 

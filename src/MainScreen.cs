@@ -27,16 +27,18 @@ public class MainScreen : ScreenBaseComponent
 	{
 		base.Show(screenReplacing);
 
-		Refresh();
-
 		// Stages that only show their message on the hub
 		if (TutorialManager.Stage == TutorialStage.Intro ||
 			TutorialManager.Stage == TutorialStage.IncomeWillComeInNextFew_Part1 ||
 			TutorialManager.Stage == TutorialStage.CoachSpecials_Details ||
-			TutorialManager.Stage == TutorialStage.Complete)
+			TutorialManager.Stage == TutorialStage.Complete ||
+			TutorialManager.Stage == TutorialStage.SponsorFighter_FindSponsors)
 		{
 			TutorialManager.Advance();
 		}
+
+		Refresh();
+		TutorialManager.Instance.ShowPointer();
 
 		SetButtonInteractable(m_InvestmentButton, TutorialManager.Stage >= TutorialStage.IncomeWillComeInNextFew_Part1);
 

@@ -128,6 +128,12 @@ public class PlayerDataRaw
 	{
 		m_Loan = new Loan( loan_amount, monthly_payment );
 		m_BankBalance += loan_amount;
+
+		// The game over screen's loan: back above the bankruptcy limit, the gym carries on
+		if( m_BankBalance >= BalanceDatabase.GetMiscBalanceInt( -14777480, -10000 ) )
+		{
+			m_GameOver = false;
+		}
 	}
 
 	// Months left until the bank balance is checked against the bankruptcy limit at the end of December

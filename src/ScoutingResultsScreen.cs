@@ -42,6 +42,11 @@ public class ScoutingResultsScreen : ScreenBaseComponent
         base.Hide(screenReplacingThis);
 
         SharedScrollListManager.Hide(true);
+
+        if (TutorialManager.Stage == TutorialStage.RecruitSecondFighter_Results)
+        {
+            TutorialManager.Advance();
+        }
     }
 
     public void BackToProspects()

@@ -25,10 +25,11 @@ public class HubScreensTests
 		SceneBuilder.BuildMainScene();
 		SceneBuilder.RunFrames(2);
 
-		// A gym past the tutorial
+		// A gym started without the tutorial (so the screens' help texts do not pop up on first visits)
 		m_Start = Object.FindObjectOfType<PlayerStartScreen>();
 		m_Start.gameObject.SetActive(false);
 		TutorialManager.Stage = TutorialStage.FINISHED;
+		TutorialManager.IsIgnoringTutorial = true;
 		PlayerData.SetPlayerStartData("Iron Den", new WeightClassSet(), "NV");
 		PlayerData.SetLastUpdateNotesSeenToCurrent();
 		Singleton<ScreenFlowManager>.Instance.ShowScreen(EScreen.MAIN);
