@@ -18,12 +18,14 @@ public class ScreenFlowManager : Singleton<ScreenFlowManager>
     private ScreenBaseComponent m_CurrentScreenBase = null;
     private PlayerStartScreen   m_PlayerStartScreen = null;
     private ShortLivedBacking   m_ShortLivedBacking = null;
+    private bool                m_SceneStarted = false;
 
     protected ScreenFlowManager() { }
 
     void Start()
     {
         FindScreens();
+        m_SceneStarted = true;
 
         // PlayerStartScreen.OnEnable has already chosen between a new game and the saved one
         if (PlayerData.HasExistingGame() && !PlayerData.Instance.m_NewGameEveryRun)
@@ -91,6 +93,14 @@ public class ScreenFlowManager : Singleton<ScreenFlowManager>
 
     public void ShowScreen(EScreen screen)
     {
+        // Before the scene has started (PlayerStartScreen.OnEnable continuing a save), only note the screen:
+        // the save is not loaded yet, and Start shows it once it is
+        if (!m_SceneStarted)
+        {
+            m_CurrentScreen = screen;
+            return;
+        }
+
         ScreenBaseComponent newScreen = FindScreenBaseForScreen(screen);
         ScreenBaseComponent oldScreen = m_CurrentScreenBase;
         EScreen oldScreenType = m_CurrentScreen;
