@@ -173,6 +173,10 @@ namespace Host
             { "GamePlanScreen.m_TechniqueTypesControl", "RefreshActiveTechniques" },
             { "RoundScreen.m_IntensityOptions", "ChangeIntensity" },
             { "RoundScreen.m_PlaySpeedTabs", "UpdatePlaySpeed" },
+            { "ScoutingSpendScreen.m_Buttons", "RefreshTextFromButtons" },
+            { "TravelScreen.m_Options", "RefreshCostings" },
+            { "InjuryScreen.m_TreatmentOptions", "UpdateReducedTime" },
+            { "InjuryScreen.m_TreatmentOptionsTwoOnly", "UpdateReducedTime" },
         };
 
         // Arrays the code indexes by position: the length the scene gives them (other empty arrays stay empty, as Unity loads them).
@@ -276,6 +280,7 @@ namespace Host
             WireOverlayButtons();
             WireEventButtons();
             LayOutFightScreens();
+            WireSliders();
             SetFemalePortraitData();
             HideModals();
 
@@ -678,13 +683,18 @@ namespace Host
                 foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     string handler;
-                    TripleButtonOptionsContainer container = f.GetValue(mb) as TripleButtonOptionsContainer;
-                    if (container != null && g_OptionCallbacks.TryGetValue(mb.GetType().Name + "." + f.Name, out handler))
+                    // One container or an array of them (TravelScreen.m_Options)
+                    TripleButtonOptionsContainer[] containers = f.GetValue(mb) as TripleButtonOptionsContainer[]
+                        ?? new[] { f.GetValue(mb) as TripleButtonOptionsContainer };
+                    foreach (TripleButtonOptionsContainer container in containers)
                     {
-                        // A handler taking an int is given the option picked (GamePlanScreen.ShowTechniquesList)
-                        MethodInfo method = mb.GetType().GetMethod(handler, Type.EmptyTypes) ?? mb.GetType().GetMethod(handler, new[] { typeof(int) });
-                        MonoBehaviour screen = mb;
-                        container.m_CallBack.AddListener(() => method.Invoke(screen, method.GetParameters().Length == 0 ? null : new object[] { container.m_CurrentSelected }));
+                        if (container != null && g_OptionCallbacks.TryGetValue(mb.GetType().Name + "." + f.Name, out handler))
+                        {
+                            // A handler taking an int is given the option picked (GamePlanScreen.ShowTechniquesList)
+                            MethodInfo method = mb.GetType().GetMethod(handler, Type.EmptyTypes) ?? mb.GetType().GetMethod(handler, new[] { typeof(int) });
+                            MonoBehaviour screen = mb;
+                            container.m_CallBack.AddListener(() => method.Invoke(screen, method.GetParameters().Length == 0 ? null : new object[] { container.m_CurrentSelected }));
+                        }
                     }
                 }
                 TripleButtonOptionsContainer options = mb as TripleButtonOptionsContainer;
@@ -858,6 +868,26 @@ namespace Host
             foreach (RoundEventModal.ButtonData option in round.m_EventModal.m_Buttons)
             {
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
+            }
+        }
+
+        // Sliders whose onValueChanged the scene wires to a handler of the screen holding them (a float handler gets the value).
+        static readonly KeyValuePair<Type, string>[] g_SliderCallbacks =
+        {
+            new KeyValuePair<Type, string>(typeof(FighterSalaryNegotiationScreen), "m_Slider:UpdateFromSliderChange"),
+            new KeyValuePair<Type, string>(typeof(LeagueContractOfferScreen), "m_FightsSlider:FightSliderMoved"),
+            new KeyValuePair<Type, string>(typeof(LeagueContractOfferScreen), "m_MoneySlider:MoneySliderMoved"),
+        };
+
+        static void WireSliders()
+        {
+            foreach (KeyValuePair<Type, string> pair in g_SliderCallbacks)
+            {
+                string[] names = pair.Value.Split(':');
+                Component screen = g_SceneObjects[pair.Key];
+                Slider slider = (Slider)pair.Key.GetField(names[0]).GetValue(screen);
+                MethodInfo method = pair.Key.GetMethod(names[1]);
+                slider.onValueChanged.AddListener(value => method.Invoke(screen, method.GetParameters().Length == 0 ? null : new object[] { value }));
             }
         }
 

@@ -326,6 +326,7 @@ public class Issue10MoneyMonthTests
 		entry.GetComponent<Button>().Press();
 		SceneBuilder.RunFor(0.5f);
 		Press("RecruitFighterButtonTitle");
+		Object.FindObjectOfType<FighterSalaryNegotiationScreen>().m_Slider.value = 1;	// the lowest share, which every prospect accepts
 		Press("ContractScreenOfferButton");
 		PlayerFighterInfo fighter = PlayerData.Fighters[0];
 

@@ -365,6 +365,7 @@ public class Issue10TutorialOptionsTests
 		CloseMessages();
 		Press("RecruitFighterButtonTitle");
 		CloseMessages();
+		Object.FindObjectOfType<FighterSalaryNegotiationScreen>().m_Slider.value = 1;	// the lowest share, which every prospect accepts
 		Press("ContractScreenOfferButton");
 		ClosePopUps();
 		PressListEntry();
@@ -439,6 +440,7 @@ public class Issue10TutorialOptionsTests
 		ClosePopUps();
 		Press("RecruitFighterButtonTitle");
 		ClosePopUps();
+		Object.FindObjectOfType<FighterSalaryNegotiationScreen>().m_Slider.value = 1;	// the lowest share, which every prospect accepts
 		Press("ContractScreenOfferButton");
 		ClosePopUps();
 		Assert.Equal(TutorialStage.RecruitSecondFighter_LeagueOffersScreen, TutorialManager.Stage);
