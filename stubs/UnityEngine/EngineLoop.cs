@@ -133,6 +133,7 @@ namespace UnityEngine
             Soomla.Store.StoreEvents.ResetState();
             AUP.SharePlugin.ResetState();
             AUP.UtilsPlugin.ResetState();
+            Random.InitState(0);    // a reset world starts from the same random state, so a run can be repeated
         }
 
         // Calls OnApplicationPause(bool) on every active script, as Unity does when the app loses or gains focus.

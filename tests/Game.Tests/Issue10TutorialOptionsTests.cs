@@ -394,6 +394,7 @@ public class Issue10TutorialOptionsTests
 		ClosePopUps();
 		Assert.Equal(TutorialStage.GamePlan, TutorialManager.Stage);
 		Press("FightButtonTitle");
+		UnityEngine.Random.InitState(10);	// the fight seeds itself from the clock: reseeded so what follows is the same each run
 		ClosePopUps();
 		WatchFight();
 		Assert.Equal(TutorialStage.HireCoach_Main, TutorialManager.Stage);
@@ -401,7 +402,8 @@ public class Issue10TutorialOptionsTests
 
 		// First coach
 		Assert.Equal(EScreen.MAIN, Flow.m_CurrentScreen);
-		Press("(EmptySlot)");
+		SceneView.Capture().m_Buttons.Find(b => SceneView.Label(b) == "(EmptySlot)" && b.GetComponentInParent<CoachesHorizontalList>() != null).Press();
+		Run();
 		ClosePopUps();
 		Assert.Equal(TutorialStage.CoachList, TutorialManager.Stage);
 		PressListEntry();

@@ -243,6 +243,7 @@ public class Issue8JobsTests
 		}
 		Press("GamePlanScreenButton");
 		Press("FightButtonTitle");
+		Random.InitState(8);
 		PlayRounds(round, null);
 		Press("RoundScreenEndFightSeparator");
 		Assert.Equal(EScreen.FIGHT_POST_FIGHT, Current);
@@ -453,6 +454,7 @@ public class Issue8JobsTests
 		// A failed drug test after the fight: keeping the fighter costs gym reputation
 		Press("GamePlanScreenButton");
 		Press("FightButtonTitle");
+		Random.InitState(8);
 		PlayRounds(Screen<RoundScreen>(EScreen.FIGHT_IN_ROUND), null);
 		Press("RoundScreenEndFightSeparator");
 		PressFooter("Confirm");
