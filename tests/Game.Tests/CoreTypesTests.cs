@@ -6,10 +6,7 @@ public class CoreTypesTests
 	[Fact]
 	public void StringHashMatchesTheKeysInTheGameData()
 	{
-		Assert.Equal(794332299, NamedStrings.GetHashCode("Flyweight"));
-		Assert.Equal(1255376577, NamedStrings.GetHashCode("CoachHireStatBoost"));
-
-		// the enum orders must line up with the game's key tables
+		// the game's key tables hold the hashes of the enum names, in the enums' order
 		for (int i = 0; i < DataAccessHelper.WeightClassKeyNames.Length; ++i)
 		{
 			Assert.Equal(DataAccessHelper.WeightClassKeyNames[i], NamedStrings.GetHashCode(((WeightClassEnums)i).ToString()));

@@ -284,6 +284,13 @@ public class Issue10TutorialOptionsTests
 		PlayerData.Load();
 		Assert.True(PlayerData.MetricMeasurement);
 		Assert.True(PlayerData.EasyMode);
+
+		// A new game, once asked, clears the save and goes back to the new gym screen
+		options.NewGame();
+		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
+		Run();
+		Assert.False(PlayerData.HasExistingGame());
+		Assert.True(Object.FindObjectOfType<PlayerStartScreen>().gameObject.activeSelf);
 		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 
