@@ -55,12 +55,19 @@ namespace Host
         {
             foreach (Button b in m_Buttons)
             {
-                if (Label(b) == label)
+                if (HasLabel(b, label))
                 {
                     return b;
                 }
             }
             return null;
+        }
+
+        // Whether the button shows this label, or the English text of this term key.
+        public static bool HasLabel(Button button, string label)
+        {
+            string shown = Label(button);
+            return shown == label || shown == I2.Loc.LocalizationManager.GetTermTranslation(label);
         }
 
         public Handler FindHandler(string name)

@@ -81,7 +81,7 @@ public class Issue8JobsTests
 		Singleton<TweetWindow>.Instance.HideModal();
 		foreach (Button button in Object.FindObjectOfType<FooterButtonsControl>().GetComponentsInChildren<Button>())
 		{
-			if (SceneView.IsVisible(button.gameObject) && SceneView.Label(button) == label)
+			if (SceneView.IsVisible(button.gameObject) && SceneView.HasLabel(button, label))
 			{
 				button.Press();
 				SceneBuilder.RunFor(0.5f);
@@ -193,8 +193,8 @@ public class Issue8JobsTests
 		plan.m_FightLocationButtons.m_ButtonColourComponents[2].GetComponent<Button>().Press();
 		plan.m_PreferredTechniqueButtons.m_ButtonColourComponents[0].GetComponent<Button>().Press();
 		PressEntry<GamePlanListEntry>(0);
-		Assert.Equal("GamePlanIntensityHigh", plan.m_CurrentIntensity.text);
-		Assert.NotEqual("GamePlanNone", plan.m_CurrentTechniqueOne.text);
+		Assert.Equal(I2.Loc.LocUtils.GetTranslationWithDefault("GamePlanIntensityHigh"), plan.m_CurrentIntensity.text);
+		Assert.NotEqual(I2.Loc.LocUtils.GetTranslationWithDefault("GamePlanNone"), plan.m_CurrentTechniqueOne.text);
 
 		// The rounds: commentary, health and cardio, then the result (the sim seeds itself from the clock: reseeded here)
 		SceneView.Capture().FindButton("FightButtonTitle").Press();
