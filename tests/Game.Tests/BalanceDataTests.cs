@@ -1,14 +1,11 @@
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class BalanceDataTests
 {
 	public BalanceDataTests()
 	{
-		EngineLoop.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "BalanceDataTests");
+		TestScene.Begin("BalanceDataTests");
 	}
 
 	[Fact]

@@ -11,8 +11,7 @@ public class GameStateTests : IDisposable
 
 	public GameStateTests()
 	{
-		m_Folder = Path.Combine(Path.GetTempPath(), "GameStateTests_" + Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = m_Folder;
+		m_Folder = TestScene.DataFolder("GameStateTests_" + Guid.NewGuid().ToString("N"));
 
 		PlayerData.ClearExistingGame();
 		TutorialManager.Stage = TutorialStage.FINISHED;

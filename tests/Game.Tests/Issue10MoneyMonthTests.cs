@@ -1,8 +1,8 @@
-using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Issue 10: money (J15), the month end (J17), dilemmas (J18), the social feed (J19) and objectives (J20), in the player's scene.
 public class Issue10MoneyMonthTests
@@ -12,69 +12,22 @@ public class Issue10MoneyMonthTests
 
 	public Issue10MoneyMonthTests()
 	{
-		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "Issue10MoneyMonthTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Application.persistentDataPath = dir;
-
-		SceneBuilder.BuildMainScene();
-		SceneBuilder.RunFrames(2);
+		Begin("Issue10MoneyMonthTests");
 
 		// A gym started without the tutorial, already warned that it has no coaches and shown the hub's nudges
-		m_Start = Object.FindObjectOfType<PlayerStartScreen>();
-		m_Start.gameObject.SetActive(false);
-		TutorialManager.IsIgnoringTutorial = true;
-		TutorialManager.Stage = TutorialStage.FINISHED;
+		m_Start = BuildGymScene(true);
 		TutorialManager.HasWarnedAboutCoaches = true;
 		TutorialManager.HasSeenDebtNudge = true;
 		TutorialManager.HasSeenEasyModeNudge = true;
-		PlayerData.SetPlayerStartData("Iron Den", new WeightClassSet(), "NV");
-		PlayerData.SetLastUpdateNotesSeenToCurrent();
-		Flow.ShowScreen(EScreen.MAIN);
-		SceneBuilder.RunFor(0.5f);
-		m_Main = (MainScreen)Flow.FindScreenBaseForScreen(EScreen.MAIN);
-		CloseModals();
-	}
-
-	static ScreenFlowManager Flow
-	{
-		get { return Singleton<ScreenFlowManager>.Instance; }
-	}
-
-	static EScreen Current
-	{
-		get { return Flow.m_CurrentScreen; }
-	}
-
-	static void CloseModals()
-	{
-		while (ModalWindow.Showing)
-		{
-			Singleton<ModalWindow>.Instance.m_RHSButton.Press();
-		}
-	}
-
-	static void Press(string label)
-	{
-		Button button = SceneView.Capture().FindButton(label);
-		Assert.True(button != null, "no button " + label + "\n" + View);
-		button.Press();
-		SceneBuilder.RunFor(0.5f);
-	}
-
-	static string View
-	{
-		get { return SceneView.Capture().ToString(); }
+		m_Main = OpenGym();
+		CloseModals(0f);
 	}
 
 	// Next Month on the hub, then the stack's Next buttons up to the month end menu (or the game over screen)
 	static void RunMonthFromHub()
 	{
 		Press("NextMonthTitle");
-		CloseModals();
+		CloseModals(0f);
 		Press("Next");
 		Press("Next");
 		if (Current == EScreen.END_GAME_WARNING)
@@ -96,7 +49,7 @@ public class Issue10MoneyMonthTests
 		int bank = PlayerData.BankBalance;
 		m_Main.ShowInvestment();
 		SceneBuilder.RunFor(0.5f);
-		InvestmentScreen investment = (InvestmentScreen)Flow.FindScreenBaseForScreen(EScreen.INVESTMENT_SCREEN);
+		InvestmentScreen investment = Screen<InvestmentScreen>(EScreen.INVESTMENT_SCREEN);
 
 		// The store answers unpaid: no cash arrives for a pack
 		investment.m_IAPButtons[3].m_Button.Press();
@@ -106,7 +59,7 @@ public class Issue10MoneyMonthTests
 		// $50,000 over one year at 10%: 12 payments of $4,583
 		investment.ShowLoanScreen();
 		SceneBuilder.RunFor(0.5f);
-		LoanScreen loan = (LoanScreen)Flow.FindScreenBaseForScreen(EScreen.LOAN);
+		LoanScreen loan = Screen<LoanScreen>(EScreen.LOAN);
 		loan.m_LoanAmountButtons.m_ButtonColourComponents[2].GetComponent<Button>().Press();
 		loan.m_PaymentPeriodButtons.m_ButtonColourComponents[0].GetComponent<Button>().Press();
 		Assert.Equal("$4,583", loan.m_MonthlyPayment.text);
@@ -155,7 +108,7 @@ public class Issue10MoneyMonthTests
 		Assert.Equal(EScreen.MONTH_END_MAIN_SCREEN, Current);
 
 		// The month end menu's sub-screens come back to it
-		MonthEndMainScreen monthEnd = (MonthEndMainScreen)Flow.FindScreenBaseForScreen(EScreen.MONTH_END_MAIN_SCREEN);
+		MonthEndMainScreen monthEnd = Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN);
 		monthEnd.ShowSimulatedFights();
 		SceneBuilder.RunFor(0.5f);
 		Assert.Equal(EScreen.SIMULATED_FIGHTS, Current);
@@ -187,7 +140,7 @@ public class Issue10MoneyMonthTests
 		Press("Next");
 		Assert.Equal(11, PlayerData.Month);
 		Assert.Equal(EScreen.END_GAME_WARNING, Current);
-		EndGameWarningScreen warning = (EndGameWarningScreen)Flow.FindScreenBaseForScreen(EScreen.END_GAME_WARNING);
+		EndGameWarningScreen warning = Screen<EndGameWarningScreen>(EScreen.END_GAME_WARNING);
 		Assert.Equal("2", warning.m_MonthsTilEnd.text);
 		Assert.Equal("-$10,000", warning.m_LosingAmount.text);
 		Press("Confirm");
@@ -241,11 +194,11 @@ public class Issue10MoneyMonthTests
 		Assert.True(PlayerData.GameOver);
 
 		// The game over screen's loan, through the investment screen: back to the hub, and the game goes on
-		((GameOverScreen)Flow.FindScreenBaseForScreen(EScreen.GAME_OVER)).ShowLoanScreen();
+		Screen<GameOverScreen>(EScreen.GAME_OVER).ShowLoanScreen();
 		SceneBuilder.RunFor(0.5f);
-		((InvestmentScreen)Flow.FindScreenBaseForScreen(EScreen.INVESTMENT_SCREEN)).ShowLoanScreen();
+		Screen<InvestmentScreen>(EScreen.INVESTMENT_SCREEN).ShowLoanScreen();
 		SceneBuilder.RunFor(0.5f);
-		LoanScreen loan = (LoanScreen)Flow.FindScreenBaseForScreen(EScreen.LOAN);
+		LoanScreen loan = Screen<LoanScreen>(EScreen.LOAN);
 		loan.m_LoanAmountButtons.m_ButtonColourComponents[2].GetComponent<Button>().Press();
 		Press("LoanScreenTakeLoanTitle");
 		Assert.Equal(EScreen.MAIN, Current);
@@ -270,7 +223,7 @@ public class Issue10MoneyMonthTests
 	{
 		Flow.ShowScreen(EScreen.MAIN);
 		SceneBuilder.RunFor(0.5f);
-		CloseModals();
+		CloseModals(0f);
 		Press("DilemmaButton");
 		Assert.Equal(EScreen.DILEMMA, Current);
 	}
@@ -283,7 +236,7 @@ public class Issue10MoneyMonthTests
 		int bank = PlayerData.BankBalance;
 
 		// The bribe: the data's $2,000 and the fighter's happiness set to 60%
-		DilemmaScreen screen = (DilemmaScreen)Flow.FindScreenBaseForScreen(EScreen.DILEMMA);
+		DilemmaScreen screen = Screen<DilemmaScreen>(EScreen.DILEMMA);
 		screen.m_Buttons[1].m_Button.GetComponent<Button>().Press();
 		SceneBuilder.RunFor(0.5f);
 
@@ -299,7 +252,7 @@ public class Issue10MoneyMonthTests
 	{
 		PlayerFighterInfo fighter = UnhappyFighterDilemma();
 		ShowDilemmaFromHub();
-		DilemmaScreen screen = (DilemmaScreen)Flow.FindScreenBaseForScreen(EScreen.DILEMMA);
+		DilemmaScreen screen = Screen<DilemmaScreen>(EScreen.DILEMMA);
 
 		// Negotiate: the contract screen for the fighter, the dilemma cleared
 		screen.SelectOption(0);
@@ -333,7 +286,7 @@ public class Issue10MoneyMonthTests
 		// Then release him from his details
 		Flow.ShowFighterDetailsScreen(fighter);
 		SceneBuilder.RunFor(0.5f);
-		((FighterDetailsScreen)Flow.FindScreenBaseForScreen(EScreen.FIGHTER_DETAILS)).ReleaseFighterQuery();
+		Screen<FighterDetailsScreen>(EScreen.FIGHTER_DETAILS).ReleaseFighterQuery();
 		Press("Yes");
 
 		TweetWindow feed = Singleton<TweetWindow>.Instance;
@@ -355,7 +308,7 @@ public class Issue10MoneyMonthTests
 		int bank = PlayerData.BankBalance;
 		m_Main.ShowGym();
 		SceneBuilder.RunFor(0.5f);
-		((GymScreen)Flow.FindScreenBaseForScreen(EScreen.GYM)).ShowUpgradeScreen();
+		Screen<GymScreen>(EScreen.GYM).ShowUpgradeScreen();
 		SceneBuilder.RunFor(0.5f);
 		Press("GymScreenUpgradeButton");
 		Press("Yes");
@@ -370,7 +323,7 @@ public class Issue10MoneyMonthTests
 		modal.HideModal();
 		m_Main.ShowObjectives();
 		SceneBuilder.RunFor(0.5f);
-		ObjectivesScreen objectives = (ObjectivesScreen)Flow.FindScreenBaseForScreen(EScreen.OBJECTIVES);
+		ObjectivesScreen objectives = Screen<ObjectivesScreen>(EScreen.OBJECTIVES);
 		Assert.DoesNotContain("Upgrade your gym to level 2.", View);
 		objectives.ShowCompleted();
 		Assert.Contains("Upgrade your gym to level 2.", View);

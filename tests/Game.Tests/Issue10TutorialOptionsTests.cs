@@ -4,6 +4,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Issue 10, J21 and J23-J26: rankings, reputation and events; the tutorial and help; options and credits; screenshot and
 // share; the rating window and update notes. Each runs in the player's scene through the game's own screens and handlers.
@@ -11,66 +12,7 @@ public class Issue10TutorialOptionsTests
 {
 	public Issue10TutorialOptionsTests()
 	{
-		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "Issue10TutorialOptionsTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Application.persistentDataPath = dir;
-		UnityEngine.Random.InitState(10);
-	}
-
-	static ScreenFlowManager Flow
-	{
-		get { return Singleton<ScreenFlowManager>.Instance; }
-	}
-
-	static void Run()
-	{
-		SceneBuilder.RunFor(0.5f);
-	}
-
-	static void CloseMessages()
-	{
-		while (ModalWindow.Showing)
-		{
-			Singleton<ModalWindow>.Instance.m_RHSButton.Press();
-			Run();
-		}
-	}
-
-	// Closes the pop-ups: messages, and the tweet feed
-	static void ClosePopUps()
-	{
-		CloseMessages();
-		TweetWindow tweets = Singleton<TweetWindow>.Instance;
-		while (tweets.m_ModalPanelCanvas.enabled)
-		{
-			tweets.HideModal();
-			Run();
-			CloseMessages();
-		}
-	}
-
-	// Presses the visible button with this label, as the player's "click N" does.
-	static void Press(string label)
-	{
-		SceneView view = SceneView.Capture();
-		Button button = view.FindButton(label);
-		Assert.True(button != null, "no button " + label + " in:\n" + view);
-		button.Press();
-		Run();
-	}
-
-	// Presses the first entry of the shared list, as the player's "click N" on it does.
-	static void PressListEntry()
-	{
-		SceneView view = SceneView.Capture();
-		Button button = view.m_Buttons.Find(b => b.transform.IsChildOf(SharedScrollListManager.ContentHolder.transform));
-		Assert.True(button != null, "no list entry in:\n" + view);
-		button.Press();
-		Run();
+		Begin("Issue10TutorialOptionsTests", 10);
 	}
 
 	// Lets the fight run, answering the round screen's pop-ups with their first button, until the fight is over.
@@ -88,7 +30,7 @@ public class Issue10TutorialOptionsTests
 			{
 				answer.Press();
 			}
-			CloseMessages();
+			CloseModals();
 		}
 		Run();
 		ClosePopUps();
@@ -130,8 +72,7 @@ public class Issue10TutorialOptionsTests
 	// A new gym from the start screen, as the player makes one: name, Next, Yes.
 	static void NewGym()
 	{
-		SceneBuilder.StartGame();
-		SceneBuilder.RunFor(2f);
+		StartGame();
 		Object.FindObjectOfType<PlayerStartScreen>().m_GymNameField.Type("Iron Gym");
 		Press("Next");
 		Press("Yes");
@@ -143,37 +84,13 @@ public class Issue10TutorialOptionsTests
 		get { return Singleton<TutorialHeader>.Instance.m_Text.text; }
 	}
 
-	// A gym started without the tutorial, on the hub with its pop-ups closed.
-	static MainScreen StartedGym(bool seenUpdateNotes = true)
-	{
-		SceneBuilder.BuildMainScene();
-		SceneBuilder.RunFrames(2);
-		Object.FindObjectOfType<PlayerStartScreen>().gameObject.SetActive(false);
-		TutorialManager.IsIgnoringTutorial = true;
-		TutorialManager.Stage = TutorialStage.FINISHED;
-		PlayerData.SetPlayerStartData("Iron Den", new WeightClassSet(), "NV");
-		if (seenUpdateNotes)
-		{
-			PlayerData.SetLastUpdateNotesSeenToCurrent();
-		}
-		Flow.ShowScreen(EScreen.MAIN);
-		Run();
-		CloseMessages();
-		return (MainScreen)Flow.FindScreenBaseForScreen(EScreen.MAIN);
-	}
-
-	static string View
-	{
-		get { return SceneView.Capture().ToString(); }
-	}
-
 	[Fact]
 	public void RankingsByLeagueAndWeightClassAndTheReputations()
 	{
 		MainScreen main = StartedGym();
 		main.ShowRankings();
 		Run();
-		LeagueRankings rankings = (LeagueRankings)Flow.FindScreenBaseForScreen(EScreen.LEAGUE_RANKINGS);
+		LeagueRankings rankings = Screen<LeagueRankings>(EScreen.LEAGUE_RANKINGS);
 		string first = View;
 		Assert.Contains("Champion", first);
 
@@ -191,7 +108,7 @@ public class Issue10TutorialOptionsTests
 		main.ShowReputation();
 		Run();
 		Assert.Contains("[" + Mathf.RoundToInt(PlayerData.GetGymReputation() * 100f) + " of 100]", View);
-		((ReputationScreen)Flow.FindScreenBaseForScreen(EScreen.REPUTATION)).ShowLeagues();
+		Screen<ReputationScreen>(EScreen.REPUTATION).ShowLeagues();
 		Run();
 		int leagues = BalanceDatabase.FightLeagues.Leagues.Count - 1;
 		Assert.Equal(leagues, SharedScrollListManager.ContentHolder.GetComponentsInChildren<ReputationSlider>().Length);
@@ -225,10 +142,10 @@ public class Issue10TutorialOptionsTests
 		{
 			Press("Next");
 		}
-		((MonthEndMainScreen)Flow.FindScreenBaseForScreen(EScreen.MONTH_END_MAIN_SCREEN)).ShowSimulatedFights();
+		Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN).ShowSimulatedFights();
 		Run();
 		Assert.Equal(EScreen.SIMULATED_FIGHTS, Flow.m_CurrentScreen);
-		((SimulatedFightsScreen)Flow.FindScreenBaseForScreen(EScreen.SIMULATED_FIGHTS)).AdvanceLeague();
+		Screen<SimulatedFightsScreen>(EScreen.SIMULATED_FIGHTS).AdvanceLeague();
 		Run();
 		Assert.NotEmpty(Object.FindObjectsOfType<SimulatedFightEntry>());
 		Assert.Empty(EngineLoop.LoggedExceptions);
@@ -242,18 +159,18 @@ public class Issue10TutorialOptionsTests
 		Run();
 		Assert.False(ModalWindow.Showing);
 		Press("(HelpButton)");
-		Assert.Equal("ScreenHelp/LeagueRankings".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
-		CloseMessages();
+		Assert.Equal("ScreenHelp/LeagueRankings".GetTranslationWithDefault(), ModalText);
+		CloseModals();
 		Press("Back");
 
 		// After a tutorial played through, a screen's help pops up on its first visit only
 		TutorialManager.IsIgnoringTutorial = false;
 		main.ShowObjectives();
 		Run();
-		Assert.Equal("ScreenHelp/ObjectivesScreen".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
-		CloseMessages();
+		Assert.Equal("ScreenHelp/ObjectivesScreen".GetTranslationWithDefault(), ModalText);
+		CloseModals();
 		Press("Back");
-		CloseMessages();
+		CloseModals();
 		main.ShowObjectives();
 		Run();
 		Assert.False(ModalWindow.Showing);
@@ -264,7 +181,7 @@ public class Issue10TutorialOptionsTests
 	{
 		MainScreen main = StartedGym();
 		Press("Options");
-		OptionsScreen options = (OptionsScreen)Flow.FindScreenBaseForScreen(EScreen.OPTIONS_SCREEN);
+		OptionsScreen options = Screen<OptionsScreen>(EScreen.OPTIONS_SCREEN);
 		options.SetMetricMeasurement(true);
 		options.SetEasyMode(true);
 		options.ShowCredits();
@@ -360,18 +277,18 @@ public class Issue10TutorialOptionsTests
 	{
 		NewGym();
 		Assert.Equal(TutorialStage.Start, TutorialManager.Stage);
-		Assert.Equal("Tutorial/Intro".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
-		CloseMessages();
+		Assert.Equal("Tutorial/Intro".GetTranslationWithDefault(), ModalText);
+		CloseModals();
 		Assert.Equal("Tutorial/Header_Start".GetTranslationWithDefault(), Header);
 
 		// First recruit
 		Press("(EmptySlot)");
 		Assert.Equal(TutorialStage.Recruit_Screen, TutorialManager.Stage);
-		CloseMessages();
+		CloseModals();
 		PressListEntry();
-		CloseMessages();
+		CloseModals();
 		Press("RecruitFighterButtonTitle");
-		CloseMessages();
+		CloseModals();
 		Object.FindObjectOfType<FighterSalaryNegotiationScreen>().m_Slider.value = 1;	// the lowest share, which every prospect accepts
 		Press("ContractScreenOfferButton");
 		ClosePopUps();
@@ -417,7 +334,7 @@ public class Issue10TutorialOptionsTests
 		ClosePopUps();
 		Press("RecruitFighterButtonTitle");
 		ClosePopUps();
-		CoachSalaryNegotiationScreen salary = (CoachSalaryNegotiationScreen)Flow.FindScreenBaseForScreen(EScreen.COACH_CONTRACTS);
+		CoachSalaryNegotiationScreen salary = Screen<CoachSalaryNegotiationScreen>(EScreen.COACH_CONTRACTS);
 		salary.m_Options[0].m_ButtonColourComponents[2].GetComponent<Button>().Press();
 		Press("ContractScreenOfferButton");
 		ClosePopUps();
@@ -468,7 +385,7 @@ public class Issue10TutorialOptionsTests
 		Press(SceneView.Label(Flow.FindScreenBaseForScreen(EScreen.MAIN).GetComponentInChildren<SmallFighterListEntry>().GetComponent<Button>()));
 		ClosePopUps();
 		Assert.Equal(TutorialStage.SponsorFighter_Fighter, TutorialManager.Stage);
-		((FighterDetailsScreen)Flow.FindScreenBaseForScreen(EScreen.FIGHTER_DETAILS)).ShowSponsors();
+		Screen<FighterDetailsScreen>(EScreen.FIGHTER_DETAILS).ShowSponsors();
 		Run();
 		ClosePopUps();
 		PressListEntry();

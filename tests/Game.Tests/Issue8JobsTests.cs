@@ -1,63 +1,26 @@
 using System.Collections.Generic;
-using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Issue 8: recruit, contracts and fight night, each job driven from the hub through the game's own screens and handlers.
 public class Issue8JobsTests
 {
 	readonly MainScreen m_Main;
 
+	// Messages are answered with two frames run after each
+	const float TwoFrames = 2 * SceneBuilder.FrameStep;
+
 	public Issue8JobsTests()
 	{
-		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "Issue8JobsTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Application.persistentDataPath = dir;
-		Random.InitState(8);
-
-		SceneBuilder.BuildMainScene();
-		SceneBuilder.RunFrames(2);
+		Begin("Issue8JobsTests", 8);
 
 		// A gym past the tutorial
-		Object.FindObjectOfType<PlayerStartScreen>().gameObject.SetActive(false);
-		TutorialManager.Stage = TutorialStage.FINISHED;
-		PlayerData.SetPlayerStartData("Iron Den", new WeightClassSet(), "NV");
-		PlayerData.SetLastUpdateNotesSeenToCurrent();
-		Flow.ShowScreen(EScreen.MAIN);
-		SceneBuilder.RunFor(0.5f);
-
-		m_Main = (MainScreen)Flow.FindScreenBaseForScreen(EScreen.MAIN);
-		CloseModals();
-	}
-
-	static ScreenFlowManager Flow
-	{
-		get { return Singleton<ScreenFlowManager>.Instance; }
-	}
-
-	static EScreen Current
-	{
-		get { return Flow.m_CurrentScreen; }
-	}
-
-	static T Screen<T>(EScreen screen) where T : ScreenBaseComponent
-	{
-		return (T)Flow.FindScreenBaseForScreen(screen);
-	}
-
-	static void CloseModals()
-	{
-		while (ModalWindow.Showing)
-		{
-			Singleton<ModalWindow>.Instance.m_RHSButton.Press();
-			SceneBuilder.RunFrames(2);
-		}
+		BuildGymScene(false);
+		m_Main = OpenGym();
+		CloseModals(TwoFrames);
 	}
 
 	static bool Has(string label)
@@ -65,19 +28,10 @@ public class Issue8JobsTests
 		return SceneView.Capture().FindButton(label) != null;
 	}
 
-	static void Press(string label)
-	{
-		SceneView view = SceneView.Capture();
-		Button button = view.FindButton(label);
-		Assert.True(button != null, label + " not in\n" + view);
-		button.Press();
-		SceneBuilder.RunFor(0.5f);
-	}
-
 	// The footer's button, not a pop-up's of the same label
 	static void PressFooter(string label)
 	{
-		CloseModals();
+		CloseModals(TwoFrames);
 		Singleton<TweetWindow>.Instance.HideModal();
 		foreach (Button button in Object.FindObjectOfType<FooterButtonsControl>().GetComponentsInChildren<Button>())
 		{
@@ -124,7 +78,7 @@ public class Issue8JobsTests
 		PressEntry<FightOfferEntry>(0);
 		Assert.Equal(EScreen.FIGHT_TRAVEL, Current);
 		Press("TravelScreenConfirmButton");
-		CloseModals();
+		CloseModals(TwoFrames);
 		return PlayerData.GetBookedFightForFighter(fighter.Fighter.ID);
 	}
 
@@ -137,7 +91,7 @@ public class Issue8JobsTests
 		}
 		Flow.ShowScreen(EScreen.MAIN);
 		SceneBuilder.RunFor(0.5f);
-		CloseModals();
+		CloseModals(TwoFrames);
 		Singleton<TweetWindow>.Instance.HideModal();
 	}
 
@@ -318,7 +272,7 @@ public class Issue8JobsTests
 		Screen<FighterSalaryNegotiationScreen>(EScreen.FIGHTER_CONTRACTS).m_Slider.value = 10;
 		Press("ContractScreenOfferButton");
 		Assert.Equal(10, fighter.ContractPercentage);
-		CloseModals();
+		CloseModals(TwoFrames);
 		Assert.Equal(EScreen.FIGHTER_DETAILS, Current);
 
 		// A coach (wage options first, then lengths): the lowest pay over the longest length, offered until his last
@@ -332,13 +286,13 @@ public class Issue8JobsTests
 		CoachSalaryNegotiationScreen negotiation = Screen<CoachSalaryNegotiationScreen>(EScreen.COACH_CONTRACTS);
 		negotiation.m_Options[0].m_ButtonColourComponents[0].GetComponent<Button>().Press();
 		negotiation.m_Options[1].m_ButtonColourComponents[2].GetComponent<Button>().Press();
-		CloseModals();
+		CloseModals(TwoFrames);
 		for (int i = 0; i < 10 && !ModalWindow.Showing; ++i)
 		{
 			SceneView.Capture().FindButton("ContractScreenOfferButton").Press();
 			SceneBuilder.RunFor(0.5f);
 		}
-		CloseModals();
+		CloseModals(TwoFrames);
 		Assert.Empty(PlayerData.Coaches);
 		Assert.Equal(EScreen.AVAILABLE_COACHES_LIST, Current);
 		Assert.DoesNotContain(refused, SceneView.Capture().ToString());
@@ -404,7 +358,7 @@ public class Issue8JobsTests
 		Flow.ShowFightOffers(second);
 		SceneBuilder.RunFor(0.5f);
 		Press("FightOffersDeclineAll");
-		CloseModals();
+		CloseModals(TwoFrames);
 		Assert.Null(PlayerData.GetBookedFightForFighter(second.Fighter.ID));
 		Assert.Equal(EScreen.MAIN, Current);
 		Assert.Empty(EngineLoop.LoggedExceptions);
@@ -471,7 +425,7 @@ public class Issue8JobsTests
 		SceneBuilder.RunFor(0.5f);
 		int bank = PlayerData.BankBalance;
 		PressFooter("Confirm");
-		CloseModals();
+		CloseModals(TwoFrames);
 		Assert.True(fighter.MonthsOfInjuryRemaining > 0);
 		Assert.True(PlayerData.BankBalance < bank);
 		Assert.Empty(EngineLoop.LoggedExceptions);

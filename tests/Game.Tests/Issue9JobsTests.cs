@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Host;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Issue 9: managing fighters (J11), coaches (J12), cross-training (J13), the gym (J14), sponsors (J16) and the gym's
 // weight classes (J22), each from the hub through the game's own screens and handlers in the player's scene.
@@ -15,104 +15,10 @@ public class Issue9JobsTests
 
 	public Issue9JobsTests()
 	{
-		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "Issue9JobsTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Application.persistentDataPath = dir;
-		UnityEngine.Random.InitState(9);
-
 		// A gym started without the tutorial, on the hub with its pop-ups closed
-		SceneBuilder.BuildMainScene();
-		SceneBuilder.RunFrames(2);
-		Object.FindObjectOfType<PlayerStartScreen>().gameObject.SetActive(false);
-		TutorialManager.IsIgnoringTutorial = true;
-		TutorialManager.Stage = TutorialStage.FINISHED;
-		PlayerData.SetPlayerStartData("Iron Den", new WeightClassSet(), "NV");
-		PlayerData.SetLastUpdateNotesSeenToCurrent();
-		Flow.ShowScreen(EScreen.MAIN);
-		Run();
+		Begin("Issue9JobsTests", 9);
+		m_Main = StartedGym();
 		ClosePopUps();
-		m_Main = Screen<MainScreen>(EScreen.MAIN);
-	}
-
-	static ScreenFlowManager Flow
-	{
-		get { return Singleton<ScreenFlowManager>.Instance; }
-	}
-
-	static EScreen Current
-	{
-		get { return Flow.m_CurrentScreen; }
-	}
-
-	static string View
-	{
-		get { return SceneView.Capture().ToString(); }
-	}
-
-	static T Screen<T>(EScreen screen) where T : ScreenBaseComponent
-	{
-		return (T)Flow.FindScreenBaseForScreen(screen);
-	}
-
-	static void Run()
-	{
-		SceneBuilder.RunFor(0.5f);
-	}
-
-	static void ClosePopUps()
-	{
-		TweetWindow tweets = Singleton<TweetWindow>.Instance;
-		while (ModalWindow.Showing || tweets.m_ModalPanelCanvas.enabled)
-		{
-			if (ModalWindow.Showing)
-			{
-				Singleton<ModalWindow>.Instance.m_RHSButton.Press();
-			}
-			else
-			{
-				tweets.HideModal();
-			}
-			Run();
-		}
-	}
-
-	// Presses the visible button with this label, as the player's "click N" does.
-	static void Press(string label)
-	{
-		SceneView view = SceneView.Capture();
-		Button button = view.FindButton(label);
-		Assert.True(button != null, "no button " + label + " in:\n" + view);
-		button.Press();
-		Run();
-	}
-
-	static void Press(Button button)
-	{
-		button.Press();
-		Run();
-	}
-
-	// The first visible entry of the shared list whose label contains the text.
-	static void PressListEntry(string text = "")
-	{
-		SceneView view = SceneView.Capture();
-		Button button = view.m_Buttons.Find(b => b.transform.IsChildOf(SharedScrollListManager.ContentHolder.transform) && SceneView.Label(b).Contains(text));
-		Assert.True(button != null, "no list entry " + text + " in:\n" + view);
-		Press(button);
-	}
-
-	static Button Option(TripleButtonOptionsContainer options, int index)
-	{
-		return options.m_ButtonColourComponents[index].GetComponent<Button>();
-	}
-
-	static string ModalText
-	{
-		get { return Singleton<ModalWindow>.Instance.m_Message.text; }
 	}
 
 	// A prospect recruited and signed to the first professional league, as the recruitment and league screens leave one.

@@ -1,40 +1,25 @@
-using System.IO;
 using Host;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Starts the game as the player does (splash scene, then the "MainScreen" scene the host builds) and makes a new gym.
 public class PlayerStartTests
 {
 	public PlayerStartTests()
 	{
-		EngineLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "PlayerStartTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Application.persistentDataPath = dir;
+		Begin("PlayerStartTests");
 	}
 
 	static PlayerStartScreen BootToNewGymScreen()
 	{
-		SceneBuilder.StartGame();
-		SceneBuilder.RunFor(2f);
+		StartGame();
 		PlayerStartScreen start = Object.FindObjectOfType<PlayerStartScreen>();
 		Assert.NotNull(start);
 		Assert.True(SceneView.IsVisible(start.gameObject));
 		return start;
-	}
-
-	static void PressFooterNext()
-	{
-		Button next = SceneView.Capture().FindButton("Next");
-		Assert.NotNull(next);
-		next.Press();
-		SceneBuilder.RunFor(0.5f);
 	}
 
 	[Fact]
@@ -63,16 +48,16 @@ public class PlayerStartTests
 		string location = country.name.Replace("loc_", "");
 		country.Press();
 
-		PressFooterNext();
+		Press("Next");
 		Assert.True(ModalWindow.Showing);
-		Assert.Equal("PlayerStartConfirmationMessage".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
+		Assert.Equal("PlayerStartConfirmationMessage".GetTranslationWithDefault(), ModalText);
 		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
 		SceneBuilder.RunFor(1f);
 
 		Assert.Empty(EngineLoop.LoggedExceptions);
 		Assert.False(start.gameObject.activeSelf);
-		Assert.Equal(EScreen.MAIN, Singleton<ScreenFlowManager>.Instance.m_CurrentScreen);
-		Assert.True(SceneView.IsVisible(Singleton<ScreenFlowManager>.Instance.FindScreenBaseForScreen(EScreen.MAIN).gameObject));
+		Assert.Equal(EScreen.MAIN, Current);
+		Assert.True(SceneView.IsVisible(Flow.FindScreenBaseForScreen(EScreen.MAIN).gameObject));
 		Assert.Equal("Iron Gym", PlayerData.GymName);
 		Assert.Equal(location, PlayerData.GymLocation);
 		// the tutorial has started, and its first stages do not save yet
@@ -86,7 +71,7 @@ public class PlayerStartTests
 	{
 		PlayerStartScreen start = BootToNewGymScreen();
 		start.m_GymNameField.Type("Second Gym");
-		PressFooterNext();
+		Press("Next");
 		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
 		SceneBuilder.RunFor(1f);
 		Assert.False(PlayerData.HasExistingGame());
@@ -104,12 +89,11 @@ public class PlayerStartTests
 		string dir = Application.persistentDataPath;
 		EngineLoop.Reset();
 		Application.persistentDataPath = dir;
-		SceneBuilder.StartGame();
-		SceneBuilder.RunFor(2f);
+		StartGame();
 
 		Assert.Empty(EngineLoop.LoggedExceptions);
 		Assert.False(Object.FindObjectOfType<PlayerStartScreen>() != null);
-		Assert.Equal(EScreen.MAIN, Singleton<ScreenFlowManager>.Instance.m_CurrentScreen);
+		Assert.Equal(EScreen.MAIN, Current);
 		Assert.Equal("Second Gym", PlayerData.GymName);
 		Assert.Equal(saved, TutorialManager.Stage);
 	}
@@ -120,10 +104,10 @@ public class PlayerStartTests
 		PlayerStartScreen start = BootToNewGymScreen();
 
 		start.m_GymNameField.Type("");
-		PressFooterNext();
+		Press("Next");
 
 		Assert.True(ModalWindow.Showing);
-		Assert.Equal("BlankGymNameMsg".GetTranslationWithDefault(), Singleton<ModalWindow>.Instance.m_Message.text);
+		Assert.Equal("BlankGymNameMsg".GetTranslationWithDefault(), ModalText);
 		Singleton<ModalWindow>.Instance.m_RHSButton.Press();
 		SceneBuilder.RunFrames(2);
 

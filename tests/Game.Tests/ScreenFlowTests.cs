@@ -19,9 +19,7 @@ public class ScreenFlowTests : IDisposable
 
     public ScreenFlowTests()
     {
-        EngineLoop.Reset();
-        m_DataPath = Path.Combine(Path.GetTempPath(), "ScreenFlowTests_" + Guid.NewGuid().ToString("N"));
-        Application.persistentDataPath = m_DataPath;
+        m_DataPath = TestScene.Begin("ScreenFlowTests_" + Guid.NewGuid().ToString("N"));
         BuildScene();
     }
 
