@@ -45,35 +45,12 @@ public class FightOffersScreen : ScreenBaseComponent
             }
 
             m_Offers = PlayerData.GetFightOffers(m_Fighter, numFights);
-
-            // The local league has no rankings: its one fight is against an opponent found on the night
-            if ((m_Offers == null || m_Offers.Count == 0) && m_Fighter.CurrentLeague == BalanceDatabase.GetLocalLeagueID())
-            {
-                m_Offers = new List<FightOffer>() { MakeLocalFightOffer() };
-            }
         }
 
         if (m_Offers == null)
         {
             m_Offers = new List<FightOffer>();
         }
-    }
-
-    private FightOffer MakeLocalFightOffer()
-    {
-        int localLeague = BalanceDatabase.GetLocalLeagueID();
-        FightLeague league = BalanceDatabase.FightLeagues.GetLeague(localLeague);
-        int months = (league != null) ? league.GetMonthsToNextFight() : 1;
-
-        int month = 0;
-        int year = 0;
-        Date.AddMonths(PlayerData.Month, PlayerData.Year, months, ref month, ref year);
-
-        League leagueState = PlayerData.GetLeague(localLeague);
-        int eventNumber = ((leagueState != null) ? leagueState.EventNumber : 0) + months;
-
-        string location = PlayerData.GymLocation;
-        return new FightOffer(null, -1, month, year, ECardPlacement.UnderCard, ref location, PlayerData.GymRegion, eventNumber);
     }
 
     public override void Show(EScreen screenReplacing)

@@ -315,11 +315,22 @@ public class PlayerDataRaw
 	public List<FightOffer> GetFightOffers( PlayerFighterInfo fighter, int num_fights )
 	{
 		League league = GetLeague( fighter.CurrentLeague );
-		if( league != null )
+		if( league == null )
 		{
-			return league.GetFightOffers( fighter.Fighter.ID, fighter.Fighter.WeightClass, num_fights );
+			return null;
 		}
-		return null;
+		if( fighter.CurrentLeague == BalanceDatabase.GetLocalLeagueID() )
+		{
+			// The local league has no rankings: its one fight is against an opponent found on the night, near the gym
+			FightLeague fight_league = BalanceDatabase.FightLeagues.GetLeague( fighter.CurrentLeague );
+			int months = ( fight_league != null ) ? fight_league.GetMonthsToNextFight() : 1;
+			int month = 0;
+			int year = 0;
+			Date.AddMonths( m_Month, m_Year, months, ref month, ref year );
+			string location = m_GymLocation;
+			return new List<FightOffer>() { new FightOffer( null, -1, month, year, ECardPlacement.UnderCard, ref location, GymRegion, league.EventNumber + months ) };
+		}
+		return league.GetFightOffers( fighter.Fighter.ID, fighter.Fighter.WeightClass, num_fights );
 	}
 
 	public void BanNonPlayerFighter( uint fighter_id, int league_id, WeightClassEnums weight_class )
