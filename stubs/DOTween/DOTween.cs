@@ -40,13 +40,13 @@ namespace DG.Tweening
             return tween;
         }
 
-        // Kills the tweens whose target or id is targetOrId; with complete, they first jump to their end (OnComplete is called).
+        // Kills the tweens whose target is targetOrId; with complete, they first jump to their end (OnComplete is called).
         public static int Kill(object targetOrId, bool complete = false)
         {
             int killed = 0;
             foreach (Tween t in g_Tweens.ToArray())
             {
-                if (!t.m_Killed && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
+                if (!t.m_Killed && Equals(t.target, targetOrId))
                 {
                     if (complete)
                     {
@@ -60,32 +60,11 @@ namespace DG.Tweening
             return killed;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            int killed = 0;
-            foreach (Tween t in g_Tweens.ToArray())
-            {
-                if (complete)
-                {
-                    t.DoComplete();
-                }
-                t.DoKill();
-                killed++;
-            }
-            g_Tweens.Clear();
-            return killed;
-        }
-
-        public static int TotalPlayingTweens()
-        {
-            return g_Tweens.FindAll(t => !t.m_Killed && t.m_Playing).Count;
-        }
-
-        internal static void Tick(float deltaTime, float unscaledDeltaTime)
+        internal static void Tick(float deltaTime)
         {
             foreach (Tween t in g_Tweens.ToArray())
             {
-                t.Update(t.m_IndependentUpdate ? unscaledDeltaTime : deltaTime);
+                t.Update(deltaTime);
             }
             g_Tweens.RemoveAll(t => t.m_Killed);
         }

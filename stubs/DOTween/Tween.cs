@@ -8,20 +8,12 @@ namespace DG.Tweening
     {
         public float timeScale = 1f;
         public object target;
-        public object id;
 
         internal TweenCallback m_OnComplete;
-        internal TweenCallback m_OnUpdate;
-        internal TweenCallback m_OnKill;
         internal Ease m_Ease = Ease.OutQuad;
         internal float m_Duration;
-        internal float m_Delay;
         internal float m_Elapsed;
-        internal int m_Loops = 1;
-        internal int m_CompletedLoops;
-        internal bool m_IndependentUpdate;
         internal bool m_Started;
-        internal bool m_Playing = true;
         internal bool m_Complete;
         internal bool m_Killed;
 
@@ -30,36 +22,19 @@ namespace DG.Tweening
 
         internal void Update(float deltaTime)
         {
-            if (m_Killed || !m_Playing || m_Complete)
+            if (m_Killed || m_Complete)
             {
                 return;
-            }
-            float dt = deltaTime * timeScale;
-            if (m_Delay > 0f)
-            {
-                m_Delay -= dt;
-                if (m_Delay > 0f)
-                {
-                    return;
-                }
-                dt = -m_Delay;
-                m_Delay = 0f;
             }
             if (!m_Started)
             {
                 m_Started = true;
                 Startup();
             }
-            m_Elapsed += dt;
-            while (m_Duration > 0f && m_Elapsed >= m_Duration && (m_Loops < 0 || m_CompletedLoops + 1 < m_Loops))
-            {
-                m_Elapsed -= m_Duration;
-                m_CompletedLoops++;
-            }
-            bool done = m_Duration <= 0f || (m_Elapsed >= m_Duration && m_Loops >= 0);
+            m_Elapsed += deltaTime * timeScale;
+            bool done = m_Duration <= 0f || m_Elapsed >= m_Duration;
             float raw = done ? 1f : Mathf.Clamp01(m_Elapsed / m_Duration);
             Apply(EaseCurves.Evaluate(m_Ease, raw), raw);
-            Callback(m_OnUpdate);
             if (done)
             {
                 m_Complete = true;
@@ -91,7 +66,6 @@ namespace DG.Tweening
                 return;
             }
             m_Killed = true;
-            Callback(m_OnKill);
         }
 
         // Sends the tween to its end value and calls OnComplete.
@@ -106,7 +80,6 @@ namespace DG.Tweening
                 m_Started = true;
                 Startup();
             }
-            m_Delay = 0f;
             m_Elapsed = m_Duration;
             m_Complete = true;
             Apply(1f, 1f);

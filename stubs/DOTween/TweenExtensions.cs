@@ -17,41 +17,9 @@ namespace DG.Tweening
             t.DoKill();
         }
 
-        public static void Complete(this Tween t)
-        {
-            if (t == null || t.m_Killed)
-            {
-                return;
-            }
-            t.DoComplete();
-            t.DoKill();
-        }
-
         public static bool IsComplete(this Tween t)
         {
             return t != null && t.m_Complete;
-        }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && !t.m_Killed;
-        }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t != null && !t.m_Killed && t.m_Playing && !t.m_Complete;
-        }
-
-        public static T Play<T>(this T t) where T : Tween
-        {
-            t.m_Playing = true;
-            return t;
-        }
-
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            t.m_Playing = false;
-            return t;
         }
     }
 }

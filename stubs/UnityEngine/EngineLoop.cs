@@ -92,7 +92,7 @@ namespace UnityEngine
                 }
             }
             Coroutines.Tick();
-            DG.Tweening.DOTween.Tick(Time.deltaTime, Time.unscaledDeltaTime);
+            DG.Tweening.DOTween.Tick(Time.deltaTime);
             foreach (MonoBehaviour mb in Scripts())
             {
                 if (Runnable(mb))

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -27,7 +26,6 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
@@ -36,7 +34,6 @@ namespace UnityEngine
         internal static void ResetState()
         {
             deltaTime = 0f;
-            unscaledDeltaTime = 0f;
             time = 0f;
             unscaledTime = 0f;
             timeScale = 1f;
