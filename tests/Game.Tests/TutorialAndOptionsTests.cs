@@ -6,13 +6,13 @@ using UnityEngine.UI;
 using Xunit;
 using static TestScene;
 
-// Issue 10, J21 and J23-J26: rankings, reputation and events; the tutorial and help; options and credits; screenshot and
+// Rankings, reputation and events; the tutorial and help; options and credits; screenshot and
 // share; the rating window and update notes. Each runs in the player's scene through the game's own screens and handlers.
-public class Issue10TutorialOptionsTests
+public class TutorialAndOptionsTests
 {
-	public Issue10TutorialOptionsTests()
+	public TutorialAndOptionsTests()
 	{
-		Begin("Issue10TutorialOptionsTests", 10);
+		Begin("TutorialAndOptionsTests", 10);
 	}
 
 	// Lets the fight run, answering the round screen's pop-ups with their first button, until the fight is over.

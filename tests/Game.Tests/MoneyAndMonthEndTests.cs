@@ -4,15 +4,15 @@ using UnityEngine.UI;
 using Xunit;
 using static TestScene;
 
-// Issue 10: money (J15), the month end (J17), dilemmas (J18), the social feed (J19) and objectives (J20), in the player's scene.
-public class Issue10MoneyMonthTests
+// Money, the month end, dilemmas, the social feed and objectives, in the player's scene.
+public class MoneyAndMonthEndTests
 {
 	readonly MainScreen m_Main;
 	readonly PlayerStartScreen m_Start;
 
-	public Issue10MoneyMonthTests()
+	public MoneyAndMonthEndTests()
 	{
-		Begin("Issue10MoneyMonthTests");
+		Begin("MoneyAndMonthEndTests");
 
 		// A gym started without the tutorial, already warned that it has no coaches and shown the hub's nudges
 		m_Start = BuildGymScene(true);

@@ -5,17 +5,17 @@ using UnityEngine.UI;
 using Xunit;
 using static TestScene;
 
-// Issue 8: recruit, contracts and fight night, each job driven from the hub through the game's own screens and handlers.
-public class Issue8JobsTests
+// Recruiting, contracts, booking and fight night, each job driven from the hub through the game's own screens and handlers.
+public class RecruitingAndFightNightTests
 {
 	readonly MainScreen m_Main;
 
 	// Messages are answered with two frames run after each
 	const float TwoFrames = 2 * SceneBuilder.FrameStep;
 
-	public Issue8JobsTests()
+	public RecruitingAndFightNightTests()
 	{
-		Begin("Issue8JobsTests", 8);
+		Begin("RecruitingAndFightNightTests", 8);
 
 		// A gym past the tutorial
 		BuildGymScene(false);
@@ -123,7 +123,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J8_TakeFightPlaysTheRoundsToAResult()
+	public void TakeFightPlaysTheRoundsToAResult()
 	{
 		PlayerFighterInfo fighter = SignedFighter();
 		BoutAgreement bout = BookFight(fighter);
@@ -204,7 +204,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J4_RecruitingAProspectAddsHimToTheRosterAndShowsLeagueOffers()
+	public void RecruitingAProspectAddsHimToTheRosterAndShowsLeagueOffers()
 	{
 		Flow.ShowScreen(EScreen.PROSPECT_LIST);
 		SceneBuilder.RunFor(0.5f);
@@ -228,7 +228,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J4_AnOfferOverTheMaximumAndASecondScoutingInAMonthAreRefused()
+	public void AnOfferOverTheMaximumAndASecondScoutingInAMonthAreRefused()
 	{
 		PlayerFighterInfo prospect = PlayerData.Prospects[0];
 		Flow.ShowFighterNegotiationScreen(prospect, false);
@@ -261,7 +261,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J5_AFightersPercentageIsRenegotiatedAndACoachIsHiredOrRefused()
+	public void AFightersPercentageIsRenegotiatedAndACoachIsHiredOrRefused()
 	{
 		PlayerFighterInfo fighter = PlayerData.Prospects[0];
 		PlayerData.RecruitFighter(fighter, 20);
@@ -309,7 +309,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J6_AcceptingALeagueOfferSignsTheFighterAndACounterIsAnswered()
+	public void AcceptingALeagueOfferSignsTheFighterAndACounterIsAnswered()
 	{
 		PlayerFighterInfo fighter = PlayerData.Prospects[0];
 		PlayerData.RecruitFighter(fighter, 20);
@@ -338,7 +338,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J7_BookingAFightSpendsTheTravelMoneyAndDecliningAllReturns()
+	public void BookingAFightSpendsTheTravelMoneyAndDecliningAllReturns()
 	{
 		PlayerFighterInfo fighter = SignedFighter();
 		int bank = PlayerData.BankBalance;
@@ -365,7 +365,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J9_ThePurseIsPaidAndTheRecordsAndFeedbackFollow()
+	public void ThePurseIsPaidAndTheRecordsAndFeedbackFollow()
 	{
 		PlayerFighterInfo fighter = SignedFighter();
 		BoutAgreement bout = BookFight(fighter);
@@ -388,7 +388,7 @@ public class Issue8JobsTests
 	}
 
 	[Fact]
-	public void J10_MissedWeightADrugTestAndAnInjuryChangeTheFighterAndTheMoney()
+	public void MissedWeightADrugTestAndAnInjuryChangeTheFighterAndTheMoney()
 	{
 		PlayerFighterInfo fighter = SignedFighter();
 		BoutAgreement bout = BookFight(fighter);

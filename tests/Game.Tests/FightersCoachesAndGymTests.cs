@@ -7,16 +7,16 @@ using UnityEngine.UI;
 using Xunit;
 using static TestScene;
 
-// Issue 9: managing fighters (J11), coaches (J12), cross-training (J13), the gym (J14), sponsors (J16) and the gym's
-// weight classes (J22), each from the hub through the game's own screens and handlers in the player's scene.
-public class Issue9JobsTests
+// Managing fighters, coaches, cross-training, the gym, sponsors and the gym's
+// weight classes, each from the hub through the game's own screens and handlers in the player's scene.
+public class FightersCoachesAndGymTests
 {
 	readonly MainScreen m_Main;
 
-	public Issue9JobsTests()
+	public FightersCoachesAndGymTests()
 	{
 		// A gym started without the tutorial, on the hub with its pop-ups closed
-		Begin("Issue9JobsTests", 9);
+		Begin("FightersCoachesAndGymTests", 9);
 		m_Main = StartedGym();
 		ClosePopUps();
 	}
@@ -37,7 +37,7 @@ public class Issue9JobsTests
 		get { return PlayerData.MonthlyIncome.Sum(i => i.m_Cost); }
 	}
 
-	// J11 ------------------------------------------------------------------------------------------------------------
+	// Managing fighters ----------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void FighterDetailsTabsNicknameHistoryAndRelease()
@@ -142,7 +142,7 @@ public class Issue9JobsTests
 		Assert.Contains("Badges/JabMaster".GetTranslationWithDefault(), View);
 	}
 
-	// J12 ------------------------------------------------------------------------------------------------------------
+	// Coaches --------------------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void HireACoachThroughTheSalaryScreen()
@@ -205,7 +205,7 @@ public class Issue9JobsTests
 		Assert.Equal(costs, PlayerData.MonthlyCosts);
 	}
 
-	// J13 ------------------------------------------------------------------------------------------------------------
+	// Cross-training -------------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void CrossTrainingInAnEmptySlotCostsItsRateForEachFighter()
@@ -262,7 +262,7 @@ public class Issue9JobsTests
 		Assert.Equal(costs, PlayerData.MonthlyCosts);
 	}
 
-	// J14 ------------------------------------------------------------------------------------------------------------
+	// The gym --------------------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void UpgradeTheGymAndSeeTheTeamHistory()
@@ -371,7 +371,7 @@ public class Issue9JobsTests
 		Assert.Equal(bank, PlayerData.BankBalance);
 	}
 
-	// J16 ------------------------------------------------------------------------------------------------------------
+	// Sponsors -------------------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void SponsorsForAFighterAndForTheGym()
@@ -445,7 +445,7 @@ public class Issue9JobsTests
 		Assert.Equal(0, fighter.GetSponsorPay(ECardPlacement.MainCard));
 	}
 
-	// J22 ------------------------------------------------------------------------------------------------------------
+	// Weight classes -------------------------------------------------------------------------------------------------
 
 	static void PressWeightClass(int index)
 	{
