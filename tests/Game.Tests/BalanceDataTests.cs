@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using I2.Loc;
 using Xunit;
 
 public class BalanceDataTests
@@ -129,5 +130,31 @@ public class BalanceDataTests
 		Assert.NotNull(BalanceDatabase.Commentary.GetRandomTextTagForFightCommentary(CommentaryKeys.FINAL_TITLE));
 		Assert.Equal("FightLeagueLocalPro", BalanceDatabase.GetLeagueName(NamedStrings.GetHashCode("FightLeagueLocalPro")));
 		Assert.Equal(0, BalanceDatabase.FightLeagues.GetTierForLeague(BalanceDatabase.GetLocalLeagueID()));
+	}
+
+	[Fact]
+	public void LocationsAndResultsReadInEnglishAndAWomanGetsAFemaleLineWhereThereIsOne()
+	{
+		// every country, state and menu region shows as its English name, not its code
+		List<string> locations = BalanceDatabase.Regions.GetListOfLocations(2);
+		locations.AddRange(BalanceDatabase.Regions.GetListOfLocations(3));
+		foreach (RegionForMenu region in BalanceDatabase.Regions.MenuRegions)
+		{
+			locations.AddRange(region.Locations);
+		}
+		foreach (string location in locations)
+		{
+			Assert.NotEqual(location, location.GetLocationString());
+		}
+
+		// every way a fight ends has a text
+		for (EFightResult result = 0; result < EFightResult.Max; result++)
+		{
+			Assert.True(LocalizationManager.HasTerm(result.ToString()), result.ToString());
+		}
+
+		// a listed line with a female text reads so for a woman; a listed line without one keeps its text
+		Assert.Equal("Your fighter can't cover her costs.", "PostFightCannotCoverCosts".GetTranslationWithDefault(true));
+		Assert.Equal("PostFightCoverCostsFormat".GetTranslationWithDefault(), "PostFightCoverCostsFormat".GetTranslationWithDefault(true));
 	}
 }
