@@ -50,7 +50,8 @@ public class ScreenFlowManager : Singleton<ScreenFlowManager>
             }
         }
 
-        PlayerStartScreen[] startScreens = FindObjectsOfType<PlayerStartScreen>();
+        // Inactive too: continuing a save has already put the new gym screen away (PlayerStartScreen.CleanUp)
+        PlayerStartScreen[] startScreens = Resources.FindObjectsOfTypeAll<PlayerStartScreen>();
         if (startScreens.Length > 0)
         {
             m_PlayerStartScreen = startScreens[0];

@@ -198,7 +198,7 @@ namespace UnityEngine
             g_Exceptions.Add(e);
         }
 
-        internal static IEnumerable<Object> FindLiveObjects(Type type)
+        internal static IEnumerable<Object> FindLiveObjects(Type type, bool includeInactive = false)
         {
             if (type == typeof(GameObject))
             {
@@ -213,7 +213,7 @@ namespace UnityEngine
             }
             foreach (Component c in g_Components.ToArray())
             {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c) && c.m_GameObject.activeInHierarchy)
+                if (!c.m_Destroyed && type.IsInstanceOfType(c) && (includeInactive || c.m_GameObject.activeInHierarchy))
                 {
                     yield return c;
                 }

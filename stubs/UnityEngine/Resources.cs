@@ -3,6 +3,7 @@
 //   <path>.asset -> a new instance of the ScriptableObject type named on its first line
 //   <path>.png/.jpg -> a blank Sprite (or Texture2D when that type is asked for)
 //   no file: a typed load of a ScriptableObject type gives a new instance, of an art type (Sprite, Texture, Material, ...) a blank one; otherwise null.
+// FindObjectsOfTypeAll: the live components of a type, inactive ones too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,6 +112,16 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (Object o in EngineLoop.FindLiveObjects(typeof(T), true))
+            {
+                found.Add((T)o);
+            }
+            return found.ToArray();
         }
 
         public static void UnloadAsset(Object assetToUnload)

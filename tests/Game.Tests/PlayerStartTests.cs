@@ -86,16 +86,33 @@ public class PlayerStartTests
 		Assert.Empty(EngineLoop.LoggedExceptions);
 
 		// quit and start the player again on the same data folder
-		string dir = Application.persistentDataPath;
-		EngineLoop.Reset();
-		Application.persistentDataPath = dir;
-		StartGame();
+		Restart();
 
 		Assert.Empty(EngineLoop.LoggedExceptions);
 		Assert.False(Object.FindObjectOfType<PlayerStartScreen>() != null);
 		Assert.Equal(EScreen.MAIN, Current);
 		Assert.Equal("Second Gym", PlayerData.GymName);
 		Assert.Equal(saved, TutorialManager.Stage);
+	}
+
+	[Fact]
+	public void NewGameAfterContinuingASaveShowsTheNewGymScreen()
+	{
+		StartedGym();
+		Restart();
+		CloseModals();
+		Assert.Equal(EScreen.MAIN, Current);
+
+		Press("Options");
+		Screen<OptionsScreen>(EScreen.OPTIONS_SCREEN).NewGame();
+		Press("Yes");
+
+		Assert.False(PlayerData.HasExistingGame());
+		PlayerStartScreen start = Object.FindObjectOfType<PlayerStartScreen>();
+		Assert.True(start != null && SceneView.IsVisible(start.gameObject));
+		Press("Next");
+		Assert.Equal("BlankGymNameMsg".GetTranslationWithDefault(), ModalText);
+		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 
 	[Fact]

@@ -39,6 +39,15 @@ public static class TestScene
 		SceneBuilder.RunFor(2f);
 	}
 
+	// Quits and starts the player again on the same data folder.
+	public static void Restart()
+	{
+		string dir = Application.persistentDataPath;
+		EngineLoop.Reset();
+		Application.persistentDataPath = dir;
+		StartGame();
+	}
+
 	// The player's scene with the new gym screen put away and the tutorial finished (and ignored, when asked).
 	public static PlayerStartScreen BuildGymScene(bool ignoreTutorial)
 	{
