@@ -724,7 +724,7 @@ public class PlayerData : Singleton<PlayerData>
 	}
 	
 	
-	void ClearSave()
+	public void ClearSave()
 	{
 		Singleton<ScreenFlowManager>.Instance.ShowPlayerStartScreen( 0 );		
 	}

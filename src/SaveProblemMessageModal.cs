@@ -27,7 +27,7 @@ public class SaveProblemMessageModal : Singleton<SaveProblemMessageModal>
 		}
 		else
 		{
-			ModalWindow.ShowMessage( message, "Confirm", null, true );
+			ModalWindow.ShowMessage( message, "Confirm", Singleton<PlayerData>.Instance.ClearSave, true );
 		}
 	}
 
