@@ -25,6 +25,13 @@ public class MainScreen : ScreenBaseComponent
 
 	public override void Show(EScreen screenReplacing)
 	{
+		// A game that is over (as a continued save can be) has the game over screen in place of the hub
+		if (PlayerData.GameOver)
+		{
+			Singleton<ScreenFlowManager>.Instance.ShowScreen(EScreen.GAME_OVER);
+			return;
+		}
+
 		base.Show(screenReplacing);
 
 		// Stages that only show their message on the hub

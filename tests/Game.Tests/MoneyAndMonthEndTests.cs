@@ -206,6 +206,23 @@ public class MoneyAndMonthEndTests
 		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 
+	[Fact]
+	public void GameOverIsStillOverAfterARestart()
+	{
+		while (PlayerData.Month < 12)
+		{
+			PlayerData.EndOfMonth();
+		}
+		PlayerData.BankBalance = -70000;
+		RunMonthFromHub();
+		Assert.Equal(EScreen.GAME_OVER, Current);
+
+		Restart();
+		Assert.Equal(EScreen.GAME_OVER, Current);
+		Assert.True(Screen<GameOverScreen>(EScreen.GAME_OVER).IsVisible);
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
 	// An unhappy fighter: the first dilemma, once its timer runs out, is the unhappy fighter's
 	static PlayerFighterInfo UnhappyFighterDilemma()
 	{
