@@ -129,6 +129,16 @@ public class MonthEndMainScreen : ScreenBaseComponent
 	public override void Hide(EScreen screenReplacingThis)
 	{
 		base.Hide(screenReplacingThis);
+
+		// Leaving the month end (for the hub, or the upcoming events that lead to it) ends its lists, in the save too
+		if (screenReplacingThis == EScreen.MAIN || screenReplacingThis == EScreen.UPCOMING_EVENTS)
+		{
+			PlayerData.FighterReports.Clear();
+			PlayerData.MonthlyOutgoings.Clear();
+			PlayerData.MonthlyIncome.Clear();	
+			PlayerData.ClearSimulatedFights();
+			PlayerData.Save();
+		}
 	}
 	
 	public override void SetupFooterButtons()
@@ -184,10 +194,5 @@ public class MonthEndMainScreen : ScreenBaseComponent
 		
 			Singleton<ScreenFlowManager>.Instance.ShowScreen(EScreen.MAIN);
 		}
-		
-		PlayerData.FighterReports.Clear();
-		PlayerData.MonthlyOutgoings.Clear();
-		PlayerData.MonthlyIncome.Clear();	
-		PlayerData.ClearSimulatedFights();
 	}
 }

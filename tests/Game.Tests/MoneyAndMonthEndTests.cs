@@ -223,6 +223,30 @@ public class MoneyAndMonthEndTests
 		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 
+	[Fact]
+	public void MonthEndListsOnlyThatMonthsItemsAfterARestart()
+	{
+		PlayerData.Spend(EOutgoingsReason.GymUpgradeCost, 40000);
+		Press("NextMonthTitle");
+		Press("Next");
+		Assert.Contains("$40,000", View);
+
+		// Out of the month end menu by its upcoming events, then quit on the hub
+		Press("Next");
+		Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN).ShowUpcomingEvents();
+		Run();
+		Press("Next");
+		Assert.Equal(EScreen.MAIN, Current);
+		Restart();
+		CloseModals();
+
+		Press("NextMonthTitle");
+		Press("Next");
+		Assert.Equal(EScreen.END_OF_MONTH, Current);
+		Assert.DoesNotContain("$40,000", View);
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
 	// An unhappy fighter: the first dilemma, once its timer runs out, is the unhappy fighter's
 	static PlayerFighterInfo UnhappyFighterDilemma()
 	{
