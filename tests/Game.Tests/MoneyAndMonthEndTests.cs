@@ -206,6 +206,47 @@ public class MoneyAndMonthEndTests
 		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 
+	[Fact]
+	public void GameOverIsStillOverAfterARestart()
+	{
+		while (PlayerData.Month < 12)
+		{
+			PlayerData.EndOfMonth();
+		}
+		PlayerData.BankBalance = -70000;
+		RunMonthFromHub();
+		Assert.Equal(EScreen.GAME_OVER, Current);
+
+		Restart();
+		Assert.Equal(EScreen.GAME_OVER, Current);
+		Assert.True(Screen<GameOverScreen>(EScreen.GAME_OVER).IsVisible);
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
+	[Fact]
+	public void MonthEndListsOnlyThatMonthsItemsAfterARestart()
+	{
+		PlayerData.Spend(EOutgoingsReason.GymUpgradeCost, 40000);
+		Press("NextMonthTitle");
+		Press("Next");
+		Assert.Contains("$40,000", View);
+
+		// Out of the month end menu by its upcoming events, then quit on the hub
+		Press("Next");
+		Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN).ShowUpcomingEvents();
+		Run();
+		Press("Next");
+		Assert.Equal(EScreen.MAIN, Current);
+		Restart();
+		CloseModals();
+
+		Press("NextMonthTitle");
+		Press("Next");
+		Assert.Equal(EScreen.END_OF_MONTH, Current);
+		Assert.DoesNotContain("$40,000", View);
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
 	// An unhappy fighter: the first dilemma, once its timer runs out, is the unhappy fighter's
 	static PlayerFighterInfo UnhappyFighterDilemma()
 	{
