@@ -279,6 +279,7 @@ namespace Host
             SetTutorialData();
             WireOverlayButtons();
             WireEventButtons();
+            WireInvestmentButtons();
             LayOutFightScreens();
             WireSliders();
             SetFemalePortraitData();
@@ -836,6 +837,13 @@ namespace Host
                 int index = i;
                 option.m_Button.AddComponent<Button>().onClick.AddListener(() => dilemma.SelectOption(index));
             }
+        }
+
+        // The investment screen's loan button.
+        static void WireInvestmentButtons()
+        {
+            InvestmentScreen investment = SceneObject<InvestmentScreen>();
+            investment.m_LoanButton.onClick.AddListener(investment.ShowLoanScreen);
         }
 
         // The fight night screens as the scene holds them: one poster, the tale of the tape's stat bars (the three

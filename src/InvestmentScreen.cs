@@ -38,6 +38,7 @@ public class InvestmentScreen : ScreenBaseComponent
 		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment3 },
 		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment4 },
 	};
+	public Button m_LoanButton;
 
 	private EScreen m_ScreenReplaced = EScreen.MAIN;
 	private bool m_GameOverVersion;
@@ -60,6 +61,9 @@ public class InvestmentScreen : ScreenBaseComponent
 
 		SoomlaStartup.OnRefreshIAPs += RefreshPacks;
 		RefreshPacks();
+
+		// The gym holds one loan: no other while it is being paid off
+		SetButtonInteractable(m_LoanButton, PlayerData.Loan == null);
 	}
 
 	public override void Hide(EScreen screenReplacingThis)

@@ -100,6 +100,27 @@ public class MoneyAndMonthEndTests
 	}
 
 	[Fact]
+	public void NoSecondLoanWhileOneIsBeingPaidOff()
+	{
+		m_Main.ShowInvestment();
+		Run();
+		Press("(LoanButton)");
+		Press("LoanScreenTakeLoanTitle");
+		Assert.Equal(EScreen.INVESTMENT_SCREEN, Current);
+		Assert.Null(SceneView.Capture().FindButton("(LoanButton)"));
+
+		// Paid off, the loan button is back
+		while (PlayerData.Loan != null)
+		{
+			PlayerData.EndOfMonth();
+		}
+		Press("Back");
+		m_Main.ShowInvestment();
+		Run();
+		Assert.NotNull(SceneView.Capture().FindButton("(LoanButton)"));
+	}
+
+	[Fact]
 	public void NextMonthRunsTheMonthEndStackAndMovesTheMonthOn()
 	{
 		int month = PlayerData.Month;
