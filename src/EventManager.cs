@@ -126,9 +126,10 @@ public class EventManager
 		{
 			Coach coach = coaches[i];
 			if( coach != null && coach.IsComingToEndOfContract() && !coach.IsLastYearWillWorkHere && !coach.CantRehire
-				&& !m_CoachesToIgnore.Contains( coach.ID ) )
+				&& !m_CoachesToIgnore.Contains( coach.ID ) && !IsOnCooldown( COACH_CONTRACT_DILEMMA, coach.ID ) )
 			{
 				m_ActiveDilemma = new CurrentDilemma( COACH_CONTRACT_DILEMMA, coach.ID, true );
+				AddCooldown( COACH_CONTRACT_DILEMMA, coach.ID, BalanceDatabase.Dilemmas.GetDilemma( COACH_CONTRACT_DILEMMA ).MinMonthsBetweenUses );
 				return;
 			}
 		}

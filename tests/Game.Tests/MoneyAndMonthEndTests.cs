@@ -291,6 +291,24 @@ public class MoneyAndMonthEndTests
 	}
 
 	[Fact]
+	public void LettingACoachsContractRunOutEndsItsDilemmaForTheRestOfTheContract()
+	{
+		Coach coach = CoachGeneration.GenerateCoach(0, 1, 0);
+		PlayerData.RecruitCoach(coach, 4, 1000);
+		PlayerData.EndOfMonth();
+		Assert.Equal(EventManager.COACH_CONTRACT_DILEMMA, PlayerData.EventManager.ActiveDilemma.DilemmaID);
+		ShowDilemmaFromHub();
+		Screen<DilemmaScreen>(EScreen.DILEMMA).SelectOption(1);
+		Run();
+
+		while (coach.MonthsRemainingOnContract > 0)
+		{
+			PlayerData.EndOfMonth();
+			Assert.Null(PlayerData.EventManager.ActiveDilemma);
+		}
+	}
+
+	[Fact]
 	public void SigningAndReleasingTweetOneAfterAnotherAndTheFeedCloses()
 	{
 		// Sign a prospect through its details and the contract screen
