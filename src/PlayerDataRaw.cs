@@ -290,16 +290,16 @@ public class PlayerDataRaw
 		WeightClassEnums weight_class = fighter.Fighter.WeightClass;
 
 		League old_l = GetLeague( old_league );
-		if( old_l != null )
+		if( old_l != null && old_l.RemoveFighter( id, weight_class ) )
 		{
-			old_l.RemoveFighter( id, weight_class );
+			AddReplacementFighter( old_l, weight_class );
 		}
 
 		// Local fights have no rankings, the opponents are made up on the night
 		League new_l = GetLeague( new_league );
 		if( new_l != null && new_league != BalanceDatabase.GetLocalLeagueID() && new_l.GetRank( id, weight_class ) == -1 )
 		{
-			while( new_l.GetNumberOfFightersInLeague( weight_class ) >= MAX_LEAGUE_FIGHTERS )
+			while( new_l.GetNumberOfFightersInLeague( weight_class ) >= Mathf.Min( BalanceDatabase.FightLeagues.GetLeague( new_league ).NumFighters, MAX_LEAGUE_FIGHTERS ) )
 			{
 				Fighter dropped = new_l.RemoveLowestRankedNonPlayerFighter( weight_class );
 				if( dropped == null )

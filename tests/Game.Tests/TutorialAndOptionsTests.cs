@@ -116,6 +116,39 @@ public class TutorialAndOptionsTests
 	}
 
 	[Fact]
+	public void SignedFighterIsListedLastInHisLeaguesRankingsAndLeavingKeepsTheirNumber()
+	{
+		MainScreen main = StartedGym();
+		PlayerFighterInfo fighter = PlayerData.Prospects[0];
+		PlayerData.RecruitFighter(fighter, 20);
+		int leagueID = BalanceDatabase.FightLeagues.GetRandomLeagueInTier(1);
+		fighter.SetLeague(leagueID, new LeagueContractNegotiation(leagueID, fighter).GetInitialOffer());
+		int numFighters = BalanceDatabase.FightLeagues.GetLeague(leagueID).NumFighters;
+
+		// The lowest tier's rankings are the last; his weight class's tab
+		main.ShowRankings();
+		Run();
+		LeagueRankings rankings = Screen<LeagueRankings>(EScreen.LEAGUE_RANKINGS);
+		for (int i = 0; i < BalanceDatabase.FightLeagues.Leagues.Count; ++i)
+		{
+			rankings.AdvanceLeague();
+		}
+		int weightClass = 0;
+		while (PlayerData.WeightClasses[weightClass] != fighter.Fighter.WeightClass)
+		{
+			++weightClass;
+		}
+		rankings.m_WeightClassOptions.m_ButtonColourComponents[weightClass].GetComponent<Button>().Press();
+		Run();
+		Assert.Contains("#" + (numFighters - 1) + " | " + fighter.Fighter.Name + " |", View);
+
+		// Released, another fighter takes his place
+		Press("Back");
+		PlayerData.ReleaseFighter(fighter);
+		Assert.Equal(numFighters, PlayerData.GetLeague(leagueID).GetNumberOfFightersInLeague(fighter.Fighter.WeightClass));
+	}
+
+	[Fact]
 	public void BookedFightsShowInUpcomingEventsAndOtherLeaguesFightAtMonthEnd()
 	{
 		MainScreen main = StartedGym();
