@@ -338,6 +338,27 @@ public class RecruitingAndFightNightTests
 	}
 
 	[Fact]
+	public void EachFightersLocalLeagueOfferIsSignedOnItsOwnTerms()
+	{
+		string local = BalanceDatabase.GetLeagueNameTranslated(BalanceDatabase.GetLocalLeagueID());
+		for (int n = 0; n < 2; ++n)
+		{
+			PlayerFighterInfo fighter = PlayerData.Prospects[0];
+			PlayerData.RecruitFighter(fighter, 20);
+			Flow.ShowLeagueOffersForFighter(fighter, null);
+			SceneBuilder.RunFor(0.5f);
+			LeagueContractOfferEntry entry = System.Array.Find(SharedScrollListManager.ContentHolder.GetComponentsInChildren<LeagueContractOfferEntry>(), e => e.m_LeagueName.text == local);
+			Assert.NotNull(entry);
+			string underCard = entry.m_UnderCard.text;
+			entry.GetComponent<Button>().Press();
+			SceneBuilder.RunFor(0.5f);
+			PressFooter("Accept");
+			Assert.Equal(BalanceDatabase.GetLocalLeagueID(), fighter.CurrentLeague);
+			Assert.Equal(underCard, I2.Loc.LocUtils.GetCostString(fighter.GetShowFee(ECardPlacement.UnderCard)));
+		}
+	}
+
+	[Fact]
 	public void BookingAFightSpendsTheTravelMoneyAndDecliningAllReturns()
 	{
 		PlayerFighterInfo fighter = SignedFighter();
