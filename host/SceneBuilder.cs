@@ -839,11 +839,20 @@ namespace Host
             }
         }
 
-        // The investment screen's loan button.
+        // The investment screen's loan button, and its two social buttons with their label and amount on them.
         static void WireInvestmentButtons()
         {
             InvestmentScreen investment = SceneObject<InvestmentScreen>();
             investment.m_LoanButton.onClick.AddListener(investment.ShowLoanScreen);
+            SocialButton[] social = { investment.m_SocialFollow, investment.m_VideoWatch };
+            string[] terms = { "InvestmentScreenSocialFollow", "InvestmentScreenVideoWatch" };
+            UnityEngine.Events.UnityAction[] actions = { investment.FollowForCash, investment.WatchVideoForCash };
+            for (int i = 0; i < social.Length; ++i)
+            {
+                social[i].m_Button.onClick.AddListener(actions[i]);
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(social[i].m_Button.gameObject, "Label").AddComponent<TextMeshProUGUI>(), terms[i]);
+                social[i].m_Amount.transform.SetParent(social[i].m_Button.transform, false);
+            }
         }
 
         // The fight night screens as the scene holds them: one poster, the tale of the tape's stat bars (the three

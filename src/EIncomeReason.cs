@@ -4,4 +4,5 @@ public enum EIncomeReason
 	FighterPurseIncome,
 	Objective,
 	IAP_Purchase,
+	SocialReward,
 }

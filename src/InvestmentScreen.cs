@@ -38,7 +38,12 @@ public class InvestmentScreen : ScreenBaseComponent
 		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment3 },
 		new IAPButton() { m_PackIndex = (int)Constants.EIAP.Investment4 },
 	};
+	public SocialButton m_SocialFollow = new SocialButton();
+	public SocialButton m_VideoWatch = new SocialButton();
 	public Button m_LoanButton;
+
+	const string SOCIAL_FOLLOW_DONE = "SocialFollowDone";
+	const string VID_WATCH_DONE = "VidWatchDone";
 
 	private EScreen m_ScreenReplaced = EScreen.MAIN;
 	private bool m_GameOverVersion;
@@ -61,6 +66,7 @@ public class InvestmentScreen : ScreenBaseComponent
 
 		SoomlaStartup.OnRefreshIAPs += RefreshPacks;
 		RefreshPacks();
+		RefreshSocialButtons();
 
 		// The gym holds one loan: no other while it is being paid off
 		SetButtonInteractable(m_LoanButton, PlayerData.Loan == null);
@@ -102,6 +108,33 @@ public class InvestmentScreen : ScreenBaseComponent
 	public void BuyPack(int packIndex)
 	{
 		AssetsIAP.BuyPack((Constants.EIAP)packIndex);
+	}
+
+	void RefreshSocialButtons()
+	{
+		m_SocialFollow.SetEnabled(PlayerPrefs.GetInt(SOCIAL_FOLLOW_DONE, 0) == 0, BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.SOCIAL_FOLLOW_CASH, 0));
+		m_VideoWatch.SetEnabled(PlayerPrefs.GetInt(VID_WATCH_DONE, 0) == 0, BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.VID_WATCH_CASH, 0));
+	}
+
+	// The social buttons: the cash is paid once, when the social log-in or the video is done
+	public void FollowForCash()
+	{
+		SocialService.Request(delegate { SocialDone(SOCIAL_FOLLOW_DONE, MiscBalanceKeyStrings.SOCIAL_FOLLOW_CASH); });
+	}
+
+	public void WatchVideoForCash()
+	{
+		SocialService.Request(delegate { SocialDone(VID_WATCH_DONE, MiscBalanceKeyStrings.VID_WATCH_CASH); });
+	}
+
+	void SocialDone(string doneKey, int cashKey)
+	{
+		PlayerPrefs.SetInt(doneKey, 1);
+		PlayerPrefs.Save();
+		PlayerData.Earn(EIncomeReason.SocialReward, BalanceDatabase.GetMiscBalanceInt(cashKey, 0));
+		PlayerData.Save();
+		ScreenHeaderControl.RefreshText();
+		RefreshSocialButtons();
 	}
 
 	public void ShowLoanScreen()

@@ -121,6 +121,26 @@ public class MoneyAndMonthEndTests
 	}
 
 	[Fact]
+	public void SocialButtonPaysItsCashOnceTheServiceCompletes()
+	{
+		int bank = PlayerData.BankBalance;
+		int cash = BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.SOCIAL_FOLLOW_CASH, 0);
+		m_Main.ShowInvestment();
+		Run();
+		Press("Follow us | +" + I2.Loc.LocUtils.GetCostString(cash));
+		Assert.Equal(bank, PlayerData.BankBalance);
+
+		// The log-in is done: the cash is paid and the button says so from then on
+		SocialService.Complete();
+		Assert.Equal(bank + cash, PlayerData.BankBalance);
+		Press("Back");
+		m_Main.ShowInvestment();
+		Run();
+		Assert.Contains("Follow us | Done", View);
+		Assert.Contains("Watch a video | +" + I2.Loc.LocUtils.GetCostString(BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.VID_WATCH_CASH, 0)), View);
+	}
+
+	[Fact]
 	public void NextMonthRunsTheMonthEndStackAndMovesTheMonthOn()
 	{
 		int month = PlayerData.Month;
