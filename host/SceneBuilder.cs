@@ -279,6 +279,7 @@ namespace Host
             SetTutorialData();
             WireOverlayButtons();
             WireEventButtons();
+            WireInvestmentButtons();
             LayOutFightScreens();
             WireSliders();
             SetFemalePortraitData();
@@ -835,6 +836,22 @@ namespace Host
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
                 int index = i;
                 option.m_Button.AddComponent<Button>().onClick.AddListener(() => dilemma.SelectOption(index));
+            }
+        }
+
+        // The investment screen's loan button, and its two social buttons with their label and amount on them.
+        static void WireInvestmentButtons()
+        {
+            InvestmentScreen investment = SceneObject<InvestmentScreen>();
+            investment.m_LoanButton.onClick.AddListener(investment.ShowLoanScreen);
+            SocialButton[] social = { investment.m_SocialFollow, investment.m_VideoWatch };
+            string[] terms = { "InvestmentScreenSocialFollow", "InvestmentScreenVideoWatch" };
+            UnityEngine.Events.UnityAction[] actions = { investment.FollowForCash, investment.WatchVideoForCash };
+            for (int i = 0; i < social.Length; ++i)
+            {
+                social[i].m_Button.onClick.AddListener(actions[i]);
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(social[i].m_Button.gameObject, "Label").AddComponent<TextMeshProUGUI>(), terms[i]);
+                social[i].m_Amount.transform.SetParent(social[i].m_Button.transform, false);
             }
         }
 

@@ -100,6 +100,47 @@ public class MoneyAndMonthEndTests
 	}
 
 	[Fact]
+	public void NoSecondLoanWhileOneIsBeingPaidOff()
+	{
+		m_Main.ShowInvestment();
+		Run();
+		Press("(LoanButton)");
+		Press("LoanScreenTakeLoanTitle");
+		Assert.Equal(EScreen.INVESTMENT_SCREEN, Current);
+		Assert.Null(SceneView.Capture().FindButton("(LoanButton)"));
+
+		// Paid off, the loan button is back
+		while (PlayerData.Loan != null)
+		{
+			PlayerData.EndOfMonth();
+		}
+		Press("Back");
+		m_Main.ShowInvestment();
+		Run();
+		Assert.NotNull(SceneView.Capture().FindButton("(LoanButton)"));
+	}
+
+	[Fact]
+	public void SocialButtonPaysItsCashOnceTheServiceCompletes()
+	{
+		int bank = PlayerData.BankBalance;
+		int cash = BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.SOCIAL_FOLLOW_CASH, 0);
+		m_Main.ShowInvestment();
+		Run();
+		Press("Follow us | +" + I2.Loc.LocUtils.GetCostString(cash));
+		Assert.Equal(bank, PlayerData.BankBalance);
+
+		// The log-in is done: the cash is paid and the button says so from then on
+		SocialService.Complete();
+		Assert.Equal(bank + cash, PlayerData.BankBalance);
+		Press("Back");
+		m_Main.ShowInvestment();
+		Run();
+		Assert.Contains("Follow us | Done", View);
+		Assert.Contains("Watch a video | +" + I2.Loc.LocUtils.GetCostString(BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.VID_WATCH_CASH, 0)), View);
+	}
+
+	[Fact]
 	public void NextMonthRunsTheMonthEndStackAndMovesTheMonthOn()
 	{
 		int month = PlayerData.Month;
@@ -308,6 +349,24 @@ public class MoneyAndMonthEndTests
 		Assert.Null(PlayerData.GetFighter(fighter.Fighter.ID));
 		Assert.Equal(EScreen.MAIN, Current);
 		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
+	[Fact]
+	public void LettingACoachsContractRunOutEndsItsDilemmaForTheRestOfTheContract()
+	{
+		Coach coach = CoachGeneration.GenerateCoach(0, 1, 0);
+		PlayerData.RecruitCoach(coach, 4, 1000);
+		PlayerData.EndOfMonth();
+		Assert.Equal(EventManager.COACH_CONTRACT_DILEMMA, PlayerData.EventManager.ActiveDilemma.DilemmaID);
+		ShowDilemmaFromHub();
+		Screen<DilemmaScreen>(EScreen.DILEMMA).SelectOption(1);
+		Run();
+
+		while (coach.MonthsRemainingOnContract > 0)
+		{
+			PlayerData.EndOfMonth();
+			Assert.Null(PlayerData.EventManager.ActiveDilemma);
+		}
 	}
 
 	[Fact]
