@@ -1,6 +1,6 @@
 // Stands in for the social log-in and video service that completes the investment screen's social buttons (follow the
-// game, watch a video); that service is not part of this source and the game's code calls no package for it. As the store
-// answers unpaid, a request here never completes: no cash is paid unless a test's own call to Complete finishes it.
+// game, watch a video). As the store answers unpaid, a request here never completes: no cash is paid unless a test's own
+// call to Complete finishes it.
 public static class SocialService
 {
 	static System.Action g_OnDone;
