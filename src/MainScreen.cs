@@ -18,6 +18,7 @@ public class MainScreen : ScreenBaseComponent
 	public string					m_DilemmaTitle = "DilemmaButton";
 	public string					m_BookFightQuery = "EndMonthBookFightQuery";
 	public string					m_NoCoachWarning = "Tutorial/NoCoachWarning";
+	public string					m_GymUpgradeUnlocked = "Tutorial/GymUpgradeUnlocked";
 	public string					m_GymEquipmentNudge = "Tutorial/GymEquipmentNudgeMessage";
 	public string					m_CorpSponsorNudge = "Tutorial/CorpSponsorNudgeMessage";
 	public string					m_DebtNudge = "Tutorial/DebtNudgeMessage";
@@ -286,7 +287,12 @@ public class MainScreen : ScreenBaseComponent
 			return;
 		}
 
-		if (!TutorialManager.GymEquipmentNudged && !PlayerData.HasGymEquipment())
+		if (!TutorialManager.GymUpgradesUnlocked)
+		{
+			TutorialManager.GymUpgradesUnlocked = true;
+			ModalWindow.ShowMessage(m_GymUpgradeUnlocked, "Confirm", null, false);
+		}
+		else if (!TutorialManager.GymEquipmentNudged && !PlayerData.HasGymEquipment())
 		{
 			TutorialManager.GymEquipmentNudged = true;
 			ModalWindow.ShowMessage(m_GymEquipmentNudge, "Confirm", null, false);

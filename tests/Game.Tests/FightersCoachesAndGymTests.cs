@@ -304,8 +304,25 @@ public class FightersCoachesAndGymTests
 		Assert.Equal("Tutorial/CantUpgradeGymYetMsg".GetTranslationWithDefault(), ModalText);
 		ClosePopUps();
 
+		// the hub's first message after the tutorial (and the screens' help) unlocks them
+		Flow.ShowScreen(EScreen.MAIN);
+		Run();
+		ClosePopUps();
+		m_Main.ShowGym();
+		Run();
+		ClosePopUps();
+		Flow.ShowScreen(EScreen.MAIN);
+		Run();
+		Assert.Equal("Tutorial/GymUpgradeUnlocked".GetTranslationWithDefault(), ModalText);
+		Assert.True(TutorialManager.GymUpgradesUnlocked);
+		ClosePopUps();
+		m_Main.ShowGym();
+		Run();
+		Screen<GymScreen>(EScreen.GYM).ShowUpgradeScreen();
+		Run();
+		ClosePopUps();
+
 		// short of money: the investment offer
-		TutorialManager.GymUpgradesUnlocked = true;
 		PlayerData.Spend(EOutgoingsReason.GymUpgradeCost, PlayerData.BankBalance - 100);
 		Press("GymScreenUpgradeButton");
 		Assert.Contains(LocUtils.GetCostString(BalanceDatabase.GymLevels.GetGymLevel(0).UpgradeCost - 100), ModalText);
