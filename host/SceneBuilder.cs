@@ -281,6 +281,7 @@ namespace Host
             WireEventButtons();
             LayOutFightScreens();
             WireSliders();
+            SetSliderRanges();
             SetFemalePortraitData();
             HideModals();
 
@@ -641,12 +642,6 @@ namespace Host
             {
                 Component entry = prefab.AddComponent(entryType);
                 Fill(entry, prefab, 1);
-                // A reputation slider's bar spans the values it is given (0 .. m_MaxValue), as the prefab's slider is set up
-                ReputationSlider reputation = entry as ReputationSlider;
-                if (reputation != null)
-                {
-                    reputation.MaxValue = reputation.m_MaxValue;
-                }
             }
             return prefab;
         }
@@ -829,6 +824,8 @@ namespace Host
             button.AddComponent<Button>().onClick.AddListener(tweets.HideModal);
 
             DilemmaScreen dilemma = SceneObject<DilemmaScreen>();
+            // The happiness slider shows only a fighter's dilemma (the code sets it for a fighter speaker alone)
+            dilemma.m_FighterOnlyObjects = new[] { dilemma.m_HappinessSlider.gameObject };
             for (int i = 0; i < dilemma.m_Buttons.Length; ++i)
             {
                 DilemmaScreen.ButtonData option = dilemma.m_Buttons[i];
@@ -853,7 +850,14 @@ namespace Host
             {
                 tape.m_DoubleStatBars.Add(new DoubleStatsHolder { m_OffStat = offence[i], m_DefStat = defence[i], m_Bar = StatBar(panel, offence[i].ToString()) });
             }
-            tape.m_SingleStatBars.Add(new SingleStatsHolder { m_Stat = EFighterStats.Fitness, m_Bar = StatBar(panel, "Fitness") });
+            // Fitness is one bar of both fighters' values: it has no second slider (TaleOfTheTapeScreen gives that one zeros)
+            StatComparisonSlider fitness = StatBar(panel, "Fitness");
+            foreach (Component part in new Component[] { fitness.m_OffenseOpp.m_Slider, fitness.m_OffenseOpp.m_ValuePF, fitness.m_OffenseOpp.m_ValueOpp })
+            {
+                Object.Destroy(part.gameObject);
+            }
+            fitness.m_OffenseOpp = null;
+            tape.m_SingleStatBars.Add(new SingleStatsHolder { m_Stat = EFighterStats.Fitness, m_Bar = fitness });
 
             RoundScreen round = SceneObject<RoundScreen>();
             foreach (GameObject line in round.m_CommentatorObjects)
@@ -868,6 +872,41 @@ namespace Host
             foreach (RoundEventModal.ButtonData option in round.m_EventModal.m_Buttons)
             {
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
+            }
+        }
+
+        // Sliders span the values the code gives them: stat bars 0..100 (GetStatForUI), a skill in progress 0..1000
+        // (InProgressBadgeEntry), a reputation slider 0..m_MaxValue when it scales its 0..1 values up (the round screen's
+        // health and cardio bars take 0..1 as they are).
+        static void SetSliderRanges()
+        {
+            List<GameObject> roots = new List<GameObject> { g_PrefabHolder };
+            foreach (Component c in g_SceneObjects.Values)
+            {
+                roots.Add(c.gameObject);
+            }
+            foreach (GameObject root in roots)
+            {
+                List<Component> bars = new List<Component>(root.GetComponentsInChildren<StatSliderSingle>(true));
+                bars.AddRange(root.GetComponentsInChildren<StatSliderDouble>(true));
+                foreach (Component bar in bars)
+                {
+                    foreach (Slider slider in bar.GetComponentsInChildren<Slider>(true))
+                    {
+                        slider.maxValue = 100;
+                    }
+                }
+                foreach (ReputationSlider slider in root.GetComponentsInChildren<ReputationSlider>(true))
+                {
+                    if (slider.m_UseZeroToHundred)
+                    {
+                        slider.MaxValue = slider.m_MaxValue;
+                    }
+                }
+            }
+            foreach (InProgressBadgeEntry skill in g_PrefabHolder.GetComponentsInChildren<InProgressBadgeEntry>(true))
+            {
+                skill.m_Slider.m_Slider.maxValue = 1000;
             }
         }
 
