@@ -190,6 +190,27 @@ namespace Host
             { "DilemmaScreen.m_Buttons", 3 },
         };
 
+        // Texts and objects that the code shows and hides with a holder beside them (class.field -> the holder field).
+        static readonly Dictionary<string, string> g_HeldBy = new Dictionary<string, string>
+        {
+            { "CrossTrainingInfoListEntry.m_GymName", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_GymStatTrained", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_Cost", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_ImprovementRate", "m_FilledSlotInfoHolder" },
+            { "GymScreen.m_SponsorText", "m_SponsorButtonLine" },
+            { "GymScreen.m_SponsorName", "m_SponsorIncomeLine" },
+            { "GymScreen.m_SponsorIncome", "m_SponsorIncomeLine" },
+            { "GymScreen.m_SponsorshipMonthsLeft", "m_SponsorIncomeLine" },
+            { "FightResultModal.m_PerformanceBonusText", "m_PerformanceBonus" },
+            { "LeagueContractOfferScreen.m_CounterOfferResponse", "m_TweetHolder" },
+            { "PerkSetup.m_Text", "m_Button" },
+            { "FighterDetailsScreen.m_StreakInfo", "m_StreakHolder" },
+            { "FighterDetailsScreen.m_StreakInfoValue", "m_StreakHolder" },
+            { "FighterHeader.m_NextFight", "m_NextFightHolder" },
+            { "FighterHeader.m_NextFightHolder", "m_ImportantInfoBacking" },
+            { "FighterHeader.m_InjuryStatus", "m_ImportantInfoBacking" },
+        };
+
         // Roots whose content sits under one object that the code shows and hides.
         static readonly Dictionary<string, string> g_ContentHolders = new Dictionary<string, string>
         {
@@ -642,6 +663,13 @@ namespace Host
             {
                 Component entry = prefab.AddComponent(entryType);
                 Fill(entry, prefab, 1);
+                foreach (MonoBehaviour part in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+                {
+                    if (part.GetType().Assembly == g_Game)
+                    {
+                        PutInHolders(part);
+                    }
+                }
             }
             return prefab;
         }
@@ -655,6 +683,7 @@ namespace Host
                 {
                     continue;
                 }
+                PutInHolders(mb);
                 foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.FieldType != typeof(Button))
@@ -698,6 +727,36 @@ namespace Host
                     WireOptions(options);
                 }
             }
+        }
+
+        // Moves the texts and objects of g_HeldBy into their holders, in the owner and in its arrays of plain classes (PerkSetup).
+        static void PutInHolders(object owner)
+        {
+            foreach (FieldInfo f in owner.GetType().GetFields())
+            {
+                string holderName;
+                object value = f.GetValue(owner);
+                if (g_HeldBy.TryGetValue(owner.GetType().Name + "." + f.Name, out holderName))
+                {
+                    Transform to = TransformOf(owner.GetType().GetField(holderName).GetValue(owner));
+                    foreach (object part in value as Component[] ?? new[] { value })
+                    {
+                        TransformOf(part).SetParent(to, false);
+                    }
+                }
+                else if (value is Array && IsPlainSerializable(f.FieldType.GetElementType()))
+                {
+                    foreach (object element in (Array)value)
+                    {
+                        PutInHolders(element);
+                    }
+                }
+            }
+        }
+
+        static Transform TransformOf(object o)
+        {
+            return o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
         }
 
         static void WireOptions(TripleButtonOptionsContainer options)
