@@ -188,6 +188,7 @@ namespace Host
             { "TripleButtonOptionsContainer.m_ButtonImageComponents", 3 },
             { "TravelScreen.m_Options", 3 },
             { "DilemmaScreen.m_Buttons", 3 },
+            { "SponsorListEntry.m_Amounts", 3 },
         };
 
         // Texts and objects that the code shows and hides with a holder beside them (class.field -> the holder field).
@@ -301,6 +302,8 @@ namespace Host
             WireOverlayButtons();
             WireEventButtons();
             LayOutFightScreens();
+            LayOutListEntries();
+            WireTabs();
             WireSliders();
             SetSliderRanges();
             SetFemalePortraitData();
@@ -932,6 +935,67 @@ namespace Host
             {
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
             }
+        }
+
+        // List entries as their prefabs hold them: a sponsor's pay for each card placement, labelled; the label of an
+        // empty cross-training slot; the reputation slider's number, written into its title's format; the perk list's.
+        static void LayOutListEntries()
+        {
+            foreach (SponsorListEntry sponsor in g_PrefabHolder.GetComponentsInChildren<SponsorListEntry>(true))
+            {
+                for (int i = 0; i < sponsor.m_Amounts.Length; ++i)
+                {
+                    sponsor.m_Amounts[i].m_CardPlacement = (ECardPlacement)i;
+                    LabelBefore(sponsor.m_Amounts[i].m_Value, ((ECardPlacement)i).ToString());
+                }
+            }
+            foreach (CrossTrainingInfoListEntry slot in g_PrefabHolder.GetComponentsInChildren<CrossTrainingInfoListEntry>(true))
+            {
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(slot.m_EmptySlotInfoHolder, "Label").AddComponent<TextMeshProUGUI>(), "CrossTrainingEmptySlot");
+            }
+            foreach (ReputationSlider reputation in g_PrefabHolder.GetComponentsInChildren<ReputationSlider>(true))
+            {
+                NewChild(reputation.gameObject, "Number").AddComponent<UpdateNumberFromSlider>().m_Text = reputation.m_Title;
+            }
+
+            // A league offer's perk buttons open the perk list for their perk, whose first entry clears it
+            LeagueContractOfferScreen offer = SceneObject<LeagueContractOfferScreen>();
+            for (int i = 0; i < offer.m_PerkDisplay.Length; ++i)
+            {
+                int index = i;
+                offer.m_PerkDisplay[i].m_Button.onClick.AddListener(() => offer.OpenPerksButton(index));
+            }
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(offer.m_RemovePerkListEntryPrefab.GetComponentInChildren<TextMeshProUGUI>(true), UI.ConstStrings.NO_PERK);
+        }
+
+        // Tabs whose buttons call the screen's handler for their tab, labelled with their terms; a screen with two tabs has no third.
+        static void WireTabs()
+        {
+            ProspectsScreen prospects = SceneObject<ProspectsScreen>();
+            Tab(prospects.m_Tabs, 0, "ProspectsScreenProspectsButton", prospects.PopulateProspects);
+            Tab(prospects.m_Tabs, 1, "ProspectsScreenInjuredButton", prospects.PopulateInjured);
+            ObjectivesScreen objectives = SceneObject<ObjectivesScreen>();
+            Tab(objectives.m_Options, 0, "ObjectivesScreenCurrentButton", () => objectives.ShowCurrent(false));
+            Tab(objectives.m_Options, 1, "ObjectivesScreenCompletedButton", objectives.ShowCompleted);
+            ReputationScreen reputation = SceneObject<ReputationScreen>();
+            Tab(reputation.m_Tabs, 0, reputation.m_GymButtonTag, reputation.ShowGym);
+            Tab(reputation.m_Tabs, 1, reputation.m_LeagueButtonTag, reputation.ShowLeagues);
+            objectives.m_Options.m_ButtonColourComponents[2].gameObject.SetActive(false);
+            reputation.m_Tabs.m_ButtonColourComponents[2].gameObject.SetActive(false);
+        }
+
+        static void Tab(TripleButtonOptionsContainer tabs, int index, string term, UnityEngine.Events.UnityAction action)
+        {
+            tabs.m_ButtonColourComponents[index].GetComponent<Button>().onClick.AddListener(action);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(tabs.m_ButtonText[index], term);
+        }
+
+        // A label the scene shows just before a value the code sets.
+        static void LabelBefore(Component value, string term)
+        {
+            TextMeshProUGUI label = NewChild(value.transform.parent.gameObject, "Label").AddComponent<TextMeshProUGUI>();
+            label.transform.SetSiblingIndex(value.transform.GetSiblingIndex());
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(label, term);
         }
 
         // Sliders span the values the code gives them: stat bars 0..100 (GetStatForUI), a skill in progress 0..1000
