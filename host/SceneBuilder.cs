@@ -304,6 +304,7 @@ namespace Host
             LayOutFightScreens();
             LayOutListEntries();
             WireTabs();
+            WireOptionsScreen();
             WireSliders();
             SetSliderRanges();
             SetFemalePortraitData();
@@ -391,6 +392,10 @@ namespace Host
                 if ((Object)value == null)
                 {
                     f.SetValue(target, MakeBlank(ft, owner, holder, f.Name, depth));
+                    if (target is FinanceLayoutDisplay)
+                    {
+                        LabelBefore((Component)f.GetValue(target), "Finance/" + f.Name.Substring(2));
+                    }
                 }
             }
             else if (ft.IsArray)
@@ -483,6 +488,7 @@ namespace Host
                 }
                 object row = Activator.CreateInstance(rowType);
                 GameObject line = NewChild(holder, value.ToString());
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(line, "Label").AddComponent<TextMeshProUGUI>(), "Finance/" + value);
                 reason.SetValue(row, value);
                 rowType.GetField("m_Object").SetValue(row, line);
                 rowType.GetField("m_CostText").SetValue(row, NewChild(line, "Cost").AddComponent<TextMeshProUGUI>());
@@ -988,6 +994,24 @@ namespace Host
         {
             tabs.m_ButtonColourComponents[index].GetComponent<Button>().onClick.AddListener(action);
             I2.Loc.LocUtils.SetTranslatedStringOnUI(tabs.m_ButtonText[index], term);
+        }
+
+        // The options' toggles: a touch flips one, which calls the screen's setter; each toggle and volume slider is labelled.
+        static void WireOptionsScreen()
+        {
+            OptionsScreen options = SceneObject<OptionsScreen>();
+            WireToggle(options.m_MetricToggle, "OptionsMetric", options.SetMetricMeasurement);
+            WireToggle(options.m_EasyModeToggle, "OptionsEasyMode", options.SetEasyMode);
+            WireToggle(options.m_ButtonSoundsToggle, "OptionsButtonSounds", options.SetButtonSounds);
+            LabelBefore(options.m_MusicSlider, "OptionsMusic");
+            LabelBefore(options.m_SFXSlider, "OptionsSFX");
+        }
+
+        static void WireToggle(Toggle toggle, string term, UnityEngine.Events.UnityAction<bool> setter)
+        {
+            toggle.onValueChanged.AddListener(setter);
+            toggle.gameObject.AddComponent<Button>().onClick.AddListener(() => toggle.isOn = !toggle.isOn);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(toggle.gameObject, "Label").AddComponent<TextMeshProUGUI>(), term);
         }
 
         // A label the scene shows just before a value the code sets.

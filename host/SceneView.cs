@@ -219,7 +219,9 @@ namespace Host
             {
                 FlushTexts(texts);
                 m_Buttons.Add(button);
-                m_Text.AppendLine("   [" + m_Buttons.Count + "] " + Label(button));
+                Toggle toggle = go.GetComponent<Toggle>();
+                string state = toggle == null ? "" : toggle.isOn ? " (on)" : " (off)";
+                m_Text.AppendLine("   [" + m_Buttons.Count + "] " + Label(button) + state);
                 return;
             }
             InputField input = go.GetComponent<InputField>();
