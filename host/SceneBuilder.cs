@@ -876,6 +876,10 @@ namespace Host
             notes.m_NextPageButton.AddComponent<Button>().onClick.AddListener(notes.NextPage);
             LabelledButton(notes.transform.GetChild(0).gameObject, "Confirm", notes.Hide);
 
+            // The objective-complete window closes with its button
+            ObjectiveCompleteModal objective = SceneObject<ObjectiveCompleteModal>();
+            LabelledButton(objective.m_ModalObject, "Confirm", objective.HideModal);
+
             // The header is saved hidden; TutorialHeader.Show activates it
             TutorialHeader header = SceneObject<TutorialHeader>();
             header.m_Holder.SetActive(false);
@@ -941,6 +945,8 @@ namespace Host
             {
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
             }
+            // The event's timer runs down its full length (the balance data's seconds), however far it has to go
+            round.m_EventModal.m_TimerSlider.m_ScaleDuration = false;
         }
 
         // List entries as their prefabs hold them: a sponsor's pay for each card placement, labelled; the label of an

@@ -33,6 +33,8 @@ namespace Host
         public readonly List<Handler> m_Handlers = new List<Handler>();
         readonly StringBuilder m_Text = new StringBuilder();
         readonly HashSet<GameObject> m_Shown = new HashSet<GameObject>();
+        // A pop-up blocks the buttons under it: their labels show, without a number to click
+        bool m_Blocked;
 
         static readonly HashSet<string> g_NotHandlers = new HashSet<string>
         {
@@ -98,6 +100,9 @@ namespace Host
             {
                 m_Shown.Add(modal.gameObject);
             }
+            // The round screen's pop-ups cover the screen; the windows on their own canvas cover everything
+            bool windowShown = modals.Exists(m => m.GetComponent<Canvas>() != null);
+            m_Blocked = modals.Count > 0;
 
             Component screen = CurrentScreen();
             if (screen != null)
@@ -120,11 +125,13 @@ namespace Host
 
             foreach (Component modal in modals)
             {
+                m_Blocked = false;
                 m_Shown.Remove(modal.gameObject);
                 Section("pop-up " + modal.GetType().Name, modal.gameObject);
                 AddHandlers(modal);
             }
 
+            m_Blocked = windowShown;
             TutorialHeader tutorial = Object.FindObjectOfType<TutorialHeader>();
             if (tutorial != null && IsVisible(tutorial.gameObject) && HasContent(tutorial.gameObject))
             {
@@ -218,10 +225,13 @@ namespace Host
             if (button != null && button.IsInteractable() && button.onClick.GetListenerCount() > 0)
             {
                 FlushTexts(texts);
-                m_Buttons.Add(button);
+                if (!m_Blocked)
+                {
+                    m_Buttons.Add(button);
+                }
                 Toggle toggle = go.GetComponent<Toggle>();
                 string state = toggle == null ? "" : toggle.isOn ? " (on)" : " (off)";
-                m_Text.AppendLine("   [" + m_Buttons.Count + "] " + Label(button) + state);
+                m_Text.AppendLine("   [" + (m_Blocked ? "-" : m_Buttons.Count.ToString()) + "] " + Label(button) + state);
                 return;
             }
             InputField input = go.GetComponent<InputField>();

@@ -151,6 +151,7 @@ public class RecruitingAndFightNightTests
 		Assert.NotEqual(I2.Loc.LocUtils.GetTranslationWithDefault("GamePlanNone"), plan.m_CurrentTechniqueOne.text);
 
 		// The rounds: commentary, health and cardio, then the result (the sim seeds itself from the clock: reseeded here)
+		ClosePopUps();
 		SceneView.Capture().FindButton("FightButtonTitle").Press();
 		Random.InitState(8);
 		SceneBuilder.RunFor(0.5f);
@@ -182,6 +183,40 @@ public class RecruitingAndFightNightTests
 		// The result leads to the purse screen
 		Press("RoundScreenEndFightSeparator");
 		Assert.Equal(EScreen.FIGHT_POST_FIGHT, Current);
+		Assert.Empty(EngineLoop.LoggedExceptions);
+	}
+
+	[Fact]
+	public void ARoundEventLeftUnansweredTakesItsFirstOptionWhenItsSecondsRunOut()
+	{
+		BookFight(SignedFighter());
+		ToFightMonth();
+		m_Main.TakeFight();
+		SceneBuilder.RunFor(0.5f);
+		Press("Next");
+		Press("GamePlanScreenButton");
+		Press("FightButtonTitle");
+		Random.InitState(8);
+		RoundScreen round = Screen<RoundScreen>(EScreen.FIGHT_IN_ROUND);
+		for (int i = 0; i < 400 && !round.m_EventModal.gameObject.activeSelf; ++i)
+		{
+			SceneBuilder.RunFor(0.5f);
+			if (Has("Confirm"))
+			{
+				Press("Confirm");
+			}
+			else if (Has("RoundScreenNextRound"))
+			{
+				Press("RoundScreenNextRound");
+			}
+		}
+
+		// The balance data's seconds to answer: the event is still open just before they run out, closed just after
+		Assert.True(round.m_EventModal.gameObject.activeSelf, SceneView.Capture().ToString());
+		SceneBuilder.RunFor(BalanceDatabase.GetMiscBalanceInt(MiscBalanceKeyStrings.SECONDS_TO_SHOW_EVENT_CHOICE, 10) - 0.5f);
+		Assert.True(round.m_EventModal.gameObject.activeSelf);
+		SceneBuilder.RunFor(1f);
+		Assert.False(round.m_EventModal.gameObject.activeSelf);
 		Assert.Empty(EngineLoop.LoggedExceptions);
 	}
 

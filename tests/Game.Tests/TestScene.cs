@@ -119,10 +119,11 @@ public static class TestScene
 		}
 	}
 
-	// Closes the pop-ups: messages, and the tweet feed
+	// Closes the pop-ups: messages, the objective-complete window and the tweet feed
 	public static void ClosePopUps()
 	{
 		CloseModals();
+		Singleton<ObjectiveCompleteModal>.Instance.HideModal();
 		TweetWindow tweets = Singleton<TweetWindow>.Instance;
 		while (tweets.m_ModalPanelCanvas.enabled)
 		{
@@ -132,11 +133,17 @@ public static class TestScene
 		}
 	}
 
-	// Presses the visible button with this label, as the player's "click N" does.
+	// Presses the visible button with this label, as the player's "click N" does, once the pop-ups over it are closed.
 	public static void Press(string label)
 	{
 		SceneView view = SceneView.Capture();
 		Button button = view.FindButton(label);
+		if (button == null)
+		{
+			ClosePopUps();
+			view = SceneView.Capture();
+			button = view.FindButton(label);
+		}
 		Assert.True(button != null, "no button " + label + " in:\n" + view);
 		Press(button);
 	}
@@ -150,6 +157,7 @@ public static class TestScene
 	// The first visible entry of the shared list whose label contains the text.
 	public static void PressListEntry(string text = "")
 	{
+		ClosePopUps();
 		SceneView view = SceneView.Capture();
 		Button button = view.m_Buttons.Find(b => b.transform.IsChildOf(SharedScrollListManager.ContentHolder.transform) && SceneView.Label(b).Contains(text));
 		Assert.True(button != null, "no list entry " + text + " in:\n" + view);
