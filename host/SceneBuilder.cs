@@ -188,6 +188,28 @@ namespace Host
             { "TripleButtonOptionsContainer.m_ButtonImageComponents", 3 },
             { "TravelScreen.m_Options", 3 },
             { "DilemmaScreen.m_Buttons", 3 },
+            { "SponsorListEntry.m_Amounts", 3 },
+        };
+
+        // Texts and objects that the code shows and hides with a holder beside them (class.field -> the holder field).
+        static readonly Dictionary<string, string> g_HeldBy = new Dictionary<string, string>
+        {
+            { "CrossTrainingInfoListEntry.m_GymName", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_GymStatTrained", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_Cost", "m_FilledSlotInfoHolder" },
+            { "CrossTrainingInfoListEntry.m_ImprovementRate", "m_FilledSlotInfoHolder" },
+            { "GymScreen.m_SponsorText", "m_SponsorButtonLine" },
+            { "GymScreen.m_SponsorName", "m_SponsorIncomeLine" },
+            { "GymScreen.m_SponsorIncome", "m_SponsorIncomeLine" },
+            { "GymScreen.m_SponsorshipMonthsLeft", "m_SponsorIncomeLine" },
+            { "FightResultModal.m_PerformanceBonusText", "m_PerformanceBonus" },
+            { "LeagueContractOfferScreen.m_CounterOfferResponse", "m_TweetHolder" },
+            { "PerkSetup.m_Text", "m_Button" },
+            { "FighterDetailsScreen.m_StreakInfo", "m_StreakHolder" },
+            { "FighterDetailsScreen.m_StreakInfoValue", "m_StreakHolder" },
+            { "FighterHeader.m_NextFight", "m_NextFightHolder" },
+            { "FighterHeader.m_NextFightHolder", "m_ImportantInfoBacking" },
+            { "FighterHeader.m_InjuryStatus", "m_ImportantInfoBacking" },
         };
 
         // Roots whose content sits under one object that the code shows and hides.
@@ -281,7 +303,11 @@ namespace Host
             WireEventButtons();
             WireInvestmentButtons();
             LayOutFightScreens();
+            LayOutListEntries();
+            WireTabs();
+            WireOptionsScreen();
             WireSliders();
+            SetSliderRanges();
             SetFemalePortraitData();
             HideModals();
 
@@ -367,6 +393,10 @@ namespace Host
                 if ((Object)value == null)
                 {
                     f.SetValue(target, MakeBlank(ft, owner, holder, f.Name, depth));
+                    if (target is FinanceLayoutDisplay)
+                    {
+                        LabelBefore((Component)f.GetValue(target), "Finance/" + f.Name.Substring(2));
+                    }
                 }
             }
             else if (ft.IsArray)
@@ -459,6 +489,7 @@ namespace Host
                 }
                 object row = Activator.CreateInstance(rowType);
                 GameObject line = NewChild(holder, value.ToString());
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(line, "Label").AddComponent<TextMeshProUGUI>(), "Finance/" + value);
                 reason.SetValue(row, value);
                 rowType.GetField("m_Object").SetValue(row, line);
                 rowType.GetField("m_CostText").SetValue(row, NewChild(line, "Cost").AddComponent<TextMeshProUGUI>());
@@ -642,11 +673,12 @@ namespace Host
             {
                 Component entry = prefab.AddComponent(entryType);
                 Fill(entry, prefab, 1);
-                // A reputation slider's bar spans the values it is given (0 .. m_MaxValue), as the prefab's slider is set up
-                ReputationSlider reputation = entry as ReputationSlider;
-                if (reputation != null)
+                foreach (MonoBehaviour part in prefab.GetComponentsInChildren<MonoBehaviour>(true))
                 {
-                    reputation.MaxValue = reputation.m_MaxValue;
+                    if (part.GetType().Assembly == g_Game)
+                    {
+                        PutInHolders(part);
+                    }
                 }
             }
             return prefab;
@@ -661,6 +693,7 @@ namespace Host
                 {
                     continue;
                 }
+                PutInHolders(mb);
                 foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.FieldType != typeof(Button))
@@ -704,6 +737,36 @@ namespace Host
                     WireOptions(options);
                 }
             }
+        }
+
+        // Moves the texts and objects of g_HeldBy into their holders, in the owner and in its arrays of plain classes (PerkSetup).
+        static void PutInHolders(object owner)
+        {
+            foreach (FieldInfo f in owner.GetType().GetFields())
+            {
+                string holderName;
+                object value = f.GetValue(owner);
+                if (g_HeldBy.TryGetValue(owner.GetType().Name + "." + f.Name, out holderName))
+                {
+                    Transform to = TransformOf(owner.GetType().GetField(holderName).GetValue(owner));
+                    foreach (object part in value as Component[] ?? new[] { value })
+                    {
+                        TransformOf(part).SetParent(to, false);
+                    }
+                }
+                else if (value is Array && IsPlainSerializable(f.FieldType.GetElementType()))
+                {
+                    foreach (object element in (Array)value)
+                    {
+                        PutInHolders(element);
+                    }
+                }
+            }
+        }
+
+        static Transform TransformOf(object o)
+        {
+            return o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
         }
 
         static void WireOptions(TripleButtonOptionsContainer options)
@@ -814,6 +877,10 @@ namespace Host
             notes.m_NextPageButton.AddComponent<Button>().onClick.AddListener(notes.NextPage);
             LabelledButton(notes.transform.GetChild(0).gameObject, "Confirm", notes.Hide);
 
+            // The objective-complete window closes with its button
+            ObjectiveCompleteModal objective = SceneObject<ObjectiveCompleteModal>();
+            LabelledButton(objective.m_ModalObject, "Confirm", objective.HideModal);
+
             // The header is saved hidden; TutorialHeader.Show activates it
             TutorialHeader header = SceneObject<TutorialHeader>();
             header.m_Holder.SetActive(false);
@@ -830,6 +897,8 @@ namespace Host
             button.AddComponent<Button>().onClick.AddListener(tweets.HideModal);
 
             DilemmaScreen dilemma = SceneObject<DilemmaScreen>();
+            // The happiness slider shows only a fighter's dilemma (the code sets it for a fighter speaker alone)
+            dilemma.m_FighterOnlyObjects = new[] { dilemma.m_HappinessSlider.gameObject };
             for (int i = 0; i < dilemma.m_Buttons.Length; ++i)
             {
                 DilemmaScreen.ButtonData option = dilemma.m_Buttons[i];
@@ -870,7 +939,14 @@ namespace Host
             {
                 tape.m_DoubleStatBars.Add(new DoubleStatsHolder { m_OffStat = offence[i], m_DefStat = defence[i], m_Bar = StatBar(panel, offence[i].ToString()) });
             }
-            tape.m_SingleStatBars.Add(new SingleStatsHolder { m_Stat = EFighterStats.Fitness, m_Bar = StatBar(panel, "Fitness") });
+            // Fitness is one bar of both fighters' values: it has no second slider (TaleOfTheTapeScreen gives that one zeros)
+            StatComparisonSlider fitness = StatBar(panel, "Fitness");
+            foreach (Component part in new Component[] { fitness.m_OffenseOpp.m_Slider, fitness.m_OffenseOpp.m_ValuePF, fitness.m_OffenseOpp.m_ValueOpp })
+            {
+                Object.Destroy(part.gameObject);
+            }
+            fitness.m_OffenseOpp = null;
+            tape.m_SingleStatBars.Add(new SingleStatsHolder { m_Stat = EFighterStats.Fitness, m_Bar = fitness });
 
             RoundScreen round = SceneObject<RoundScreen>();
             foreach (GameObject line in round.m_CommentatorObjects)
@@ -885,6 +961,122 @@ namespace Host
             foreach (RoundEventModal.ButtonData option in round.m_EventModal.m_Buttons)
             {
                 option.m_Label.transform.SetParent(option.m_Button.transform, false);
+            }
+            // The event's timer runs down its full length (the balance data's seconds), however far it has to go
+            round.m_EventModal.m_TimerSlider.m_ScaleDuration = false;
+        }
+
+        // List entries as their prefabs hold them: a sponsor's pay for each card placement, labelled; the label of an
+        // empty cross-training slot; the reputation slider's number, written into its title's format; the perk list's.
+        static void LayOutListEntries()
+        {
+            foreach (SponsorListEntry sponsor in g_PrefabHolder.GetComponentsInChildren<SponsorListEntry>(true))
+            {
+                for (int i = 0; i < sponsor.m_Amounts.Length; ++i)
+                {
+                    sponsor.m_Amounts[i].m_CardPlacement = (ECardPlacement)i;
+                    LabelBefore(sponsor.m_Amounts[i].m_Value, ((ECardPlacement)i).ToString());
+                }
+            }
+            foreach (CrossTrainingInfoListEntry slot in g_PrefabHolder.GetComponentsInChildren<CrossTrainingInfoListEntry>(true))
+            {
+                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(slot.m_EmptySlotInfoHolder, "Label").AddComponent<TextMeshProUGUI>(), "CrossTrainingEmptySlot");
+            }
+            foreach (ReputationSlider reputation in g_PrefabHolder.GetComponentsInChildren<ReputationSlider>(true))
+            {
+                NewChild(reputation.gameObject, "Number").AddComponent<UpdateNumberFromSlider>().m_Text = reputation.m_Title;
+            }
+
+            // A league offer's perk buttons open the perk list for their perk, whose first entry clears it
+            LeagueContractOfferScreen offer = SceneObject<LeagueContractOfferScreen>();
+            for (int i = 0; i < offer.m_PerkDisplay.Length; ++i)
+            {
+                int index = i;
+                offer.m_PerkDisplay[i].m_Button.onClick.AddListener(() => offer.OpenPerksButton(index));
+            }
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(offer.m_RemovePerkListEntryPrefab.GetComponentInChildren<TextMeshProUGUI>(true), UI.ConstStrings.NO_PERK);
+        }
+
+        // Tabs whose buttons call the screen's handler for their tab, labelled with their terms; a screen with two tabs has no third.
+        static void WireTabs()
+        {
+            ProspectsScreen prospects = SceneObject<ProspectsScreen>();
+            Tab(prospects.m_Tabs, 0, "ProspectsScreenProspectsButton", prospects.PopulateProspects);
+            Tab(prospects.m_Tabs, 1, "ProspectsScreenInjuredButton", prospects.PopulateInjured);
+            ObjectivesScreen objectives = SceneObject<ObjectivesScreen>();
+            Tab(objectives.m_Options, 0, "ObjectivesScreenCurrentButton", () => objectives.ShowCurrent(false));
+            Tab(objectives.m_Options, 1, "ObjectivesScreenCompletedButton", objectives.ShowCompleted);
+            ReputationScreen reputation = SceneObject<ReputationScreen>();
+            Tab(reputation.m_Tabs, 0, reputation.m_GymButtonTag, reputation.ShowGym);
+            Tab(reputation.m_Tabs, 1, reputation.m_LeagueButtonTag, reputation.ShowLeagues);
+            objectives.m_Options.m_ButtonColourComponents[2].gameObject.SetActive(false);
+            reputation.m_Tabs.m_ButtonColourComponents[2].gameObject.SetActive(false);
+        }
+
+        static void Tab(TripleButtonOptionsContainer tabs, int index, string term, UnityEngine.Events.UnityAction action)
+        {
+            tabs.m_ButtonColourComponents[index].GetComponent<Button>().onClick.AddListener(action);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(tabs.m_ButtonText[index], term);
+        }
+
+        // The options' toggles: a touch flips one, which calls the screen's setter; each toggle and volume slider is labelled.
+        static void WireOptionsScreen()
+        {
+            OptionsScreen options = SceneObject<OptionsScreen>();
+            WireToggle(options.m_MetricToggle, "OptionsMetric", options.SetMetricMeasurement);
+            WireToggle(options.m_EasyModeToggle, "OptionsEasyMode", options.SetEasyMode);
+            WireToggle(options.m_ButtonSoundsToggle, "OptionsButtonSounds", options.SetButtonSounds);
+            LabelBefore(options.m_MusicSlider, "OptionsMusic");
+            LabelBefore(options.m_SFXSlider, "OptionsSFX");
+        }
+
+        static void WireToggle(Toggle toggle, string term, UnityEngine.Events.UnityAction<bool> setter)
+        {
+            toggle.onValueChanged.AddListener(setter);
+            toggle.gameObject.AddComponent<Button>().onClick.AddListener(() => toggle.isOn = !toggle.isOn);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(toggle.gameObject, "Label").AddComponent<TextMeshProUGUI>(), term);
+        }
+
+        // A label the scene shows just before a value the code sets.
+        static void LabelBefore(Component value, string term)
+        {
+            TextMeshProUGUI label = NewChild(value.transform.parent.gameObject, "Label").AddComponent<TextMeshProUGUI>();
+            label.transform.SetSiblingIndex(value.transform.GetSiblingIndex());
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(label, term);
+        }
+
+        // Sliders span the values the code gives them: stat bars 0..100 (GetStatForUI), a skill in progress 0..1000
+        // (InProgressBadgeEntry), a reputation slider 0..m_MaxValue when it scales its 0..1 values up (the round screen's
+        // health and cardio bars take 0..1 as they are).
+        static void SetSliderRanges()
+        {
+            List<GameObject> roots = new List<GameObject> { g_PrefabHolder };
+            foreach (Component c in g_SceneObjects.Values)
+            {
+                roots.Add(c.gameObject);
+            }
+            foreach (GameObject root in roots)
+            {
+                List<Component> bars = new List<Component>(root.GetComponentsInChildren<StatSliderSingle>(true));
+                bars.AddRange(root.GetComponentsInChildren<StatSliderDouble>(true));
+                foreach (Component bar in bars)
+                {
+                    foreach (Slider slider in bar.GetComponentsInChildren<Slider>(true))
+                    {
+                        slider.maxValue = 100;
+                    }
+                }
+                foreach (ReputationSlider slider in root.GetComponentsInChildren<ReputationSlider>(true))
+                {
+                    if (slider.m_UseZeroToHundred)
+                    {
+                        slider.MaxValue = slider.m_MaxValue;
+                    }
+                }
+            }
+            foreach (InProgressBadgeEntry skill in g_PrefabHolder.GetComponentsInChildren<InProgressBadgeEntry>(true))
+            {
+                skill.m_Slider.m_Slider.maxValue = 1000;
             }
         }
 
