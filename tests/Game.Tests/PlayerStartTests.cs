@@ -101,6 +101,7 @@ public class PlayerStartTests
 		StartedGym();
 		Restart();
 		CloseModals();
+		Singleton<UpdateNotesModal>.Instance.Hide();
 		Assert.Equal(EScreen.MAIN, Current);
 
 		Press("Options");

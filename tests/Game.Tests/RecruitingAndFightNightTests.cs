@@ -196,7 +196,7 @@ public class RecruitingAndFightNightTests
 		Press("Next");
 		Press("GamePlanScreenButton");
 		Press("FightButtonTitle");
-		Random.InitState(8);
+		Random.InitState(1);
 		RoundScreen round = Screen<RoundScreen>(EScreen.FIGHT_IN_ROUND);
 		for (int i = 0; i < 400 && !round.m_EventModal.gameObject.activeSelf; ++i)
 		{
