@@ -1011,6 +1011,11 @@ namespace Host
             Tab(reputation.m_Tabs, 1, reputation.m_LeagueButtonTag, reputation.ShowLeagues);
             objectives.m_Options.m_ButtonColourComponents[2].gameObject.SetActive(false);
             reputation.m_Tabs.m_ButtonColourComponents[2].gameObject.SetActive(false);
+
+            // The fighter's Find sponsor button opens the sponsor list
+            GameObject findSponsor = SceneObject<FighterDetailsScreen>().m_FindSponsorButton;
+            findSponsor.AddComponent<Button>().onClick.AddListener(SceneObject<FighterDetailsScreen>().ShowSponsors);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(findSponsor, "Label").AddComponent<TextMeshProUGUI>(), "FighterDetailsFindSponsor");
         }
 
         static void Tab(TripleButtonOptionsContainer tabs, int index, string term, UnityEngine.Events.UnityAction action)

@@ -418,8 +418,7 @@ public class TutorialAndOptionsTests
 		Press(SceneView.Label(Flow.FindScreenBaseForScreen(EScreen.MAIN).GetComponentInChildren<SmallFighterListEntry>().GetComponent<Button>()));
 		ClosePopUps();
 		Assert.Equal(TutorialStage.SponsorFighter_Fighter, TutorialManager.Stage);
-		Screen<FighterDetailsScreen>(EScreen.FIGHTER_DETAILS).ShowSponsors();
-		Run();
+		Press("FighterDetailsFindSponsor");
 		ClosePopUps();
 		PressListEntry();
 		ClosePopUps();
