@@ -489,7 +489,7 @@ namespace Host
                 }
                 object row = Activator.CreateInstance(rowType);
                 GameObject line = NewChild(holder, value.ToString());
-                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(line, "Label").AddComponent<TextMeshProUGUI>(), "Finance/" + value);
+                AddLabel(line, "Finance/" + value);
                 reason.SetValue(row, value);
                 rowType.GetField("m_Object").SetValue(row, line);
                 rowType.GetField("m_CostText").SetValue(row, NewChild(line, "Cost").AddComponent<TextMeshProUGUI>());
@@ -919,7 +919,7 @@ namespace Host
             for (int i = 0; i < social.Length; ++i)
             {
                 social[i].m_Button.onClick.AddListener(actions[i]);
-                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(social[i].m_Button.gameObject, "Label").AddComponent<TextMeshProUGUI>(), terms[i]);
+                AddLabel(social[i].m_Button.gameObject, terms[i]);
                 social[i].m_Amount.transform.SetParent(social[i].m_Button.transform, false);
             }
         }
@@ -980,7 +980,7 @@ namespace Host
             }
             foreach (CrossTrainingInfoListEntry slot in g_PrefabHolder.GetComponentsInChildren<CrossTrainingInfoListEntry>(true))
             {
-                I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(slot.m_EmptySlotInfoHolder, "Label").AddComponent<TextMeshProUGUI>(), "CrossTrainingEmptySlot");
+                AddLabel(slot.m_EmptySlotInfoHolder, "CrossTrainingEmptySlot");
             }
             foreach (ReputationSlider reputation in g_PrefabHolder.GetComponentsInChildren<ReputationSlider>(true))
             {
@@ -1013,9 +1013,10 @@ namespace Host
             reputation.m_Tabs.m_ButtonColourComponents[2].gameObject.SetActive(false);
 
             // The fighter's Find sponsor button opens the sponsor list
-            GameObject findSponsor = SceneObject<FighterDetailsScreen>().m_FindSponsorButton;
-            findSponsor.AddComponent<Button>().onClick.AddListener(SceneObject<FighterDetailsScreen>().ShowSponsors);
-            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(findSponsor, "Label").AddComponent<TextMeshProUGUI>(), "FighterDetailsFindSponsor");
+            FighterDetailsScreen details = SceneObject<FighterDetailsScreen>();
+            GameObject findSponsor = details.m_FindSponsorButton;
+            findSponsor.AddComponent<Button>().onClick.AddListener(details.ShowSponsors);
+            AddLabel(findSponsor, "FighterDetailsFindSponsor");
         }
 
         static void Tab(TripleButtonOptionsContainer tabs, int index, string term, UnityEngine.Events.UnityAction action)
@@ -1039,7 +1040,7 @@ namespace Host
         {
             toggle.onValueChanged.AddListener(setter);
             toggle.gameObject.AddComponent<Button>().onClick.AddListener(() => toggle.isOn = !toggle.isOn);
-            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(toggle.gameObject, "Label").AddComponent<TextMeshProUGUI>(), term);
+            AddLabel(toggle.gameObject, term);
         }
 
         // A label the scene shows just before a value the code sets.
@@ -1125,7 +1126,13 @@ namespace Host
         {
             GameObject go = NewChild(parent, term);
             go.AddComponent<Button>().onClick.AddListener(action);
-            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(go, "Label").AddComponent<TextMeshProUGUI>(), term);
+            AddLabel(go, term);
+        }
+
+        // A label on an object, showing a term's text.
+        static void AddLabel(GameObject parent, string term)
+        {
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(NewChild(parent, "Label").AddComponent<TextMeshProUGUI>(), term);
         }
 
         // The footer's labels sit on its buttons.
