@@ -139,8 +139,14 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
+            return FindLiveObjects<T>(false);
+        }
+
+        // The live objects of a type; inactive ones too when asked (Resources.FindObjectsOfTypeAll)
+        internal static T[] FindLiveObjects<T>(bool includeInactive) where T : Object
+        {
             List<T> found = new List<T>();
-            foreach (Object o in EngineLoop.FindLiveObjects(typeof(T)))
+            foreach (Object o in EngineLoop.FindLiveObjects(typeof(T), includeInactive))
             {
                 found.Add((T)o);
             }

@@ -116,12 +116,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
-            List<T> found = new List<T>();
-            foreach (Object o in EngineLoop.FindLiveObjects(typeof(T), true))
-            {
-                found.Add((T)o);
-            }
-            return found.ToArray();
+            return Object.FindLiveObjects<T>(true);
         }
 
         public static void UnloadAsset(Object assetToUnload)
