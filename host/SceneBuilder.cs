@@ -210,6 +210,8 @@ namespace Host
             { "FighterHeader.m_NextFight", "m_NextFightHolder" },
             { "FighterHeader.m_NextFightHolder", "m_ImportantInfoBacking" },
             { "FighterHeader.m_InjuryStatus", "m_ImportantInfoBacking" },
+            { "PostFightScreen.m_FighterCanCoverCosts", "m_FighterCanCoverCostsHolder" },
+            { "PostFightScreen.m_FighterCannotCoverCosts", "m_FighterCannotCoverCostsHolder" },
         };
 
         // Roots whose content sits under one object that the code shows and hides.
@@ -393,9 +395,18 @@ namespace Host
                 if ((Object)value == null)
                 {
                     f.SetValue(target, MakeBlank(ft, owner, holder, f.Name, depth));
-                    if (target is FinanceLayoutDisplay)
+                    // finance rows and the purse breakdown's amounts (PostFight/<field> terms) show a label; a title holds its own
+                    string label = (target is FinanceLayoutDisplay ? "Finance/" : "PostFight/") + f.Name.Substring(2);
+                    if (target is FinanceLayoutDisplay || (target is PostFightScreen && I2.Loc.LocalizationManager.HasTerm(label)))
                     {
-                        LabelBefore((Component)f.GetValue(target), "Finance/" + f.Name.Substring(2));
+                        if (f.Name.EndsWith("Title"))
+                        {
+                            I2.Loc.LocUtils.SetTranslatedStringOnUI((TextMeshProUGUI)f.GetValue(target), label);
+                        }
+                        else
+                        {
+                            LabelBefore((Component)f.GetValue(target), label);
+                        }
                     }
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -282,7 +283,8 @@ namespace Host
 
         static string Flat(string s)
         {
-            return s.Replace("\r", "").Replace("\n", " / ").Trim();
+            // the text renderer's colour tags are not printed
+            return Regex.Replace(s, "</?color[^>]*>", "").Replace("\r", "").Replace("\n", " / ").Trim();
         }
 
         public static bool IsVisible(GameObject go)

@@ -37,7 +37,7 @@ public class FightOfferEntry : MonoBehaviour
         if (offer != null)
         {
             // Opponent name.
-            string opponentName = "Unknown";
+            string opponentName = "UnknownOpponent";
             string opponentRank;
             if (offer.Opponent != null)
             {

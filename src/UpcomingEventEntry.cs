@@ -29,7 +29,7 @@ public class UpcomingEventEntry : MonoBehaviour
 					m_PFPortrait.SetPortrait(playerInfo.Fighter.GetPortraitData());
 				}
 
-				string oppName = "Unknown";
+				string oppName = "UnknownOpponent";
 
 				if (bout.LeagueID != BalanceDatabase.FightLeagues.GetLocalLeagueID())
 				{
@@ -93,7 +93,7 @@ public class UpcomingEventEntry : MonoBehaviour
 
 	string GetFighterNameForDisplay(Fighter fighter, int leagueID)
 	{
-		string oppName = "Unknown";
+		string oppName = "UnknownOpponent";
 		string rank = LocUtils.GetTermTranslationWithParameters("FighterRankFormat", new List<string>() { "QuestionMark" });
 
 		if (fighter != null)

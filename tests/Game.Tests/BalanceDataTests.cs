@@ -147,10 +147,11 @@ public class BalanceDataTests
 			Assert.NotEqual(location, location.GetLocationString());
 		}
 
-		// every way a fight ends has a text
+		// every way a fight ends has a text, and none reads as the name of an opponent not known yet
 		for (EFightResult result = 0; result < EFightResult.Max; result++)
 		{
 			Assert.True(LocalizationManager.HasTerm(result.ToString()), result.ToString());
+			Assert.NotEqual("UnknownOpponent".GetTranslationWithDefault(), result.ToString().GetTranslationWithDefault());
 		}
 
 		// a listed line with a female text reads so for a woman; a listed line without one keeps its text

@@ -418,6 +418,7 @@ public class MoneyAndMonthEndTests
 		ObjectiveCompleteModal modal = Singleton<ObjectiveCompleteModal>.Instance;
 		Assert.True(SceneView.IsVisible(modal.m_ModalObject));
 		Assert.Equal("Upgrade the gym", modal.m_ObjectiveName.text);
+		Assert.Contains("Reward: $10,000 |", View);
 
 		// The objectives screen: the next gym objective is current, the done one is in the completed list
 		modal.HideModal();

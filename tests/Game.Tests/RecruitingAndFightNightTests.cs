@@ -352,7 +352,9 @@ public class RecruitingAndFightNightTests
 		SceneBuilder.RunFor(0.5f);
 		LeagueContractOfferEntry[] offers = SharedScrollListManager.ContentHolder.GetComponentsInChildren<LeagueContractOfferEntry>();
 		Assert.NotEmpty(offers);
-		PressEntry<LeagueContractOfferEntry>(offers.Length - 1);
+		// the tiers read from the next one up (that he can't join yet) down to the local league, the highest offer first
+		Assert.Matches("Tier 3 .*Fighters from level 3 .*Tier 4 .*Tier 5 ", View.Replace("\n", " "));
+		PressEntry<LeagueContractOfferEntry>(0);
 		Assert.Equal(EScreen.LEAGUE_CONTRACT_NEGOTIATION, Current);
 		LeagueContractOfferScreen screen = Screen<LeagueContractOfferScreen>(EScreen.LEAGUE_CONTRACT_NEGOTIATION);
 
@@ -431,6 +433,18 @@ public class RecruitingAndFightNightTests
 		int fights = fighter.Fighter.Record.Wins + fighter.Fighter.Record.Losses + fighter.Fighter.Record.Draws;
 		FightToPurse(round);
 		Assert.True(PlayerData.BankBalance > bank);
+
+		// a breakdown after one where the fighter couldn't cover his costs shows only its own line, the gym's loss with it
+		PostFightScreen post = Screen<PostFightScreen>(EScreen.FIGHT_POST_FIGHT);
+		int travel = bout.TravelCost;
+		bout.TravelCost = 1000000;
+		post.SetupScreen(bout, true, EFightResult.Knockout, 0, 0f);
+		Assert.Contains("can't cover", View);
+		Assert.Contains("Gym's loss", View);
+		bout.TravelCost = travel;
+		post.SetupScreen(bout, true, EFightResult.Knockout, 0, 0f);
+		Assert.DoesNotContain("can't cover", View);
+		Assert.DoesNotContain("Gym's loss", View);
 
 		PressFooter("Confirm");
 		Assert.Equal(EScreen.FIGHT_POST_FIGHT_FEEDBACK, Current);

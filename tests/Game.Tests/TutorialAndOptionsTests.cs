@@ -125,14 +125,10 @@ public class TutorialAndOptionsTests
 		fighter.SetLeague(leagueID, new LeagueContractNegotiation(leagueID, fighter).GetInitialOffer());
 		int numFighters = BalanceDatabase.FightLeagues.GetLeague(leagueID).NumFighters;
 
-		// The lowest tier's rankings are the last; his weight class's tab
+		// The lowest tier's rankings are the first; his weight class's tab
 		main.ShowRankings();
 		Run();
 		LeagueRankings rankings = Screen<LeagueRankings>(EScreen.LEAGUE_RANKINGS);
-		for (int i = 0; i < BalanceDatabase.FightLeagues.Leagues.Count; ++i)
-		{
-			rankings.AdvanceLeague();
-		}
 		int weightClass = 0;
 		while (PlayerData.WeightClasses[weightClass] != fighter.Fighter.WeightClass)
 		{
