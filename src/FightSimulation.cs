@@ -1156,7 +1156,7 @@ public class FightSimulation
 
             if (m_IsTutorialFight)
             {
-                while (chunk.EndsFights() && !chunk.AttackerWins)
+                while (chunk != null && chunk.EndsFights() && !chunk.AttackerWins)
                 {
                     chunk =
                         BalanceDatabase.FightChunks.GetFightChunk(
