@@ -36,6 +36,11 @@ public class FightChunk : CSVDataBase
 	{
 		if ( fighter != null && line_dic != null && line_dic.Count > 0 )
 		{
+			if ( !HasUsableLine( fighter, line_dic ) )
+			{
+				return null;
+			}
+
 			FightChunkLine line = line_dic[ GetRandomLine( ref line_dic ) ];
 			while ( !line.CanUse( fighter ) )
 			{
@@ -51,6 +56,19 @@ public class FightChunk : CSVDataBase
 	/*-----------------------------------------------------------------------------------------------------------*/
 	// Private Functions
 	/*-----------------------------------------------------------------------------------------------------------*/
+	private bool HasUsableLine( Fighter fighter, Dictionary< int, FightChunkLine > line_dic )
+	{
+		for ( int i = 0; i < m_FightChunkLines.Length; ++i )
+		{
+			if ( line_dic[ m_FightChunkLines[ i ] ].NonBadgeChance > 0.0f || line_dic[ m_FightChunkLines[ i ] ].CanUse( fighter ) )
+			{
+				return true;
+			}
+		}
+
+		return false;
+	}
+
 	private int GetRandomLine( ref Dictionary< int, FightChunkLine > line_dic )
 	{
 		if ( m_FightChunkLines.Length == 1 )
