@@ -17,6 +17,19 @@ public class BadgePool : CSVDataBase
 		return m_Badges[UnityEngine.Random.Range(0, m_Badges.Length)];
 	}
 
+	/// <summary> Whether the fighter has the prerequisites of any badge in this pool </summary>
+	public bool HasBadgeFor(Fighter fighter)
+	{
+		for (int i = 0; i < NumberOfBadges; i++)
+		{
+			if (BalanceDatabase.Badges.HasPrerequisiteForBadge(m_Badges[i], fighter))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
 	/// <summary> A pool with prerequisites is open once a badge has come from one of them </summary>
 	public bool HasPrerequisite(ref List<int> pools_used)
 	{

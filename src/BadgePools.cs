@@ -32,6 +32,11 @@ public class BadgePools
 		return 0;
 	}
 
+	public bool HasBadgeForFighter(int pool, Fighter fighter)
+	{
+		return m_Pools.ContainsKey(pool) && m_Pools[pool].HasBadgeFor(fighter);
+	}
+
 	public bool HasPrerequisiteForPool(int pool, ref List<int> pools_used)
 	{
 		if (m_Pools.ContainsKey(pool))

@@ -102,7 +102,7 @@ public class FighterArchetype : CSVDataBase
                             }
                             else
                             {
-                                if(badge_pools.GetNumberOfBadgesInPool(pool) <= 1)
+                                if(badge_pools.GetNumberOfBadgesInPool(pool) <= 1 || !badge_pools.HasBadgeForFighter(pool, fighter))
                                 {
                                     random_personality_pool.RemoveAt(random_pool_index);
                                 }
