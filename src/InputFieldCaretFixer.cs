@@ -21,7 +21,7 @@ public class InputFieldCaretFixer : MonoBehaviour
 		if( m_CaretRect)
 		{
 			m_CaretRect.pivot = m_HeightPivotFix;
-			m_CaretRect.localScale = Vector3.zero;
+			m_CaretRect.localScale = Vector3.one;
 		}
 	}
 }
