@@ -25,7 +25,7 @@ public class SocialButton
         if (m_Button != null)
             m_Button.interactable = enabled;
 
-        LocUtils.SetTranslatedStringOnUI(m_Amount, enabled ? ("+" + LocUtils.GetCostString(cashAmount)) : m_AlreadyDone, true, false);
+        LocUtils.SetTranslatedStringOnUI(m_Amount, enabled ? ("+" + LocUtils.GetCostString(cashAmount)) : m_AlreadyDone, enabled, false);
     }
 }
 
