@@ -314,7 +314,7 @@ public class LeagueContractNegotiation
         float percentage_per_fight = 1.0f / (float)(num_fights.Second - num_fights.First);
         if (counter_pay_change >= percentage_per_fight)
         {
-            int bumped_pay_percentage = (int)(percentage_per_fight / counter_pay_change);
+            int bumped_pay_percentage = (int)(counter_pay_change / percentage_per_fight);
             if (counter_change_num_fights == ECounterChange.Decrease && m_LeagueOffer != null)
             {
                 bumped_pay_percentage -= (m_LeagueOffer.NumFights - counter_offer.NumFights);
@@ -514,7 +514,7 @@ public class LeagueContractNegotiation
                 else if (m_ContractData.PrioritiseFights && m_ContractData.CounterIncreasedFightsLessMoney)
                 {
                     //Likes fights and they increased them so make sure the pay gets reduced as a negotiation point
-                    if (NegotiateIfCounterIncreasesPayThenReduceNumFights(ref counter_offer, main_pay_change))
+                    if (NegotiateIfCounterIncreasesNumFightsThenReducePay(ref counter_offer, main_pay_change))
                     {
                         accept_offer = false;
                     }
@@ -522,7 +522,7 @@ public class LeagueContractNegotiation
                 else if (m_ContractData.CounterIncreasedMoneyLessFights)
                 {
                     //Likes money and they increased it so make sure the fights get reduced as a negotiation point
-                    if (NegotiateIfCounterIncreasesNumFightsThenReducePay(ref counter_offer, num_fights_change))
+                    if (NegotiateIfCounterIncreasesPayThenReduceNumFights(ref counter_offer, num_fights_change))
                     {
                         accept_offer = false;
                     }
@@ -539,7 +539,7 @@ public class LeagueContractNegotiation
                 }
                 else if (m_ContractData.CounterIncreasedMoneyLessFights)
                 {
-                    if (NegotiateIfCounterIncreasesNumFightsThenReducePay(ref counter_offer, num_fights_change))
+                    if (NegotiateIfCounterIncreasesPayThenReduceNumFights(ref counter_offer, num_fights_change))
                     {
                         accept_offer = false;
                     }
@@ -557,7 +557,7 @@ public class LeagueContractNegotiation
                 else if (m_ContractData.CounterIncreasedFightsLessMoney)
                 {
                     //Negotiate the point where you increase fights then money will decrease
-                    if (NegotiateIfCounterIncreasesPayThenReduceNumFights(ref counter_offer, main_pay_change))
+                    if (NegotiateIfCounterIncreasesNumFightsThenReducePay(ref counter_offer, main_pay_change))
                     {
                         accept_offer = false;
                     }
