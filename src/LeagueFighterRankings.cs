@@ -859,7 +859,7 @@ public class LeagueFighterRankings
     public void Load(ref BinaryReader br)
     {
 		int num_entries = br.ReadInt32();
-        if (num_entries >= MAX_ENTRIES || num_entries < 0)
+        if (num_entries > MAX_ENTRIES || num_entries < 0)
         {
             throw new System.ArgumentException("Num entries in ranking number is too large or negative, save data is misaligned!");
         }
