@@ -202,7 +202,7 @@ public class FighterHistory
         {
             // Find last entry where we were the challenger but not defender and check if it's agains this fighter
             if (m_TitleFights[num_title_fights].Challenger)
-                return m_TitleFights[num_title_fights].OpponentID == fighter_id;
+                return m_TitleFights[num_title_fights].OpponentID == fighter_id && m_TitleFights[num_title_fights].Won;
         }
 
         return false;
