@@ -609,6 +609,10 @@ public class PlayerData : Singleton<PlayerData>
 		{
 			return false;
 		}
+		if ( save_version > CURRENT_SAVE_VERSION )
+		{
+			save_version = CURRENT_SAVE_VERSION;
+		}
 		
 		m_ConfigData = new PlayerDataRaw();
 		

@@ -134,5 +134,16 @@ public class GameStateTests : IDisposable
 		Assert.Equal("Iron Den", PlayerData.GymName);
 		Assert.Equal(prospects, PlayerData.Prospects.Count);
 		Assert.Equal(ranked, RankedIDs(PlayerData.GetLeague(last.FightLeagueID)));
+
+		// A broken save whose version reads far past the current one is tried from the current version down
+		PlayerData.Save();
+		File.WriteAllBytes(broken, BitConverter.GetBytes(int.MaxValue));
+		while (ModalWindow.Showing)
+		{
+			modal.m_RHSButton.onClick.Invoke();
+		}
+		PlayerData.Load();
+
+		Assert.True(ModalWindow.Showing);
 	}
 }
