@@ -1302,7 +1302,7 @@ public class PlayerGymSettings
                 new_list.Add(0);
             }
 
-            for (int i = 0; i < m_GymEquipment.Count; ++i)
+            for (int i = 0; i < m_GymEquipment.Count && i < new_list.Count; ++i)
             {
                 new_list[i] = m_GymEquipment[i];
             }
