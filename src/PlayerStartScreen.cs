@@ -228,6 +228,7 @@ public class PlayerStartScreen : MonoBehaviour
         {
             // show the screen first, then load the options in
             SetVisibleStage(EScreenStage.WEIGHT_CLASS_SELECTION);
+            Utils.DestroyChildren(m_ScrollListContentHolder);
 
             int first = 0;
             int last = 2;

@@ -29,6 +29,14 @@ public class PlayerStartTests
 
 		start.m_GymNameField.Type("Iron Gym");
 
+		// leaving the selector with Back and opening it again lists each class once
+		start.ShowWeightClassSelector(0);
+		int classes = start.m_ScrollListContentHolder.GetComponentsInChildren<WeightClassSetDescriptor>().Length;
+		Press("Back");
+		start.ShowWeightClassSelector(0);
+		Run();
+		Assert.Equal(classes, start.m_ScrollListContentHolder.GetComponentsInChildren<WeightClassSetDescriptor>().Length);
+
 		// three weight classes, each picked from the selector's list
 		WeightClassEnums[] picked = new WeightClassEnums[3];
 		for (int slot = 0; slot < 3; ++slot)
