@@ -141,6 +141,11 @@ public class Portrait : MonoBehaviour
                         m_Hair.sprite = datacontainer.m_Accessory[portrait_data.Accessory];
                         m_Hair.color = datacontainer.m_AccessoryColours[portrait_data.AccessoryColour];
                     }
+                    else if(m_Hair != null)
+                    {
+                        m_Hair.sprite = null;
+                        m_Hair.color = Color.clear;
+                    }
 
                     //beard individual data
                     if(m_Beard != null)
