@@ -124,7 +124,7 @@ public class PostFightFeedbackScreen : ScreenBaseComponent {
 
                 float decisionLossOppHapMod = BalanceDatabase.GetMiscBalanceFloat(-1498565117, -0.5f);
                 m_FighterInfo.ModifyHappiness(decisionLossOppHapMod);
-                fighterFightResults.Add(new EffectsToShow(TweetHelpers.EffectType.TweetEffectLossDecision, oppHappinessChange));
+                fighterFightResults.Add(new EffectsToShow(TweetHelpers.EffectType.TweetEffectLossDecision, oppHappinessChange + decisionLossOppHapMod));
             }
             else
             {
