@@ -141,7 +141,7 @@ public class ReputationSlider : MonoBehaviour
 			{
 				float nextValue = Mathf.Clamp(zeroToOne * m_MaxValue, 0.0f, m_MaxValue);
 				float difference = Mathf.Abs(m_Slider.value - nextValue);
-				float time = m_ScaleDuration ? m_FullBarChangeDuration * difference : m_FullBarChangeDuration;
+				float time = m_ScaleDuration ? m_FullBarChangeDuration * (m_MaxValue > 0.0f ? difference / m_MaxValue : 0.0f) : m_FullBarChangeDuration;
 				m_Tween = DOTween.To(()=>m_Slider.value, (float curTarg) => {SetValue(m_MaxValue > 0.0f ? curTarg / m_MaxValue : 0.0f);},nextValue, time);
 			}
 			else
