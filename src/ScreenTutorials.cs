@@ -7,7 +7,7 @@ public class ScreenTutorials
 	public static bool HasSeenScreenTutorial(EScreen screenTut)
 	{
 		string preference = m_TutorialPreference + ScreenFlowManager.Instance.GetTutorialString(screenTut);
-		if(preference == string.Empty)
+		if(preference == m_TutorialPreference)
 		{
 			return true;
 		}
