@@ -78,7 +78,7 @@ public class ScrollingText : MonoBehaviour
 
             if (m_PixelLock)
             {
-                m_ScrollPosition += Mathf.Round(m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime);
+                m_ScrollPosition += (m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime);
                 float posRounded = Mathf.Round(m_ScrollPosition);
                 m_TextRect.anchoredPosition = new Vector3(-(posRounded % m_ScrollerWidth), m_StartPos.y); 
              }
