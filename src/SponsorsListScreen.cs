@@ -136,7 +136,7 @@ public class SponsorsListScreen : ScreenBaseComponent
 
 			List<Pair<int, int>> divisions = BalanceDatabase.Sponsors.GetAvailableSponsorsForFighter(m_FighterFor); 
 
-			for (int i = 0 ; i < divisions.Count; i++)
+			for (int i = 0 ; divisions != null && i < divisions.Count; i++)
 			{
 				AddSponsorOption(divisions[i]);
 			}				
