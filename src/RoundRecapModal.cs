@@ -91,7 +91,7 @@ public class RoundRecapModal : MonoBehaviour
         if (m_TweenTarget != null)
         {
             m_TweenTarget.anchoredPosition = from;
-            if (m_CurrentTween != null) m_CurrentTween.Kill(true);
+            if (m_CurrentTween != null) m_CurrentTween.Kill(false);
             m_CurrentTween = DOTween.To(() => { return m_TweenTarget.anchoredPosition; }, delegate (Vector2 curTarg) { m_TweenTarget.anchoredPosition = curTarg; }, to, m_TweenTime);
             m_CurrentTween.SetEase(easeType);
             if (callbackOnComplete != null) m_CurrentTween.OnComplete(callbackOnComplete);

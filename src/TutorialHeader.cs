@@ -102,7 +102,7 @@ public class TutorialHeader : Singleton<TutorialHeader>
 
             if (m_CurrentTween != null)
             {
-                m_CurrentTween.Kill(true);
+                m_CurrentTween.Kill(false);
             }
 
             // change position
