@@ -138,7 +138,7 @@ public class TweetHelpers
 		{
 		    if (opponent_id == 0)
 		    {
-		        FighterTweet(tweet_category, fighter, string.Empty, false, (Fighter)null, agreement);
+		        FighterTweet(tweet_category, fighter, effectText, positiveEffect, (Fighter)null, agreement);
 		    }
 		    else
 		    {
@@ -146,7 +146,7 @@ public class TweetHelpers
         
         		if (opponent != null)
         		{
-                    FighterTweet(tweet_category, fighter, string.Empty, false, opponent, agreement);
+                    FighterTweet(tweet_category, fighter, effectText, positiveEffect, opponent, agreement);
         		}
         		opponent = null;
 		    }
