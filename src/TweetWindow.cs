@@ -353,6 +353,7 @@ public class TweetWindow : Singleton<TweetWindow>
         if (m_ScrollToBottomNextFrame)
         {
             m_ScrollToBottomNextFrame = false;
+            ScrollToBottom();
         }
     }
 }
