@@ -70,6 +70,11 @@ public class Technique : CSVDataBase
 		return false;
 	}
 	
+	public bool FightCanEverUseTechnique(Fighter fighter, bool will_KO)
+	{
+		return FightCanUseTechnique(fighter, will_KO, true) || ((!will_KO || m_CanKO) && m_NonBadgeChance > 0.0f);
+	}
+	
 	public void Load(ref System.IO.BinaryReader br)
 	{
 		m_Name = br.ReadString();
@@ -136,7 +141,7 @@ public class AvailableTechniques
 	{
 		if (fighter != null)
 		{
-			if (m_Techniques.ContainsKey(type))
+			if (m_Techniques.ContainsKey(type) && m_Techniques[type].Exists(tech => tech.FightCanEverUseTechnique(fighter, will_KO)))
 			{
 				int c = m_Techniques[type].Count;
 				int i = Random.Range(0, c);
